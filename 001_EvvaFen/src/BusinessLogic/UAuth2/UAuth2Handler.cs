@@ -1,0 +1,61 @@
+using System;
+using EvvaFen.Storage.UAuth2;
+using Newtonsoft.Json;
+using System.Windows.Forms;
+
+namespace EvvaFen.BusinessLogic.UAuth2
+{
+    /// <summary>
+    /// Holds the client credential shape used to call an OAuth token endpoint for an import
+    /// interface.
+    /// </summary>
+    internal class UAuth2Model
+    {
+        public static string SecretKey = "<SECRET_KEY>";
+
+        public class ClientCredentials
+        {
+            public string AccessTokenURL { get; set; }
+            public string ClientID { get; set; }
+            public string ClientSecret { get; set; }
+        }
+
+    }
+
+    internal class UAuth2Handler
+    {
+
+        /// <summary>
+        /// Errors are shown in a message box and not rethrown, so callers cannot tell whether the
+        /// save failed.
+        /// </summary>
+        public static void UpdateCredentials(int importInterfaceID, UAuth2Model.ClientCredentials clientCredentials)
+        {
+            try
+            {
+                UAuth2Store store = new UAuth2Store();
+                store.UpdateCredentials(importInterfaceID, clientCredentials);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Error UpdateClientIdAndClientSecret", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        public static UAuth2Model.ClientCredentials GetCredentials(int importInterfaceID)
+        {
+            UAuth2Model.ClientCredentials clientCredentials = new UAuth2Model.ClientCredentials();
+            try
+            {
+                clientCredentials = new UAuth2Store().GetCredentials(importInterfaceID);
+            }
+            catch (Exception ex)
+            {
+                // This rethrow keeps only the message, so the original exception type and stack
+                // trace are lost.
+                throw new Exception(ex.Message);
+            }
+            return clientCredentials;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Elravik
+{
+    /// <summary>
+    /// Which conditions are active for a rule type.
+    /// </summary>
+    internal enum ReconRuleTypeHelper { LeftAndRightConditionActive, SumOnlyLeftConditionActive, SumLeftAndRightConditionActive }
+    public enum TypeOfCondition { None, RegEx, FindSimilar, MultiColumn }
+}
