@@ -359,7 +359,7 @@ namespace EvvaFen
 
         #region GenPass
 
-        private static string GenerateAPassKey(String passphrase)
+        internal static string GenerateAPassKey(String passphrase)
         {
 
             string saltValue = passphrase;
@@ -384,7 +384,7 @@ namespace EvvaFen
 
         }
 
-        private static string EncryptTest(string plainStr, string KeyString)
+        internal static string EncryptTest(string plainStr, string KeyString)
         {
             var encryption = new RijndaelManaged()
             {
@@ -403,7 +403,7 @@ namespace EvvaFen
 
         }
 
-        private static string DecryptTest(string encryptedText, string KeyString)
+        internal static string DecryptTest(string encryptedText, string KeyString)
         {
 
 

@@ -43,6 +43,7 @@ namespace Elravik
             Max, // If the DateDiv is set to 4. TRans date 1 2018-01-05 => TRans date 2 from 2018-01-01 to 2018-01-09
             Interval, // From and to must be set. Trans date 1 2018-01-06 => TRans date 2 can not be 2018-01-02 because only 5 - 8 is allowed.
             MaxPercentNegativeAndPositive, // IF division is 10% then positive : 2018-01-01 => 2018-01-09 and negativ : 2018-01-01 => 2017-12-23
+            Off, // No amount deviation is allowed.
         }
 
         /// <summary>

@@ -4,5 +4,5 @@ namespace Elravik
     /// Which conditions are active for a rule type.
     /// </summary>
     internal enum ReconRuleTypeHelper { LeftAndRightConditionActive, SumOnlyLeftConditionActive, SumLeftAndRightConditionActive }
-    public enum TypeOfCondition { None, RegEx, FindSimilar, MultiColumn }
+    public enum TypeOfCondition { Unknown, None, RegEx, FindSimilar, MultiColumn }
 }

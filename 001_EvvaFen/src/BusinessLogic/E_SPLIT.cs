@@ -1,8 +1,5 @@
 using System;
 using EvvaFen.BusinessLogic.AuditLogHelper;
-using EvvaFen.DataAccessLayer;
-using EvvaFen.frm;
-using EvvaFen.Log;
 using Microsoft.Office.Interop.Excel;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.Formula.Eval;

@@ -1,10 +1,6 @@
 using Microsoft.Office.Interop.Excel;
 using EvvaFen.BusinessLogic.AuditLogHelper;
 using EvvaFen.BusinessLogic.ManageUsers;
-using EvvaFen.BusinessObject.ManageUsers;
-using EvvaFen.DataAccessLayer;
-using EvvaFen.frm;
-using EvvaFen.Log;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,4 +1,3 @@
-using EntitiesInfo.ImportAccount;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;

@@ -1,4 +1,3 @@
-using EntitiesInfo.ImportAccount;
 using EvvaFen.BusinessLogic.ManageReconRules;
 using EvvaFen.BusinessLogic.ManageUsers;
 using EvvaFen.Storage.ManageReconRules;

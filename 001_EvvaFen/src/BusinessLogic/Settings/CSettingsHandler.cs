@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using CSettings;
 using Elravik;
 using System.IO;
 using System.Xml.Linq;

@@ -5,11 +5,9 @@ using System.Xml.Serialization;
 using System.IO;
 using MiteVio;
 using EvvaFen.BusinessLogic.AuditLogHelper;
-using EvvaFen.BusinessLogic.Common;
 using EvvaFen.BusinessLogic.EditReconRule;
 using EvvaFen.BusinessLogic.ManageReconRules;
 using EvvaFen.BusinessLogic.Login;
-using EvvaFen.BusinessLogic.DataHandling;
 
 namespace EvvaFen.Storage.ManageReconRules
 {

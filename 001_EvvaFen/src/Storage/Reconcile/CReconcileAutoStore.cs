@@ -1,4 +1,3 @@
-using Elravik.Integration;
 using EvvaFen.BusinessLogic.ManageReconRules;
 using EvvaFen.BusinessLogic.Reconcile;
 using System;

@@ -5,9 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using EvvaFen.BusinessLogic;
-using EvvaFen.BusinessLogic.Exchange.SendNotifications;
 using EvvaFen.BusinessLogic.Login;
-using ElravikReconcile.BusinessLogic.Reconcile;
 
 namespace EvvaFen.Storage.Reconcile
 {

@@ -16,9 +16,9 @@ namespace EvvaFen.Storage.UserCredentials
         /// Returns the rights groups linked to the user, ordered by name; an unknown user gives an
         /// empty list.
         /// </summary>
-        public List<RightsGroup> GetRightsGroupsPerUser(int userID)
+        public List<CManageRightsGroups.RightsGroup> GetRightsGroupsPerUser(int userID)
         {
-            List<RightsGroup> rightsGroups = new List<RightsGroup>();
+            List<CManageRightsGroups.RightsGroup> rightsGroups = new List<CManageRightsGroups.RightsGroup>();
             try
             {
                 SqlConnection myConnection = new SqlConnection(AppSetting.strConnectionString);
@@ -43,7 +43,7 @@ ORDER BY RightsGroups.RightsGroupName ASC";
                 SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
                 while (sqlDataReader.Read())
                 {
-                    RightsGroup rightsGroup = new RightsGroup();
+                    CManageRightsGroups.RightsGroup rightsGroup = new CManageRightsGroups.RightsGroup();
                     rightsGroup.RightsGroupID = Convert.ToInt32(sqlDataReader["RightsGroupID"]);
                     rightsGroup.RightsGroupName = sqlDataReader["RightsGroupName"].ToString();
                     rightsGroup.RightsGroupConditions = sqlDataReader["RightsGroupConditions"].ToString();
@@ -97,9 +97,9 @@ ORDER BY Entities.EntityID ASC,  ReconGroups.ReconGroupID ASC";
         /// Reads one user with profile and language; an unknown userID returns a User with default
         /// field values rather than null.
         /// </summary>
-        public User GetUserInfo(int userID)
+        public CManageUsers.User GetUserInfo(int userID)
         {
-            User userInfo = new User();
+            CManageUsers.User userInfo = new CManageUsers.User();
             try
             {
                 SqlConnection myConnection = new SqlConnection(AppSetting.strConnectionString);
