@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using AuditLogViewer.Persistence;
 using MiteVio;
-using MiteVio.AuditLog;
+using static MiteVio.AuditLog;
 
 namespace AuditLogViewer.UI
 {
@@ -81,7 +81,7 @@ namespace AuditLogViewer.UI
             // Only Pk uses EntryTypesPk; every other application falls back to EntryTypesPb.
             switch (AuditLogReader.Application)
             {
-                case AuditLogReader.Applications.Pk:
+                case AuditLogReader.Applications.Konto:
                     entryTypeEnum = typeof(EntryTypesPk);
                     break;
                 default:
@@ -154,11 +154,11 @@ namespace AuditLogViewer.UI
             {
                 switch (AuditLogReader.Application)
                 {
-                    case AuditLogReader.Applications.Pk:
+                    case AuditLogReader.Applications.Konto:
                         searchCriteria.EntryTypesPk = EntryTypeList.FindAll(x => x.IsChecked).ConvertAll(x => (EntryTypesPk)x.Item).ToList();
                         break;
 
-                    case AuditLogReader.Applications.Pb:
+                    case AuditLogReader.Applications.Bokslut:
                         searchCriteria.EntryTypesPb = EntryTypeList.FindAll(x => x.IsChecked).ConvertAll(x => (EntryTypesPb)x.Item).ToList();
                         break;
                 }
