@@ -187,6 +187,13 @@ namespace EvvaFen.Properties {
             }
         }
         
+        internal static System.Drawing.Icon MoneyBag {
+            get {
+                object obj = ResourceManager.GetObject("MoneyBag", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap paste_16 {
             get {
                 object obj = ResourceManager.GetObject("paste_16", resourceCulture);
