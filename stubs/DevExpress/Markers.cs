@@ -2,14 +2,3 @@
 // here): each exists so the using lines compile. Namespaces whose types are used live in their own folders.
 namespace DevExpress.Xpo.DB { internal static class NamespaceMarker { } }
 namespace DevExpress.XtraSplashScreen { internal static class NamespaceMarker { } }
-namespace DevExpress.XtraEditors.Container { internal static class NamespaceMarker { } }
-namespace DevExpress.XtraEditors.Drawing { internal static class NamespaceMarker { } }
-namespace DevExpress.XtraEditors.DXErrorProvider { internal static class NamespaceMarker { } }
-namespace DevExpress.XtraEditors.ViewInfo { internal static class NamespaceMarker { } }
-namespace DevExpress.XtraGrid.Views.BandedGrid { internal static class NamespaceMarker { } }
-namespace DevExpress.XtraGrid.Views.Layout.ViewInfo { internal static class NamespaceMarker { } }
-namespace DevExpress.XtraEditors.Filtering
-{
-    /// <summary>Target of the alias "using Util = DevExpress.XtraEditors.Filtering.Util" (FOpenTrans.5.cs); never used.</summary>
-    public static class Util { }
-}
