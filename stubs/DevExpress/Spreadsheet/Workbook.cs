@@ -1,5 +1,7 @@
 // Replacement for DevExpress.Spreadsheet (not served by any registry here): a workbook written as a real .xlsx through
 // NPOI, with the members CMail.SendLogInfo calls (cell values, number formats, fill colour, auto filter, column fit).
+// Rows and cells are SheetRow/SheetCell (never named by the callers): "Row" and "Cell" would be ambiguous with
+// NPOI.SS.Formula.Functions, which FOpenTrans.4.cs imports together with this namespace.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -86,22 +88,22 @@ namespace DevExpress.Spreadsheet
     {
         readonly Worksheet sheet;
         internal RowCollection(Worksheet sheet) { this.sheet = sheet; }
-        public Row this[int index] => new Row(sheet, index);
+        public SheetRow this[int index] => new SheetRow(sheet, index);
     }
 
-    public class Row
+    public class SheetRow
     {
         readonly Worksheet sheet;
         readonly int index;
-        internal Row(Worksheet sheet, int index) { this.sheet = sheet; this.index = index; }
-        public Cell this[int column] => new Cell(sheet, sheet.GetCell(index, column));
+        internal SheetRow(Worksheet sheet, int index) { this.sheet = sheet; this.index = index; }
+        public SheetCell this[int column] => new SheetCell(sheet, sheet.GetCell(index, column));
     }
 
-    public class Cell
+    public class SheetCell
     {
         readonly Worksheet sheet;
         readonly ICell cell;
-        internal Cell(Worksheet sheet, ICell cell) { this.sheet = sheet; this.cell = cell; }
+        internal SheetCell(Worksheet sheet, ICell cell) { this.sheet = sheet; this.cell = cell; }
 
         /// <summary>Writes numbers, text, dates (date format unless NumberFormat is set) and times (fraction of a day).</summary>
         public object Value
