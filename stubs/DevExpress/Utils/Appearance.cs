@@ -49,7 +49,8 @@ namespace DevExpress.Utils
     public class FormatInfo
     {
         public FormatType FormatType { get; set; }
-        public string FormatString { get; set; } = "";
+        string formatString = "";
+        public string FormatString { get => formatString; set => formatString = value ?? ""; }
 
         public string Format(object value)
         {
