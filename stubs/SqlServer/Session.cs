@@ -162,7 +162,9 @@ namespace SqlServerStandIn
                 case null: case DBNull _: return type == null ? "NULL" : $"CAST(NULL AS {type})";
                 case string s: return Translator.Lit(s);
                 case bool b: return b ? "true" : "false";
-                case int or short or long or byte or sbyte or ushort or uint or ulong:
+                case short sh: return $"CAST({sh} AS smallint)";
+                case long lg: return $"CAST({lg} AS bigint)";
+                case int or byte or sbyte or ushort or uint or ulong:
                     { var t = Convert.ToString(v, ci); return t.StartsWith("-") ? "(" + t + ")" : t; }
                 case decimal d: { var t = d.ToString(ci); return d < 0 ? "(" + t + ")" : t; }
                 case double f: return $"CAST({f.ToString("R", ci)} AS double precision)";
@@ -507,6 +509,7 @@ namespace SqlServerStandIn
         /// <summary>The TDS type for a PostgreSQL type name (as Npgsql reports it, with its modifiers); null for unconstrained numeric.</summary>
         public static TypeInfo MapType(string pg)
         {
+            if (pg.StartsWith("timestamp") || pg.StartsWith("time ")) pg = System.Text.RegularExpressions.Regex.Replace(pg, @"\(\d+\)", "");
             string name = pg, args = null;
             int p = pg.IndexOf('(');
             if (p > 0) { name = pg.Substring(0, p).Trim(); args = pg.Substring(p + 1).TrimEnd(')', ' '); int q = args.IndexOf(')'); if (q >= 0) args = args.Substring(0, q); }
@@ -575,25 +578,28 @@ namespace SqlServerStandIn
             Raw($"SAVEPOINT \"sp_{name.ToLowerInvariant()}\""); savepoints.Add(name);
         }
 
+        static string TmName(TdsReader rd) { int n = rd.U8(); return rd.UStr(n / 2); } // its length counts bytes
+
         /// <summary>A transaction-manager request (begin, commit, rollback, save).</summary>
         public void TransactionRequest(byte[] data)
         {
             var rd = new TdsReader(data); rd.SkipAllHeaders();
+            if (Program.Trace) Console.Error.WriteLine("TM> " + BitConverter.ToString(data, rd.P));
             int type = rd.U16(); bool failed = false;
             try
             {
                 switch (type)
                 {
-                    case 5: rd.U8(); Begin(rd.More ? rd.BVarChar() : null); break;
-                    case 7: Commit(); if (rd.More) { rd.BVarChar(); if (rd.More && (rd.U8() & 1) != 0) Begin(null); } break;
+                    case 5: rd.U8(); Begin(rd.More ? TmName(rd) : null); break;
+                    case 7: Commit(); if (rd.More) { TmName(rd); if (rd.More && (rd.U8() & 1) != 0) Begin(null); } break;
                     case 8:
                         {
-                            string name = rd.More ? rd.BVarChar() : null;
+                            string name = rd.More ? TmName(rd) : null;
                             Rollback(string.IsNullOrEmpty(name) ? null : name);
                             if (rd.More && (rd.U8() & 1) != 0) Begin(null);
                             break;
                         }
-                    case 9: Save(rd.BVarChar()); break;
+                    case 9: Save(TmName(rd)); break;
                     default: break; // DTC requests: accepted and ignored
                 }
             }
