@@ -51,30 +51,32 @@ CREATE OR REPLACE FUNCTION tds.datediff(p text, a timestamp, b timestamp) RETURN
     ELSE CAST(b AS date) - CAST(a AS date) END AS integer) $f$;
 CREATE OR REPLACE FUNCTION tds.toxml(doc text) RETURNS xml LANGUAGE sql IMMUTABLE AS $f$
   SELECT CASE WHEN doc IS NULL OR btrim(doc) = '' THEN NULL
-    ELSE XMLPARSE(DOCUMENT regexp_replace(regexp_replace(doc, '^\s*<\?xml[^>]*\?>', ''), '\sxmlns=""[^""]*""', '', 'g')) END $f$;
+    ELSE XMLPARSE(DOCUMENT regexp_replace(regexp_replace(doc COLLATE ""default"", '^\s*<\?xml[^>]*\?>', ''), '\sxmlns=""[^""]*""', '', 'g')) END $f$;
 CREATE OR REPLACE FUNCTION tds.xmlvalue(doc text, path text) RETURNS text LANGUAGE sql IMMUTABLE AS $f$
   SELECT x.v FROM XMLTABLE('/' PASSING tds.toxml(doc) COLUMNS v text PATH path) AS x $f$;
 CREATE OR REPLACE FUNCTION tds.scope_identity() RETURNS numeric(38,0) LANGUAGE plpgsql VOLATILE AS $f$
   BEGIN RETURN lastval(); EXCEPTION WHEN others THEN RETURN NULL; END $f$;
 CREATE OR REPLACE FUNCTION tds.spell(n text) RETURNS text LANGUAGE sql STABLE AS $f$
   SELECT coalesce((SELECT name FROM tds.names WHERE lname = n), n) $f$;
-CREATE OR REPLACE VIEW tds.tables AS
-  SELECT CAST(current_database() AS text) AS table_catalog, CAST(table_schema AS text) AS table_schema, tds.spell(table_name) AS table_name,
+DROP VIEW IF EXISTS tds.tables, tds.columns, tds.sys_objects, tds.sys_tables, tds.sys_databases;
+CREATE VIEW tds.tables AS
+  SELECT CAST(current_database() AS text) AS table_catalog, CAST(table_schema AS text) COLLATE tds.ci AS table_schema, tds.spell(table_name) COLLATE tds.ci AS table_name,
     CASE table_type WHEN 'BASE TABLE' THEN 'BASE TABLE' ELSE 'VIEW' END AS table_type
   FROM information_schema.tables WHERE table_schema = 'dbo';
-CREATE OR REPLACE VIEW tds.columns AS
-  SELECT CAST(current_database() AS text) AS table_catalog, CAST(table_schema AS text) AS table_schema, tds.spell(table_name) AS table_name,
-    tds.spell(column_name) AS column_name, CAST(ordinal_position AS integer) AS ordinal_position, column_default,
+CREATE VIEW tds.columns AS
+  SELECT CAST(current_database() AS text) AS table_catalog, CAST(table_schema AS text) COLLATE tds.ci AS table_schema, tds.spell(table_name) COLLATE tds.ci AS table_name,
+    tds.spell(column_name) COLLATE tds.ci AS column_name, CAST(ordinal_position AS integer) AS ordinal_position, column_default,
     CAST(is_nullable AS text) AS is_nullable, CAST(data_type AS text) AS data_type
   FROM information_schema.columns WHERE table_schema = 'dbo';
-CREATE OR REPLACE VIEW tds.sys_tables AS
-  SELECT tds.spell(c.relname) AS name, CAST(c.oid AS bigint) AS object_id, 1 AS schema_id, 'U' AS type
+CREATE VIEW tds.sys_tables AS
+  SELECT tds.spell(c.relname) COLLATE tds.ci AS name, CAST(c.oid AS bigint) AS object_id, 1 AS schema_id, 'U' AS type
   FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace WHERE n.nspname = 'dbo' AND c.relkind = 'r';
-CREATE OR REPLACE VIEW tds.sys_objects AS SELECT name, object_id, schema_id, type FROM tds.sys_tables;
-CREATE OR REPLACE VIEW tds.sys_databases AS
-  SELECT datname AS name, CAST(oid AS bigint) AS database_id FROM pg_database WHERE NOT datistemplate;
+CREATE VIEW tds.sys_objects AS SELECT name, object_id, schema_id, type FROM tds.sys_tables;
+CREATE VIEW tds.sys_databases AS
+  SELECT CAST(datname AS text) COLLATE tds.ci AS name, CAST(oid AS bigint) AS database_id FROM pg_database WHERE NOT datistemplate;
 ";
 
+        const string Version = "stand-in 3"; // raise when Script changes: databases are brought up to date on connect
         static readonly HashSet<string> ready = new HashSet<string>();
 
         /// <summary>Makes sure the database carries the stand-in's helpers; run once per database and process.</summary>
@@ -83,9 +85,9 @@ CREATE OR REPLACE VIEW tds.sys_databases AS
             lock (ready)
             {
                 if (ready.Contains(c.Database)) return;
-                using (var cmd = new NpgsqlCommand("SELECT to_regprocedure('tds.spell(text)') IS NOT NULL AND to_regclass('tds.sys_databases') IS NOT NULL", c))
+                using (var cmd = new NpgsqlCommand("SELECT coalesce(obj_description(CAST(to_regnamespace('tds') AS oid), 'pg_namespace'), '') = '" + Version + "'", c))
                     if (!(bool)cmd.ExecuteScalar())
-                        using (var s = new NpgsqlCommand(Script + $"ALTER DATABASE \"{c.Database}\" SET search_path = dbo, public;", c)) s.ExecuteNonQuery();
+                        using (var s = new NpgsqlCommand(Script + $"COMMENT ON SCHEMA tds IS '{Version}'; ALTER DATABASE \"{c.Database}\" SET search_path = dbo, public;", c)) s.ExecuteNonQuery();
                 ready.Add(c.Database);
             }
         }

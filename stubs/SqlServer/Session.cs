@@ -83,6 +83,7 @@ namespace SqlServerStandIn
 
         object Scalar(string sql)
         {
+            if (Program.Trace) Console.Error.WriteLine("PG= " + sql);
             using (var c = new NpgsqlCommand(sql, Pg)) { current = c; try { var v = c.ExecuteScalar(); return v is DBNull ? null : v; } finally { current = null; } }
         }
 
@@ -665,6 +666,7 @@ namespace SqlServerStandIn
                 if (PendingBulk == null) throw new SqlError(4804, "BULK LOAD without INSERT BULK.");
                 var (table, _) = PendingBulk.Value; PendingBulk = null;
                 var rd = new TdsReader(data);
+                if (Program.Trace) Console.Error.WriteLine("BULK> " + BitConverter.ToString(data, 0, Math.Min(400, data.Length)));
                 var infos = new List<TypeInfo>(); var names = new List<string>();
                 var batch = new List<string>();
                 while (rd.More)

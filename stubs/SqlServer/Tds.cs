@@ -353,10 +353,10 @@ namespace SqlServerStandIn
                 case TdsType.Guid: return new Guid(Take(16));
                 case TdsType.DecimalN: case TdsType.NumericN: case TdsType.Decimal: case TdsType.Numeric:
                     {
-                        bool pos = U8() == 1; var mag = Take(len - 1);
+                        // Mono's SqlBulkCopy writes all 16 bytes of the value whatever length it announces
+                        bool pos = U8() == 1; var mag = Take(bulkRow ? 16 : len - 1);
                         var bi = new System.Numerics.BigInteger(mag, isUnsigned: true);
-                        decimal d = (decimal)bi / (decimal)Math.Pow(10, t.Scale);
-                        if (t.Scale > 0) d = decimal.Divide((decimal)bi, Pow10(t.Scale));
+                        decimal d = decimal.Divide((decimal)bi, Pow10(t.Scale));
                         return pos ? d : -d;
                     }
                 case TdsType.DateN: return DateFromDays(Take(3));

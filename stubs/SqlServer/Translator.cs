@@ -29,11 +29,13 @@ namespace SqlServerStandIn
         public readonly Dictionary<string, string> Spell = new Dictionary<string, string>();
 
         class Repl { public int S, E; public Func<string> F; }
+        readonly Walker walker;
 
         public Translator(Session ses, TSqlFragment root)
         {
             this.ses = ses; toks = root.ScriptTokenStream;
-            root.Accept(new Walker(this));
+            walker = new Walker(this);
+            root.Accept(walker);
         }
 
         void Put(int s, int e, Func<string> f)
@@ -169,6 +171,7 @@ namespace SqlServerStandIn
 
         void OnFunction(FunctionCall f)
         {
+            if (f.CallTarget is ExpressionCallTarget ect0) ect0.Expression.Accept(walker); // ScriptDom does not walk into a call target
             if (f.CallTarget is ExpressionCallTarget ect && f.FunctionName.Value.Equals("value", StringComparison.OrdinalIgnoreCase) && f.Parameters.Count == 2)
             {
                 // CAST(x AS XML).value('xpath', 'type') -> the value through PostgreSQL's XMLTABLE
@@ -477,6 +480,7 @@ namespace SqlServerStandIn
             public override void Visit(ConvertCall node) => t.OnConvert(node);
             public override void Visit(CastCall node)
             {
+                t.plainNames.Add(node.FirstTokenIndex);
                 if (node.DataType is XmlDataTypeReference || Up(node.DataType.Name?.BaseIdentifier) == "XML")
                     t.Put(node, () => "tds.toxml(CAST(" + t.R(node.Parameter) + " AS text))");
             }
@@ -524,6 +528,7 @@ namespace SqlServerStandIn
                 t.Put(node.TopRowFilter, () => "");
                 t.after[node.LastTokenIndex] = () => " LIMIT " + t.R(node.TopRowFilter.Expression);
             }
+            public override void Visit(ExistsPredicate node) => t.Put(node, () => "EXISTS " + t.R(node.Subquery));
             public override void Visit(GlobalVariableExpression node) => t.Put(node, () => t.ses.VarSql(node.Name));
         }
     }
