@@ -33,7 +33,7 @@ namespace SqlServerStandIn
         readonly Dictionary<string, Var> vars = new Dictionary<string, Var>(StringComparer.OrdinalIgnoreCase);
         class Cursor { public SelectStatement Select; public List<object[]> Rows; public int Pos; }
         readonly Dictionary<string, Cursor> cursors = new Dictionary<string, Cursor>(StringComparer.OrdinalIgnoreCase);
-        readonly List<string> tableVars = new List<string>();
+        readonly List<string> tableVars = new List<string>(); // table variables, and #temp tables of an sp_executesql call: dropped at its end
         readonly Dictionary<string, string> spell = new Dictionary<string, string>();
         Dictionary<string, string> dbNames = new Dictionary<string, string>();
         readonly Dictionary<string, HashSet<string>> columnsCache = new Dictionary<string, HashSet<string>>();
@@ -417,6 +417,8 @@ namespace SqlServerStandIn
             Run(sql, t, ps.CurCmd, st is SelectStatement sel && sel.Into == null || ps.CurCmd == 0xC1);
             if (ps.IdentityTable != null && ps.InsertColumns?.Count > 0) SyncIdentity(ps.IdentityTable, ps.InsertColumns);
             if (t.Created.Count > 0) RecordNames(t.Created);
+            var temp = st is SelectStatement si && si.Into != null ? si.Into : (st as CreateTableStatement)?.SchemaObjectName;
+            if (rpc && temp != null && temp.BaseIdentifier.Value.StartsWith("#")) tableVars.Add(t.Table(temp));
             if (st is CreateTableStatement || st is DropTableStatement || st is AlterTableStatement || st is SelectStatement s2 && s2.Into != null) columnsCache.Clear();
         }
 

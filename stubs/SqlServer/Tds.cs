@@ -333,7 +333,9 @@ namespace SqlServerStandIn
             if (t.Plp) return ReadPlp(t);
             if (t.Type == TdsType.Text || t.Type == TdsType.NText || t.Type == TdsType.Image)
             {
-                int tp = U8(); if (tp == 0) return null; P += tp + 8; int n = I32();
+                int n;
+                if (bulkRow) { int tp = U8(); if (tp == 0) return null; P += tp + 8; n = I32(); }
+                else { n = I32(); if (n == -1) return null; } // RPC parameters carry no text pointer
                 var raw = Take(n);
                 return t.Type == TdsType.NText ? Encoding.Unicode.GetString(raw) : t.Type == TdsType.Text ? Encoding.Latin1.GetString(raw) : raw;
             }
