@@ -112,8 +112,8 @@ namespace DevExpress.Spreadsheet
             {
                 switch (value)
                 {
-                    case null: cell.SetBlank(); break;
-                    case DBNull _: cell.SetBlank(); break;
+                    case null: cell.SetCellType(CellType.Blank); break;
+                    case DBNull _: cell.SetCellType(CellType.Blank); break;
                     case string s: cell.SetCellValue(s); break;
                     case bool b: cell.SetCellValue(b); break;
                     case DateTime d: cell.SetCellValue(d); if (cell.CellStyle.DataFormat == 0) NumberFormat = "yyyy-mm-dd hh:mm:ss"; break;
