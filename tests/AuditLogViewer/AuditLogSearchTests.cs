@@ -23,8 +23,8 @@ namespace Tests.AuditLogViewer
 
             var users = UserPersistence.GetUserList();
 
-            Assert.NotEmpty(users);
-            Assert.All(users, user => Assert.False(string.IsNullOrEmpty(user.UserName)));
+            // The schema seeds the sysadmin user.
+            Assert.Contains(users, user => user.UserName == "sysadmin" && user.Id > 0);
         }
 
         [Fact]

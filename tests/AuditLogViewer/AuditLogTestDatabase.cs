@@ -34,21 +34,10 @@ namespace Tests.AuditLogViewer
         }
 
         /// <summary>
-        /// A database on the same server that has no dbo.AuditLog, created through the stand-in
-        /// when it is not there yet.
+        /// A database on the same server that has no dbo.AuditLog: master, which SQL Server always
+        /// has and the stand-in maps to PostgreSQL's own database.
         /// </summary>
-        public static string DatabaseWithoutAuditLog()
-        {
-            const string name = "EvvaFenNoAuditLog";
-            using (var connection = new SqlConnection(ConnectionString))
-            using (var command = new SqlCommand($"IF DB_ID('{name}') IS NULL CREATE DATABASE [{name}]", connection))
-            {
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
-
-            return name;
-        }
+        public const string DatabaseWithoutAuditLog = "master";
 
         /// <summary>
         /// Checks the EvvaFen database as the connection dialog does and fails plainly when the

@@ -34,7 +34,7 @@ namespace Tests.AuditLogViewer
         public void ConnectionCheck_OnADatabaseWithoutAuditLog_ReportsTheMissingTable()
         {
             AuditLogTestDatabase.Connect();
-            var properties = AuditLogTestDatabase.ConnectionProperties(AuditLogTestDatabase.DatabaseWithoutAuditLog());
+            var properties = AuditLogTestDatabase.ConnectionProperties(AuditLogTestDatabase.DatabaseWithoutAuditLog);
 
             var status = AuditLogReader.SetAndCheckConnectionString(properties.GetConnectionString());
 
