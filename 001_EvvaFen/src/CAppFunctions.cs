@@ -25,6 +25,29 @@ namespace EvvaFen
         /// </summary>
         public static long longMovedRowed;
 
+        /// <summary>
+        /// DBLog.Status of an entry: 0 for an error or warning, 1 for information (as the import
+        /// job writes them), 2 for a step that has started and is updated when it ends.
+        /// </summary>
+        public enum MsgLogicTypesPk
+        {
+            Error,
+            Info,
+            Start
+        }
+
+        /// <summary>
+        /// DBLog.TypeID values of the background reconciliation (see InsertDBLogExtended): a failed
+        /// or blocked group is an error (below zero, so the error mail carries it), a reconciled
+        /// group is AutoReconciled(BJ).
+        /// </summary>
+        public static class EntryTypesPk
+        {
+            public const int BckgProcess = -2;
+            public const int ReconcileBlocked = -2;
+            public const int ReconcileTB = 2;
+        }
+
 
         /// <summary>
         /// Builds the rows for the entity and recon-group tree, with each group's count of open

@@ -1,5 +1,4 @@
 using EvvaFen.BusinessLogic;
-using EvvaFen.DataAccessLayer;
 using DevExpress.Xpo.DB;
 using System;
 

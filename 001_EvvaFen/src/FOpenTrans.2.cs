@@ -5,7 +5,6 @@ using Elravik.Import;
 
 namespace EvvaFen
 {
-    using Elravik.AuditLog;
     using DevExpress.XtraEditors.Controls;
     using DevExpress.XtraEditors.Repository;
     using DevExpress.XtraGrid;

@@ -25,13 +25,9 @@ using DevExpress.XtraRichEdit;
 using Newtonsoft.Json;
 using NPOI.HPSF;
 using NPOI.SS.Formula.Functions;
-using EvvaFen.Audit.Loggers;
 using EvvaFen.BusinessLogic;
 using EvvaFen.BusinessLogic.Login;
-using EvvaFen.BusinessLogic.Logs;
-using EvvaFen.BusinessLogic.RTM;
 using EvvaFen.Properties;
-using EvvaFen.ReconcileGUI.Helpers;
 using DataColumnCollection = System.Data.DataColumnCollection;
 
 namespace EvvaFen

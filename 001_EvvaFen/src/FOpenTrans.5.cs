@@ -19,9 +19,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraPrinting;
-using DevLib;
 
-using Elravik.EvvaFen;
 using Util = DevExpress.XtraEditors.Filtering.Util;
 using View = DevExpress.XtraGrid.Views.Grid.GridView;
 
@@ -161,11 +159,11 @@ namespace EvvaFen
                     {
                         if (hInfo.Column.FilterInfo.FilterString != "")
                         {
-                            filterToolStripMenuItem.Text = Elravik.EvvaFen.AppSetting.resourceManager.GetString("FOpenTrans_Grid_menu_filter_clear");
+                            filterToolStripMenuItem.Text = AppSetting.resourceManager.GetString("FOpenTrans_Grid_menu_filter_clear");
                         }
                         else
                         {
-                            filterToolStripMenuItem.Text = Elravik.EvvaFen.AppSetting.resourceManager.GetString("FOpenTrans_Grid_menu_filter");
+                            filterToolStripMenuItem.Text = AppSetting.resourceManager.GetString("FOpenTrans_Grid_menu_filter");
                         }
 
                         editToolStripMenuItem.Enabled = false;
@@ -184,11 +182,11 @@ namespace EvvaFen
                     {
                         if (hInfo.Column.FilterInfo.FilterString != "")
                         {
-                            filterToolStripMenuItem.Text = Elravik.EvvaFen.AppSetting.resourceManager.GetString("FOpenTrans_Grid_menu_filter_clear");
+                            filterToolStripMenuItem.Text = AppSetting.resourceManager.GetString("FOpenTrans_Grid_menu_filter_clear");
                         }
                         else
                         {
-                            filterToolStripMenuItem.Text = Elravik.EvvaFen.AppSetting.resourceManager.GetString("FOpenTrans_Grid_menu_filter");
+                            filterToolStripMenuItem.Text = AppSetting.resourceManager.GetString("FOpenTrans_Grid_menu_filter");
                         }
 
                         editToolStripMenuItem.Enabled = editColumns.Contains(hInfo.Column.FieldName);
@@ -624,7 +622,7 @@ namespace EvvaFen
         private void resetColumnOrderToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (loadTransactionsWorker.IsBusy) { return; }
-            if (MessageBox.Show(this, Elravik.EvvaFen.AppSetting.resourceManager.GetString("FOpenTrans_resetColumnOrderQuestion"), resetColumnOrderToolStripMenuItem.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
+            if (MessageBox.Show(this, AppSetting.resourceManager.GetString("FOpenTrans_resetColumnOrderQuestion"), resetColumnOrderToolStripMenuItem.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
             {
                 // The standard layout is loaded first, then the saved column order is applied on
                 // top of it.

@@ -1,7 +1,6 @@
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
-using EvvaFen.DataSets;
 using EvvaFen.GUI;
 using EvvaFen.Properties;
 using DevExpress.XtraGrid.Views.Grid;

@@ -6,21 +6,13 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using EvvaFen.Components.Filtering;
 using EvvaFen.GUI;
 using EvvaFen.GUI.ReconInfo;
-using EvvaFen.ImportData;
 
 namespace EvvaFen
 {
     public partial class FOpenTrans : Form
     {
-        private decimal deviationLimit;
-        private bool deviationTransInfoFromNewest;
-        private int iRowCount;
-        private int LoadOpenTransactionsCount;
-        private bool ShowRecociled { get; set; }
-
         private void loadTransactionsWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // The worker result is a list: [0] the recon group, [1] the load counter the run

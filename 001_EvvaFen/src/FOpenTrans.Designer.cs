@@ -3,11 +3,6 @@ namespace EvvaFen
     partial class FOpenTrans
     {
         /// <summary>
-        /// Required designer variable.
-        /// </summary>
-        private System.ComponentModel.IContainer components = null;
-
-        /// <summary>
         /// Clean up any resources being used.
         /// </summary>
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
@@ -160,8 +155,6 @@ namespace EvvaFen
             // 
             this.toolStripLabel2.AutoToolTip = true;
             resources.ApplyResources(this.toolStripLabel2, "toolStripLabel2");
-            this.toolStripLabel2.Checked = true;
-            this.toolStripLabel2.CheckState = System.Windows.Forms.CheckState.Checked;
             this.toolStripLabel2.Name = "toolStripLabel2";
             // 
             // tsbtnCheckAll
@@ -289,26 +282,5 @@ namespace EvvaFen
 
         #endregion
 
-        private DevExpress.XtraGrid.GridControl dataGrid;
-        private DevExpress.XtraGrid.Views.Grid.GridView dataView;
-        private System.Windows.Forms.ToolStripDropDownButton toolStripDropDownButton;
-        private System.Windows.Forms.ToolStripMenuItem autosizeRowsToolStripMenuItem;
-        private System.Windows.Forms.ToolStripLabel toolStripLabel2;
-        private System.Windows.Forms.ToolStripButton tsbtnCheckAll;
-        private System.Windows.Forms.ToolStripButton tsbtnUncheckAll;
-        private System.Windows.Forms.ToolStripButton tsbtnExport;
-        private System.Windows.Forms.ToolStripButton tsbtnReconcile;
-        private System.Windows.Forms.ToolStripLabel tslblReconDateTitle;
-        private System.Windows.Forms.ToolStripComboBox tscbReconDate;
-        private System.Windows.Forms.ToolStripButton tsbSearch;
-        private System.Windows.Forms.CheckBox chkbShowReconciled;
-        private System.Windows.Forms.ToolStrip toolStrip5;
-        private System.Windows.Forms.ToolStripButton tsbtnUndoReconcile;
-        private DevExpress.XtraGrid.GridSplitContainer gridSplitContainer1;
-        private System.Windows.Forms.ToolStripButton tsbtnSplit;
-        private System.Windows.Forms.ToolStripSplitButton tsbtnFilter;
-        private DevExpress.XtraGrid.Columns.GridColumn colReconRuleID;
-        private DevExpress.XtraGrid.Columns.GridColumn colReconRuleID2;
-        private DevExpress.XtraGrid.Columns.GridColumn colReconID;
     }
 }

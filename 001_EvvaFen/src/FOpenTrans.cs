@@ -12,8 +12,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 using EvvaFen.BusinessLogic;
 using EvvaFen.BusinessLogic.ManageProfiles;
-using EvvaFen.BusinessLogic.ReconcileOperations;
-using EvvaFen.BusinessLogic.ReconcileOperations.ReconcileLib;
 using EvvaFen.GUI;
 using EvvaFen.Properties;
 using static System.Resources.ResXFileRef;
@@ -28,6 +26,7 @@ namespace EvvaFen
     private const string LAYOUTBUTTON_GLOBALPADDING = "    ";
     private FMain mainWindow;
     private FGridInfo fGridInfo;
+    private CTransactionGridLayoutHandler layoutHandler = CTransactionGridLayoutHandler.Instance;
     private int iBlinkCounter;
     private bool suppressEditor;
     private ToolStripMenuItem selectedLayout;
@@ -294,8 +293,8 @@ namespace EvvaFen
       toolStripSeparator2.Visible = true;
       tsbtnPopOut.Visible = false;
 
-      toolStrip3.Renderer = new CustomProfessionalRenderer();
-      toolStrip5.Renderer = new CustomProfessionalRenderer();
+      toolStrip3.Renderer = new GUI.Util.CustomToolStripRenderer();
+      toolStrip5.Renderer = new GUI.Util.CustomToolStripRenderer();
       toolStripLabel2.BackColor = AppSetting.colorAppColor1;
 
       // The first flag item's value is set to DBNull so rows with no flag in the data match the
@@ -313,7 +312,7 @@ namespace EvvaFen
     private void SetupUserRights()
     {
       // Admin profiles skip this block, so every control keeps the visibility set in Load.
-      if (AppSetting.userCredentials.ProfileType != UserCredentials.CUserCredentials.Profile.Admin)
+      if (AppSetting.userCredentials.ProfileType != BusinessLogic.UserCredentials.CUserCredentials.Profile.Admin)
       {
         CManageProfiles.ProfilePermission handlePermissions =
           AppSetting.userCredentials.ProfilePermission;

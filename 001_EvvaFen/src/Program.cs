@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using EvvaFen.BusinessLogic.AccountsToReconcileMultipleLinks;
 using EvvaFen.BusinessLogic.Settings;
 using EvvaFen.BusinessLogic.UserCredentials;
 using EvvaFen.GUI;

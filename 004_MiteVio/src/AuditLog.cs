@@ -162,7 +162,26 @@ namespace MiteVio
             ProfileCreated,
             ProfileUpdated,
             ProfileDeleted,
-            ProfileMembersChanged
+            ProfileMembersChanged,
+            Info,
+            ConfigChanged,
+            ConfigDeleted,
+            BP_Import_Elravik,
+            General_Operation_Performed,
+            Reconciliation,
+            ReconciliationUndo,
+            ReconciliationByHand,
+            RunDataReconciliation,
+            UndoUpdateReconciled,
+            User_Updated,
+            User_Created,
+            RightsGroup_Created,
+            RightsGroup_Updated,
+            RightsGroup_Deleted,
+            EntityUserRights_MockProfile,
+            EntityUserRights_UpdateMockProfile,
+            EntityUserRights_changeMembershipInMockProfile,
+            EntityUserRights_DeleteMockProfile
         }
         
         /// <summary>

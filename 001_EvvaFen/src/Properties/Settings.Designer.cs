@@ -23,5 +23,32 @@ namespace EvvaFen.Properties {
                 return ((string)(this["ConnectionString"]));
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("242, 246, 252")]
+        public global::System.Drawing.Color FMain_DataView_OddRow_BackColor {
+            get {
+                return ((global::System.Drawing.Color)(this["FMain_DataView_OddRow_BackColor"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Microsoft Sans Serif, 8.25pt")]
+        public global::System.Drawing.Font FMain_DataView_OddRow_Font {
+            get {
+                return ((global::System.Drawing.Font)(this["FMain_DataView_OddRow_Font"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Microsoft Sans Serif, 8.25pt")]
+        public global::System.Drawing.Font FMain_DataView_Row_Font {
+            get {
+                return ((global::System.Drawing.Font)(this["FMain_DataView_Row_Font"]));
+            }
+        }
     }
 }

@@ -71,7 +71,7 @@ namespace EvvaFen.Storage
                 // Login validity is checked before the database is touched. This method and the
                 // next do it, but GetUpdateDetails does not.
                 EvvaFen.BusinessLogic.Login.CLoginHandler.CheckUserLogInDate();
-                SqlConnection sqlConnection = new SqlConnection(Storage.AppSetting.strConnectionString);
+                SqlConnection sqlConnection = new SqlConnection(AppSetting.strConnectionString);
                 sqlConnection.Open();
                 SqlCommand sqlCommand = sqlConnection.CreateCommand();
                 // Long timeout: the query aggregates every row of Transactions and
@@ -140,7 +140,7 @@ namespace EvvaFen.Storage
             try
             {
                 EvvaFen.BusinessLogic.Login.CLoginHandler.CheckUserLogInDate();
-                SqlConnection sqlConnection = new SqlConnection(Storage.AppSetting.strConnectionString);
+                SqlConnection sqlConnection = new SqlConnection(AppSetting.strConnectionString);
                 sqlConnection.Open();
                 SqlCommand sqlCommand = sqlConnection.CreateCommand();
                 sqlCommand.CommandTimeout = 3600; //Hard coded timeout for long running queries
@@ -192,7 +192,7 @@ namespace EvvaFen.Storage
             DataTable dataTable = new DataTable();
             try
             {
-                SqlConnection sqlConnection = new SqlConnection(Storage.AppSetting.strConnectionString);
+                SqlConnection sqlConnection = new SqlConnection(AppSetting.strConnectionString);
                 sqlConnection.Open();
                 SqlCommand sqlCommand = sqlConnection.CreateCommand();
                 sqlCommand.CommandTimeout = 3600; //Hard coded timeout for long running queries
@@ -255,7 +255,7 @@ namespace EvvaFen.Storage
         /// <param name="updateID"></param>
         public void UndoReconciledUpdate(int updateID)
         {
-            using (var conn = new SqlConnection(Storage.AppSetting.strConnectionString))
+            using (var conn = new SqlConnection(AppSetting.strConnectionString))
             {
                 conn.Open();
                 // Every statement below runs in this transaction, so a failure part-way through
@@ -349,7 +349,7 @@ UPDATE Transactions SET ReconDate = NULL, ReconRuleID = NULL, ReconUserID = NULL
         /// <param name="updateID"></param>
         public void UndoUpdateID(int updateID)
         {
-            using (var conn = new SqlConnection(Storage.AppSetting.strConnectionString))
+            using (var conn = new SqlConnection(AppSetting.strConnectionString))
             {
                 conn.Open();
                 SqlCommand command = conn.CreateCommand();

@@ -31,9 +31,9 @@ namespace EvvaFen.Storage
         #endregion
 
         #region Public methods
-        public List<CUser> GetUsers()
+        public List<BusinessLogic.CUser> GetUsers()
         {
-            List<CUser> lstUsers = new List<CUser>();
+            List<BusinessLogic.CUser> lstUsers = new List<BusinessLogic.CUser>();
             DataTable dtUsers = new DataTable();
             try
             {
@@ -61,7 +61,7 @@ namespace EvvaFen.Storage
             // exception rather than a StorageException.
             foreach (DataRow dR in dtUsers.Rows)
             {
-                lstUsers.Add(new CUser
+                lstUsers.Add(new BusinessLogic.CUser
                 {
                     ID = Convert.ToInt32(dR["UserID"]),
                     UserName = Convert.ToString(dR["UserName"]),

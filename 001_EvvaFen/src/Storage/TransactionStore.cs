@@ -248,5 +248,17 @@ FROM dbo.ReconTransHistory INNER JOIN
             }
             return row[columnName] as string ?? string.Empty;
         }
+
+        /// <summary>
+        /// Returns null for DBNull, else the value converted to T.
+        /// </summary>
+        public static T? GetValue<T>(DataRow row, string columnName) where T : struct
+        {
+            if (row.IsNull(columnName))
+            {
+                return null;
+            }
+            return (T)Convert.ChangeType(row[columnName], typeof(T));
+        }
     }
 }

@@ -52,7 +52,7 @@ namespace EvvaFen.GUI.EditReconRule
                 verifyTextsRight.SetupColumnSettings(_editInfo.ReconGroupRuleInfo.ReconGroupID);
                 this.Text = AppSetting.resourceManager.GetString("FEditReconRule_EditStandardReconciliationRule");
             }
-            else if (_editInfo.EditType == CEditReconRule.EditType.NewReconRule)
+            else if (_editInfo.EditType == CEditReconRule.EditType.NewReconGroupRule)
             {
                 _rule = new CReconRule.NewDataSet();
                 SetupStandardRuleSettings();
@@ -169,7 +169,7 @@ namespace EvvaFen.GUI.EditReconRule
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            if (_editInfo.EditType == CEditReconRule.EditType.NewReconRule)
+            if (_editInfo.EditType == CEditReconRule.EditType.NewReconGroupRule)
             {
                 // ReconGroupID is nullable, and the cast requires a value, so group rule types
                 // need ReconGroupRuleInfo with an ID.

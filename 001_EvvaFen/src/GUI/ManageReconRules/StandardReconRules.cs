@@ -8,8 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using EvvaFen.BusinessLogic.CommonFunctions;
 using EvvaFen.BusinessLogic.ManageReconRules;
-using EvvaFen.BusinessLogic.ManageReconRules.ClassesForStandardReconRules;
-using EvvaFen.BusinessLogic.ReconSessionStuff;
 using EvvaFen.GUI.ClippboardHelper;
 using DevExpress.Data;
 using DevExpress.Utils;
@@ -22,22 +20,16 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using EvvaFen.BusinessLogic.ManageReconRules.ClassesForReconRule;
-using EvvaFen.BusinessLogic.ManageReconRules.ClassesForRules;
 using System.Collections.Specialized;
 using System.IO;
 using System.Xml.Serialization;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using EvvaFen.BusinessLogic.BuildExcel.Spreadsheet;
-using EvvaFen.GUI.DashBoard;
-using EvvaFen.BusinessLogic.TalkToData;
 using DevExpress.XtraTreeList.Columns;
 using EvvaFen.BusinessLogic.GridSettings;
 using DevExpress.XtraTreeList.Nodes.Operations;
 using EvvaFen.GUI.EditReconRule;
 using EvvaFen.BusinessLogic.EditReconRule;
-using static EvvaFen.BusinessLogic.CommonFunctions.CEnums;
 
 namespace EvvaFen.GUI.ManageReconRules
 {

@@ -93,12 +93,12 @@ namespace EvvaFen.GUI.ManageUsers
 
             // usersGrid
             splitUsers.Panel2.Controls.Clear();
-            this._usersGrid = new UsersGrid(this);
+            this._usersGrid = new UsersGrid(this, 1);
             splitUsers.Panel2.Controls.Add(this._usersGrid);
             this._usersGrid.Dock = DockStyle.Fill;
 
             // rolesGrid
-            this._reconGroupTreeList = new EvvaFen.GUI.ReconGroupSelector.ReconGroupTreeList();
+            this._reconGroupTreeList = new EvvaFen.GUI.ReconGroupSelector.ReconGroupTreeList(2);
             // The tree, both list selectors and later the toggle all share split4.Panel1;
             // SelectRigtsGrid makes exactly one of them visible.
             this._reconGroupTreeList.RefreshTreeView(true, false, false, false, true);

@@ -17,7 +17,6 @@ using DevExpress.XtraTreeList;
 using EvvaFen.BusinessLogic.ColumnSetting;
 using EvvaFen.BusinessLogic.GridSettings;
 using EvvaFen.BusinessLogic.Reconcile;
-using EvvaFen.BusinessLogic.Util;
 using EvvaFen.GUI.ReconGroupSelector;
 using EvvaFen.GUI.TestReconRule;
 using EvvaFen.GUI.Util;

@@ -153,9 +153,9 @@ WHERE
 
                 while (dr.Read())
                 {
-                    // A NULL LastLogin makes Convert.ToDateTime return DateTime.MinValue, not
-                    // null; null is returned only when the user ID has no row.
-                    return Convert.ToDateTime(dr["LastLogin"]);
+                    // A NULL LastLogin gives DateTime.MinValue, not null; null is returned only
+                    // when the user ID has no row.
+                    return dr["LastLogin"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(dr["LastLogin"]);
                 }
 
                 dr.Close();
