@@ -100,11 +100,13 @@ namespace SqlServerStandIn
                         int i = Task.WaitAny(work, pending);
                         if (i == 0) break;
                         var m = pending.Result;
+                        if (Trace) Console.Error.WriteLine($"message 0x{m.Item1:X2} while busy");
                         if (m.Item1 == Attention) { attn = true; ses.Cancel(); pending = Task.Run(() => ReadMsg(ts)); }
+                        else if (m.Item1 < 0) { ses.Cancel(); work.Wait(); break; } // the client went away: stop its query
                         else { work.Wait(); break; } // the next request; it runs once this one is done
                     }
                     work.Wait();
-                    if (attn) Ack(ts);
+                    if (attn) { Ack(ts); if (Trace) Console.Error.WriteLine("attention acknowledged"); }
                     if (pending != null && pending.IsCompleted && pending.Result.Item1 < 0) break;
                 }
             }

@@ -87,7 +87,21 @@ namespace SqlServerStandIn
             using (var c = new NpgsqlCommand(sql, Pg)) { current = c; try { var v = c.ExecuteScalar(); return v is DBNull ? null : v; } finally { current = null; } }
         }
 
-        public void Cancel() { Cancelled = true; try { current?.Cancel(); } catch { } }
+        /// <summary>Attention: stops the running PostgreSQL statement (pg_cancel_backend from a second connection).</summary>
+        public void Cancel()
+        {
+            Cancelled = true;
+            try
+            {
+                int pid = Pg.ProcessID;
+                using (var c = new NpgsqlConnection(PgSetup.ConnectionString("postgres")))
+                {
+                    c.Open();
+                    using (var cmd = new NpgsqlCommand($"SELECT pg_cancel_backend({pid})", c)) cmd.ExecuteNonQuery();
+                }
+            }
+            catch (Exception e) { if (Program.Trace) Console.Error.WriteLine("cancel: " + e.Message); }
+        }
 
         public HashSet<string> TableColumns(string table)
         {
@@ -207,7 +221,7 @@ namespace SqlServerStandIn
             catch (Exception e) { failed = true; WriteError(e); }
             finally { DropTableVars(); }
             if (rpc) { W.Done(doneTok, DoneFlags(failed ? TdsWriter.DoneError : 0), 0, 0); W.ReturnStatus(0); W.Done(0xFE, DoneFlags(failed ? TdsWriter.DoneError : 0), 0, 0); }
-            else W.Done(0xFD, DoneFlags(failed ? TdsWriter.DoneError : 0) | (Cancelled ? TdsWriter.DoneAttn : 0), 0, 0);
+            else W.Done(0xFD, DoneFlags(failed ? TdsWriter.DoneError : 0), 0, 0);
             W.Flush(true);
         }
 
