@@ -119,10 +119,14 @@ namespace AuditLogViewer.UI
                     return;
                 }
 
-                IEnumerable<Entry> entries;
+                IEnumerable<Entry> entries = null;
                 try
                 {
                     entries = new JSonEntryFile(dialog.FileName).ReadEntitiesFromFile();
+                }
+                catch (JsonException)
+                {
+                    // JSON, but not a list of entries: reported below.
                 }
                 catch (Exception exception)
                 {
