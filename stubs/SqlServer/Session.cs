@@ -77,6 +77,7 @@ namespace SqlServerStandIn
             if (!keepTran && InTran) { Raw("ROLLBACK"); TranId = 0; tranCount = 0; savepoints.Clear(); }
             if (!InTran) Raw("DISCARD TEMP");
             vars.Clear(); cursors.Clear(); spell.Clear(); noCount = false; fmtOnly = false; columnsCache.Clear();
+            rowCount = 0; fetchStatus = -1; PendingBulk = null;
         }
 
         void Raw(string sql) { using (var c = new NpgsqlCommand(sql, Pg)) c.ExecuteNonQuery(); }
