@@ -7,7 +7,8 @@ namespace DevExpress.XtraGrid.Localization
     public enum GridStringId
     {
         FilterPopupSortAscending, FilterPopupSortDescending, FilterPopupExcel, MenuGroupExpand, MenuGroupCollapse,
-        MenuColumnShowTotalSummary, MenuColumnEditTotalSummary,
+        MenuColumnShowTotalSummary, MenuColumnEditTotalSummary, MenuColumnClearSorting, MenuColumnGroup, MenuColumnUnGroup,
+        MenuColumnClearFilter, MenuColumnBestFit,
     }
 
     /// <summary>Captions of the grid's menu items; the captions are the keys DXSubMenuItem.Items[string] is searched by.</summary>
@@ -26,6 +27,11 @@ namespace DevExpress.XtraGrid.Localization
                 case GridStringId.MenuGroupCollapse: return "Collapse All";
                 case GridStringId.MenuColumnShowTotalSummary: return "Total Summary";
                 case GridStringId.MenuColumnEditTotalSummary: return "Edit Total Summary";
+                case GridStringId.MenuColumnClearSorting: return "Clear Sorting";
+                case GridStringId.MenuColumnGroup: return "Group By This Column";
+                case GridStringId.MenuColumnUnGroup: return "UnGroup";
+                case GridStringId.MenuColumnClearFilter: return "Clear Filter";
+                case GridStringId.MenuColumnBestFit: return "Best Fit";
                 default: return id.ToString();
             }
         }

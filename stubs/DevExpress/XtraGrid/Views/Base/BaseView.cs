@@ -17,6 +17,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public abstract class BaseView : Component, ISupportInitialize
     {
         GridControl gridControl;
+        object source;
 
         public string Name { get; set; } = "";
 
@@ -36,14 +37,29 @@ namespace DevExpress.XtraGrid.Views.Base
         /// <summary>The data of GridControl.DataSource (null when nothing is bound).</summary>
         internal ListSource Data { get; private set; }
 
+        /// <summary>Binds a new data source: rows, focus and selection start afresh.</summary>
         internal void SetDataSource(object dataSource)
         {
+            var old = Data;
+            source = dataSource;
             Data = dataSource == null ? null : new ListSource(dataSource);
-            OnDataSourceChanged();
+            OnDataSourceChanged(old);
         }
 
+        /// <summary>Re-reads the same data source (items added or removed from a list): focus and selection are kept.</summary>
+        internal void RefreshDataSource()
+        {
+            var old = Data;
+            Data = source == null ? null : new ListSource(source);
+            OnDataSourceRefreshed(old);
+        }
+
+        /// <summary>Re-reads the fields of the data source (a column was added to or removed from a table).</summary>
+        internal void RefreshListSource() => Data = source == null ? null : new ListSource(source);
+
         internal virtual void OnGridControlChanged() { }
-        internal abstract void OnDataSourceChanged();
+        internal abstract void OnDataSourceChanged(ListSource old);
+        internal abstract void OnDataSourceRefreshed(ListSource old);
 
         public abstract int DataRowCount { get; }
         public abstract void RefreshData();
@@ -51,13 +67,20 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual void BeginUpdate() { }
         public virtual void EndUpdate() { }
 
-        public void SaveLayoutToStream(Stream stream) => SaveLayoutToStream(stream, OptionsLayoutBase.FullLayout);
-        public abstract void SaveLayoutToStream(Stream stream, OptionsLayoutBase options);
-        public void RestoreLayoutFromStream(Stream stream) => RestoreLayoutFromStream(stream, OptionsLayoutBase.FullLayout);
-        public abstract void RestoreLayoutFromStream(Stream stream, OptionsLayoutBase options);
+        /// <summary>The options the overloads without options use (the view's OptionsLayout).</summary>
+        internal virtual OptionsLayoutBase DefaultLayoutOptions => OptionsLayoutBase.FullLayout;
 
-        public void BeginInit() { }
-        public void EndInit() { }
+        public void SaveLayoutToStream(Stream stream) => SaveLayoutToStream(stream, DefaultLayoutOptions);
+        public abstract void SaveLayoutToStream(Stream stream, OptionsLayoutBase options);
+        public void RestoreLayoutFromStream(Stream stream) => RestoreLayoutFromStream(stream, DefaultLayoutOptions);
+        public abstract void RestoreLayoutFromStream(Stream stream, OptionsLayoutBase options);
+        public void SaveLayoutToXml(string xmlFile) => SaveLayoutToXml(xmlFile, DefaultLayoutOptions);
+        public void SaveLayoutToXml(string xmlFile, OptionsLayoutBase options) { using (var f = File.Create(xmlFile)) SaveLayoutToStream(f, options); }
+        public void RestoreLayoutFromXml(string xmlFile) => RestoreLayoutFromXml(xmlFile, DefaultLayoutOptions);
+        public void RestoreLayoutFromXml(string xmlFile, OptionsLayoutBase options) { using (var f = File.OpenRead(xmlFile)) RestoreLayoutFromStream(f, options); }
+
+        public virtual void BeginInit() { }
+        public virtual void EndInit() { }
     }
 
     public class CellValueChangedEventArgs : EventArgs

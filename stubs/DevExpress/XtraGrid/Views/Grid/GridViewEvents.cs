@@ -37,6 +37,16 @@ namespace DevExpress.XtraGrid.Views.Grid
     }
     public delegate void ColumnHeaderCustomDrawEventHandler(object sender, ColumnHeaderCustomDrawEventArgs e);
 
+    /// <summary>Style of a row before it is drawn: set Appearance colours and font (applied to each of its cells).</summary>
+    public class RowStyleEventArgs : EventArgs
+    {
+        public RowStyleEventArgs(int rowHandle, AppearanceObject appearance) { RowHandle = rowHandle; Appearance = appearance; }
+        public int RowHandle { get; }
+        public AppearanceObject Appearance { get; }
+        public bool HighPriority { get; set; }
+    }
+    public delegate void RowStyleEventHandler(object sender, RowStyleEventArgs e);
+
     /// <summary>Chooses the editor of one cell: set RepositoryItem.</summary>
     public class CustomRowCellEditEventArgs : EventArgs
     {
@@ -47,7 +57,8 @@ namespace DevExpress.XtraGrid.Views.Grid
     }
     public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
 
-    /// <summary>The grid's popup menu; items are identified by GridStringId.</summary>
+    /// <summary>The grid's popup menu, filled by the view and by PopupMenuShowing handlers, then shown; the built-in
+    /// items carry their GridStringId and are captioned by GridLocalizer.Active.</summary>
     public class GridViewMenu : DXSubMenuItem
     {
         public GridViewMenu(GridView view) { View = view; }
@@ -67,6 +78,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridMenuType MenuType { get; }
         public GridViewMenu Menu { get; }
         public GridHitInfo HitInfo { get; }
+        /// <summary>Where the menu is shown (GridControl client coordinates).</summary>
+        public System.Drawing.Point Point { get; set; }
         public bool Allow { get; set; } = true;
     }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);

@@ -7,17 +7,27 @@ using DevExpress.XtraGrid.Columns;
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
+    public enum GridHitTest { None, Row, RowCell, GroupRow, Column, RowIndicator }
+
     /// <summary>What lies under a point of the grid (GridView.CalcHitInfo).</summary>
     public class GridHitInfo
     {
-        internal GridHitInfo(int rowHandle, GridColumn column, bool inRow)
+        internal GridHitInfo(int rowHandle, GridColumn column, GridHitTest hitTest)
         {
-            RowHandle = rowHandle; Column = column; InRow = inRow;
+            RowHandle = rowHandle; Column = column; HitTest = hitTest;
         }
+        public GridHitTest HitTest { get; }
         public int RowHandle { get; }
         public GridColumn Column { get; }
-        public bool InRow { get; }
-        public bool InRowCell => InRow && Column != null;
+        /// <summary>Over a data row or a group row.</summary>
+        public bool InRow => HitTest == GridHitTest.Row || HitTest == GridHitTest.RowCell || HitTest == GridHitTest.GroupRow || HitTest == GridHitTest.RowIndicator;
+        /// <summary>Over a data cell.</summary>
+        public bool InRowCell => HitTest == GridHitTest.RowCell;
+        public bool InGroupRow => HitTest == GridHitTest.GroupRow;
+        public bool InColumn => HitTest == GridHitTest.Column;
+        public bool InColumnPanel => HitTest == GridHitTest.Column;
+        public bool InDataRow => InRow && RowHandle >= 0;
+        public bool IsValid => HitTest != GridHitTest.None;
     }
 
     /// <summary>A group row being drawn: its column and value text; GroupText may be replaced.</summary>
