@@ -7,13 +7,19 @@ namespace DevExpress.Utils
 {
     public class AppearanceObject
     {
-        public Color BackColor { get; set; }
-        public Color BackColor2 { get; set; }
-        public Color ForeColor { get; set; }
-        public Color BorderColor { get; set; }
+        Color backColor, foreColor;
         Font font;
+
+        public Color BackColor { get => backColor; set { backColor = value; Changed?.Invoke(this, EventArgs.Empty); } }
+        public Color BackColor2 { get; set; }
+        public Color ForeColor { get => foreColor; set { foreColor = value; Changed?.Invoke(this, EventArgs.Empty); } }
+        public Color BorderColor { get; set; }
         /// <summary>Never null when read: falls back to the default control font, as callers read Font.Size.</summary>
-        public Font Font { get => font ?? System.Windows.Forms.Control.DefaultFont; set => font = value; }
+        public Font Font { get => font ?? System.Windows.Forms.Control.DefaultFont; set { font = value; Changed?.Invoke(this, EventArgs.Empty); } }
+        /// <summary>True when a font was set (Font otherwise reads the default control font).</summary>
+        internal bool HasFont => font != null;
+        /// <summary>Raised when BackColor, ForeColor or Font is set, so an owning control can apply them.</summary>
+        internal event EventHandler Changed;
         public int FontSizeDelta { get; set; }
         public FontStyle FontStyleDelta { get; set; }
         public AppearanceOptions Options { get; } = new AppearanceOptions();

@@ -1,7 +1,7 @@
 // Replacement for DevExpress.XtraEditors.ListBoxControl, CheckedListBoxControl and ListBoxDrawItemEventArgs (not served
 // by any registry here): on System.Windows.Forms.ListBox / CheckedListBox with the members 001_EvvaFen calls.
 // CheckedListBoxControl.CheckedItemCollection is the inherited CheckedListBox.CheckedItemCollection (the checked
-// bound objects).
+// bound objects); CheckMember ties the check boxes to a bool property of the bound objects.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -30,7 +30,52 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class CheckedListBoxControl : CheckedListBox { }
+    /// <summary>A checked list; CheckedItems (CheckedListBoxControl.CheckedItemCollection) holds the checked items, the bound
+    /// objects when DataSource is set. CheckMember names a bool property of the bound objects that gives each item's
+    /// initial check state and receives the user's checking.</summary>
+    public class CheckedListBoxControl : CheckedListBox
+    {
+        string checkMember = "";
+        bool loadingChecks;
+
+        public CheckedListBoxControl() { CheckOnClick = true; }
+
+        public string CheckMember { get => checkMember; set { checkMember = value ?? ""; LoadChecks(); } }
+
+        /// <summary>Display text of the item at <paramref name="index"/>.</summary>
+        public string GetItemText(int index) => index >= 0 && index < Items.Count ? GetItemText(Items[index]) : "";
+
+        protected override void OnDataSourceChanged(EventArgs e) { base.OnDataSourceChanged(e); LoadChecks(); }
+        protected override void OnDisplayMemberChanged(EventArgs e) { base.OnDisplayMemberChanged(e); LoadChecks(); }
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); LoadChecks(); }
+
+        /// <summary>Sets each item's check box from its CheckMember property.</summary>
+        void LoadChecks()
+        {
+            if (checkMember.Length == 0 || DataSource == null) return;
+            loadingChecks = true;
+            try
+            {
+                for (int i = 0; i < Items.Count; i++)
+                {
+                    var p = System.ComponentModel.TypeDescriptor.GetProperties(Items[i]).Find(checkMember, true);
+                    if (p == null) continue;
+                    object v = p.GetValue(Items[i]);
+                    SetItemChecked(i, v is bool b && b);
+                }
+            }
+            finally { loadingChecks = false; }
+        }
+
+        protected override void OnItemCheck(ItemCheckEventArgs ice)
+        {
+            base.OnItemCheck(ice);
+            if (loadingChecks || checkMember.Length == 0 || ice.Index < 0 || ice.Index >= Items.Count) return;
+            var p = System.ComponentModel.TypeDescriptor.GetProperties(Items[ice.Index]).Find(checkMember, true);
+            if (p != null && !p.IsReadOnly && (p.PropertyType == typeof(bool) || p.PropertyType == typeof(bool?)))
+                p.SetValue(Items[ice.Index], ice.NewValue == CheckState.Checked);
+        }
+    }
 
     public class ListBoxDrawItemEventArgs : EventArgs
     {

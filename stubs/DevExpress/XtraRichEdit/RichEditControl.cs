@@ -60,8 +60,9 @@ namespace DevExpress.XtraRichEdit
         {
             get
             {
-                int bottom = TextLength == 0 ? 0 : GetPositionFromCharIndex(TextLength - 1).Y + Font.Height;
-                verticalScrollBar.Enabled = bottom > ClientSize.Height;
+                // Measured from the first character, so it holds however far the text is scrolled.
+                int height = TextLength == 0 ? 0 : GetPositionFromCharIndex(TextLength - 1).Y - GetPositionFromCharIndex(0).Y + Font.Height;
+                verticalScrollBar.Enabled = height > ClientSize.Height;
                 return verticalScrollBar;
             }
         }

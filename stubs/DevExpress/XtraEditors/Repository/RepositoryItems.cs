@@ -1,6 +1,6 @@
 // Replacement for DevExpress.XtraEditors.Repository (not served by any registry here): editor settings shared by a
 // standalone editor (its Properties) and a grid column (its ColumnEdit). Only the members 001_EvvaFen calls.
-// A repository item creates the in-place editor the grid shows for a cell (CreateEditor).
+// CreateEditor gives an editor built on the item itself, so the item's EditValueChanged, KeyDown, BeforeShowMenu ... see it.
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -27,7 +27,7 @@ namespace DevExpress.XtraEditors.Repository
         internal event EventHandler Changed;
         protected void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
 
-        /// <summary>The in-place editor for a grid cell that uses this item (phase 2: the grid hosts it).</summary>
+        /// <summary>An editor that uses this item as its Properties (so the item's events see it).</summary>
         internal virtual BaseEdit CreateEditor() => new TextEdit();
 
         internal void RaiseEditValueChanged(object editor) => EditValueChanged?.Invoke(editor, EventArgs.Empty);
@@ -45,13 +45,16 @@ namespace DevExpress.XtraEditors.Repository
         char passwordChar;
         public int MaxLength { get => maxLength; set { maxLength = value; OnChanged(); } }
         public char PasswordChar { get => passwordChar; set { passwordChar = value; OnChanged(); } }
+        /// <summary>Raised before the editor's context menu (Undo, Cut, Copy, Paste, Delete, Select All) is shown.</summary>
         public event BeforeShowMenuEventHandler BeforeShowMenu;
         internal void RaiseBeforeShowMenu(object editor, BeforeShowMenuEventArgs e) => BeforeShowMenu?.Invoke(editor, e);
+        internal override BaseEdit CreateEditor() => new TextEdit(this);
     }
 
     public class RepositoryItemMemoEdit : RepositoryItemTextEdit
     {
         public bool AcceptsReturn { get; set; } = true;
+        internal override BaseEdit CreateEditor() => new TextEdit(this) { Multiline = true, AcceptsReturn = AcceptsReturn, ScrollBars = ScrollBars.Vertical };
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
@@ -66,6 +69,7 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemComboBox() { Items = CreateItems(); Items.Changed += (s, e) => OnChanged(); }
         public ComboBoxItemCollection Items { get; }
         protected virtual ComboBoxItemCollection CreateItems() => new ComboBoxItemCollection();
+        internal override BaseEdit CreateEditor() => new ComboBoxEdit(this);
     }
 
     public class RepositoryItemImageComboBox : RepositoryItemComboBox
@@ -74,7 +78,7 @@ namespace DevExpress.XtraEditors.Repository
         protected override ComboBoxItemCollection CreateItems() => new ImageComboBoxItemCollection();
         public ImageList SmallImages { get; set; }
         public HorzAlignment GlyphAlignment { get; set; }
-        internal override BaseEdit CreateEditor() => new ImageComboBoxEdit();
+        internal override BaseEdit CreateEditor() => new ImageComboBoxEdit(this);
     }
 
     public class RepositoryItemCheckEdit : RepositoryItem
@@ -82,7 +86,7 @@ namespace DevExpress.XtraEditors.Repository
         string caption = "";
         public string Caption { get => caption; set { caption = value ?? ""; OnChanged(); } }
         public StyleIndeterminate NullStyle { get; set; }
-        internal override BaseEdit CreateEditor() => new CheckEdit();
+        internal override BaseEdit CreateEditor() => new CheckEdit(this);
     }
 
     public class RepositoryItemHyperLinkEdit : RepositoryItemButtonEdit
