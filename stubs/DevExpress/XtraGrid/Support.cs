@@ -43,8 +43,12 @@ namespace DevExpress.XtraGrid.Scrolling
     /// <summary>Scroll-bar state of a grid or tree (TreeList keeps one in its private field scrollInfo).</summary>
     public class ScrollInfo
     {
-        public ScrollBarBase VScroll { get; } = new ScrollBarBase();
-        public bool VScrollVisible { get; internal set; }
+        public ScrollInfo() : this(new ScrollBarBase()) { }
+        internal ScrollInfo(ScrollBarBase vscroll) { VScroll = vscroll; }
+        /// <summary>The vertical scroll bar.</summary>
+        public ScrollBarBase VScroll { get; }
+        /// <summary>True while the vertical scroll bar is shown.</summary>
+        public bool VScrollVisible => VScroll.Visible && VScroll.Parent != null;
     }
 }
 

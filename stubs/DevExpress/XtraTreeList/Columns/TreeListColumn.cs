@@ -11,8 +11,10 @@ namespace DevExpress.XtraTreeList.Columns
     {
         int visibleIndex = -1;
         public string Name { get; set; } = "";
-        public string FieldName { get; set; } = "";
-        public string Caption { get; set; } = "";
+        string fieldName = "";
+        public string FieldName { get => fieldName; set { fieldName = value ?? ""; TreeList?.OnColumnsChanged(); } }
+        string caption = "";
+        public string Caption { get => caption; set { caption = value ?? ""; TreeList?.OnColumnsChanged(); } }
         public int Width { get; set; } = 75;
         public int MinWidth { get; set; } = 20;
         public bool Visible { get => visibleIndex >= 0; set { if (value != Visible) VisibleIndex = value ? 0 : -1; } }
@@ -43,9 +45,21 @@ namespace DevExpress.XtraTreeList.Columns
     {
         readonly TreeList tree;
         internal TreeListColumnCollection(TreeList tree) { this.tree = tree; }
-        public TreeListColumn this[string fieldName]
+        public TreeListColumn this[string fieldName] => ColumnByFieldName(fieldName);
+
+        public TreeListColumn ColumnByFieldName(string fieldName)
         {
-            get { foreach (var c in this) if (string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase)) return c; return null; }
+            if (fieldName == null) return null;
+            foreach (var c in this) if (c.FieldName == fieldName) return c;
+            foreach (var c in this) if (string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase)) return c;
+            return null;
+        }
+
+        public TreeListColumn ColumnByName(string name)
+        {
+            if (name == null) return null;
+            foreach (var c in this) if (c.Name == name) return c;
+            return null;
         }
         public void AddRange(TreeListColumn[] columns) { foreach (var c in columns) Add(c); }
         protected override void InsertItem(int index, TreeListColumn item) { item.TreeList = tree; base.InsertItem(index, item); tree.OnColumnsChanged(); }

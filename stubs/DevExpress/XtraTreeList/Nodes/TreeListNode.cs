@@ -1,6 +1,6 @@
 // Replacement for DevExpress.XtraTreeList.Nodes (not served by any registry here): tree-list nodes and their
 // collections, with the members 001_EvvaFen calls. A node's check state is stored in the bound row's CheckBoxFieldName
-// field when the tree has one. CheckState is System.Windows.Forms.CheckState.
+// field when the tree has one (and raises NodeChanged). CheckState is System.Windows.Forms.CheckState.
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -23,8 +23,6 @@ namespace DevExpress.XtraTreeList.Nodes
         /// <summary>Index of the node's row in the tree's data (TreeList.GetRow(Id)).</summary>
         public int Id { get; }
         internal object Row { get; }
-        /// <summary>The TreeView node showing this node while it is shown.</summary>
-        internal TreeNode ViewNode { get; set; }
 
         public TreeListNodes Nodes { get; }
         public TreeListNode ParentNode { get; }
@@ -42,15 +40,33 @@ namespace DevExpress.XtraTreeList.Nodes
         public bool Expanded
         {
             get => expanded;
-            set { expanded = value; TreeList.OnNodeExpandedChanged(this); }
+            set { if (expanded == value) return; expanded = value; TreeList.OnNodeExpandedChanged(this, true); }
         }
         public void Expand() => Expanded = true;
         internal void LoadExpanded(bool value) => expanded = value;
 
+        public void Collapse() => Expanded = false;
+        public void ExpandAll() { Expanded = true; foreach (var n in Nodes) n.ExpandAll(); }
+
         public bool Selected => TreeList.FocusedNode == this;
-        /// <summary>False while the node is hidden by a filter (CustomRowFilter).</summary>
+        public bool Focused => TreeList.FocusedNode == this;
+        /// <summary>False while the node is hidden by a filter (CustomRowFilter, ActiveFilterString).</summary>
         public bool Visible { get; internal set; } = true;
-        public int ImageIndex { get => imageIndex; set { imageIndex = value; if (ViewNode != null) ViewNode.ImageIndex = ViewNode.SelectedImageIndex = value; } }
+        public int ImageIndex { get => imageIndex; set { if (imageIndex == value) return; imageIndex = value; TreeList.OnColumnsChanged(); } }
+        public int SelectImageIndex { get => imageIndex; set => ImageIndex = value; }
+        public object Tag { get; set; }
+        public TreeListNode FirstNode => Nodes.Count > 0 ? Nodes[0] : null;
+        public TreeListNode LastNode => Nodes.Count > 0 ? Nodes[Nodes.Count - 1] : null;
+
+        /// <summary>The node's value of a field of its bound row.</summary>
+        public object GetValue(string fieldName)
+        {
+            if (Row is System.Data.DataRowView v) return v.Row.Table.Columns.Contains(fieldName) ? v[fieldName] : null;
+            return Row == null ? null : System.ComponentModel.TypeDescriptor.GetProperties(Row).Find(fieldName, true)?.GetValue(Row);
+        }
+        public object GetValue(Columns.TreeListColumn column) => column == null ? null : GetValue(column.FieldName);
+        public object this[string fieldName] => GetValue(fieldName);
+        public object this[Columns.TreeListColumn column] => GetValue(column);
     }
 
     public class TreeListNodes : IEnumerable<TreeListNode>
@@ -62,6 +78,9 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNode ParentNode { get; }
         public int Count => list.Count;
         public TreeListNode this[int index] => list[index];
+        public TreeListNode FirstNode => list.Count > 0 ? list[0] : null;
+        public TreeListNode LastNode => list.Count > 0 ? list[list.Count - 1] : null;
+        public int IndexOf(TreeListNode node) => list.IndexOf(node);
         internal void Add(TreeListNode node) => list.Add(node);
         internal void Clear() => list.Clear();
 
