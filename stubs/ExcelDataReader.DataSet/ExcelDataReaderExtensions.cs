@@ -16,26 +16,52 @@ namespace ExcelDataReader
     public static class ExcelDataReaderExtensions
     {
         /// <summary>
-        /// Reads every sheet into a DataTable named after the sheet, with columns Column0, Column1, ...
-        /// and one row per sheet row; empty cells are DBNull.
+        /// Reads every sheet from the first into a DataTable named after the sheet, with columns
+        /// Column0, Column1, ... (as many as the sheet's first row has fields) and one row per sheet
+        /// row; empty cells are DBNull. Empty rows between filled ones are kept as empty rows,
+        /// empty rows after the last filled one are left out. The rows come back accepted.
         /// </summary>
         public static DataSet AsDataSet(this IExcelDataReader reader, ExcelDataSetConfiguration configuration = null)
         {
             configuration = configuration ?? new ExcelDataSetConfiguration();
+            reader.Reset();
             DataSet result = new DataSet();
             do
             {
                 List<object[]> rows = new List<object[]>();
-                int width = 0;
+                int width = -1;
+                int emptyRows = 0;
                 while (reader.Read())
                 {
-                    object[] values = new object[reader.FieldCount];
-                    for (int i = 0; i < values.Length; i++)
+                    if (width < 0)
                     {
-                        values[i] = reader.GetValue(i) ?? DBNull.Value;
+                        width = reader.FieldCount;
                     }
 
-                    width = Math.Max(width, values.Length);
+                    object[] values = new object[width];
+                    bool empty = true;
+                    for (int i = 0; i < width; i++)
+                    {
+                        object value = i < reader.FieldCount ? reader.GetValue(i) : null;
+                        empty = empty && value == null;
+                        values[i] = value ?? DBNull.Value;
+                    }
+
+                    if (empty)
+                    {
+                        emptyRows++;
+                        continue;
+                    }
+
+                    for (; emptyRows > 0; emptyRows--)
+                    {
+                        object[] blank = new object[width];
+                        for (int i = 0; i < width; i++)
+                        {
+                            blank[i] = DBNull.Value;
+                        }
+                        rows.Add(blank);
+                    }
                     rows.Add(values);
                 }
 
@@ -55,6 +81,7 @@ namespace ExcelDataReader
             while (reader.NextResult());
 
             result.AcceptChanges();
+            reader.Reset();
             return result;
         }
 
