@@ -232,6 +232,7 @@ namespace Tests.Import
             CTransactionUpdateHandler.Instance.UndoUpdateID(updateID);
             Assert.Equal(0, Transactions(accountID).Rows.Count);
             Assert.Equal(0, Convert.ToInt32(TestSession.Scalar("SELECT COUNT(*) FROM dbo.UpdateTrans WHERE UpdateID = @UpdateID", "@UpdateID", updateID)));
+            Assert.Null(CTransactionUpdateHandler.Instance.GetTransactionUpdateFromSingleUpdateID(updateID));
             Assert.Equal(0m, Balance(accountID));
             Assert.DoesNotContain(CTransactionUpdateHandler.Instance.GetTransactionUpdates(null, 50), u => u.UpdateID == updateID);
         }

@@ -90,6 +90,11 @@ namespace EvvaFen.BusinessLogic
             CTransactionUpdate transactionUpdate = new CTransactionUpdate();
             // The new object created above is replaced at once by the store's result.
             transactionUpdate = store.GetTransactionUpdateFromSingleUpdateID(updateID);
+            // The store returns null for an update that is gone (or has no transactions).
+            if (transactionUpdate == null)
+            {
+                return null;
+            }
             // Unlike the list method, there is no reconGroup prefix check here, so PathInfo is
             // always treated as a file path.
             transactionUpdate.FileName = Path.GetFileName(transactionUpdate.PathInfo);
