@@ -287,7 +287,11 @@ ORDER BY ColumnsSettings.[Order] ASC";
                             intColumnShowCount++;
                         }
                         else
+                        {
                             dgReconcile.Columns[j].Visible = false;
+                            // Mono shares the fill width among hidden columns too.
+                            dgReconcile.Columns[j].AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+                        }
                     }
                 }
             }
