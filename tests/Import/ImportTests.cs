@@ -103,7 +103,7 @@ namespace Tests.Import
         }
 
         [Fact]
-        public void XmlFileLandsPerAccountOfItsStatements()
+        public void XmlFileLandsPerAccountOfItsStatementsAndAnAccountLeftOutGetsNothing()
         {
             TestSession.SignIn();
             var group = NewGroup("1930", "1931");
@@ -111,26 +111,32 @@ namespace Tests.Import
 
             DataTable accounts = RunImport(importInterfaceID, group.entityID, Sample("bank-statement.xml"));
             int updateID = CImport.ImportedUpdateIDs.Single();
+            Assert.Equal(new[] { "1930", "1931" }, accounts.Rows.Cast<DataRow>().Select(r => r["Account"].ToString()));
+            Assert.Equal(-15.00m, Convert.ToDecimal(accounts.Rows[1]["Sum"]));
+            // The user unticks the second account before updating the balances.
+            accounts.Rows[1]["Import"] = false;
             CImportHandler.AcceptImport(accounts);
 
             DataTable first = Transactions(group.accounts["1930"]);
             Assert.Equal(new[] { 2500.00m, -740.25m }, first.Rows.Cast<DataRow>().Select(r => Convert.ToDecimal(r["Amount"])));
             Assert.Equal(new[] { new DateTime(2024, 3, 4), new DateTime(2024, 3, 11) }, first.Rows.Cast<DataRow>().Select(r => Convert.ToDateTime(r["Date1"])));
             Assert.Equal(new[] { "1003", "5521" }, first.Rows.Cast<DataRow>().Select(r => r["Ref"].ToString()));
-            DataRow second = Assert.Single(Transactions(group.accounts["1931"]).Rows.Cast<DataRow>());
-            Assert.Equal(-15.00m, Convert.ToDecimal(second["Amount"]));
-            Assert.Equal("Bank fee March", second["Text"]);
-            AssertAcceptedUpdate(updateID, Sample("bank-statement.xml"), importInterfaceID, 3);
+            Assert.Equal(new[] { "Customer payment 1003", "Supplier Lindqvist" }, first.Rows.Cast<DataRow>().Select(r => r["Text"].ToString()));
+            AssertAcceptedUpdate(updateID, Sample("bank-statement.xml"), importInterfaceID, 2);
             Assert.Equal(1759.75m, Balance(group.accounts["1930"]));
-            Assert.Equal(-15.00m, Balance(group.accounts["1931"]));
+            Assert.Equal(0, Transactions(group.accounts["1931"]).Rows.Count);
+            Assert.Equal(0m, Balance(group.accounts["1931"]));
         }
 
-        [Fact]
-        public void ExcelFileLandsWithItsDateAndNumberCells()
+        /// <summary>Excel reads through the DataSet replacement untyped, ExcelEDR typed per column.</summary>
+        [Theory]
+        [InlineData("Excel")]
+        [InlineData("ExcelEDR")]
+        public void ExcelFileLandsWithItsDateAndNumberCells(string type)
         {
             TestSession.SignIn();
             var group = NewGroup("2930", "2931");
-            int importInterfaceID = NewImportInterface("Excel", File.ReadAllText(Sample("ledger-excel.script")), group.entityID);
+            int importInterfaceID = NewImportInterface(type, File.ReadAllText(Sample("ledger-excel.script")).Replace("Type: Excel", "Type: " + type), group.entityID);
 
             DataTable accounts = RunImport(importInterfaceID, group.entityID, Sample("ledger.xlsx"));
             int updateID = CImport.ImportedUpdateIDs.Single();
