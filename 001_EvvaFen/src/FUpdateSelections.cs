@@ -294,7 +294,10 @@ namespace EvvaFen
                     AppSetting.resourceManager.GetString("FUpdateSelections_NotImportedAccounts") + ": " + CImport.strNotImportedAccounts.Trim().TrimEnd(',');
                 if (dtAccounts.Rows.Count == 0 && !boolCancelImport)
                 {
-                    MessageBox.Show(AppSetting.resourceManager.GetString("FUpdateSelections_MB_Text_NothingImported"), Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    // Rows left out as already imported leave no account behind, so their count is told here.
+                    MessageBox.Show(AppSetting.resourceManager.GetString("FUpdateSelections_MB_Text_NothingImported")
+                        + (CImport.intExcludedTransactions > 0 ? "\r\n" + AppSetting.resourceManager.GetString("FUpdateSelections_columnExcluded") + ": " + CImport.intExcludedTransactions : ""),
+                        Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
             catch (Exception ex)
