@@ -200,11 +200,14 @@ namespace Tests.Import
             Assert.Equal(0, Transactions(group.accounts["1930"]).Rows.Count);
             Assert.Equal(0, Convert.ToInt32(TestSession.Scalar("SELECT COUNT(*) FROM dbo.UpdateTrans WHERE ImportInterfaceID = @ID", "@ID", importInterfaceID)));
 
-            // The web-API types have no engine: they are refused by name.
-            int apiInterfaceID = NewImportInterface("VHFAPI", "Name: Bank API\r\nImportVersion: 1.0\r\nType: VHFAPI\r\n", group.entityID);
-            refused = Assert.ThrowsAny<Exception>(() => RunImport(apiInterfaceID, group.entityID));
-            Assert.Contains("Import type VHFAPI is not supported", refused.Message);
-            Assert.Equal(0, Convert.ToInt32(TestSession.Scalar("SELECT COUNT(*) FROM dbo.UpdateTrans WHERE ImportInterfaceID = @ID", "@ID", apiInterfaceID)));
+            // A web-API type has no engine, and Mono has no OLE DB: both are refused by name.
+            foreach (string type in new[] { "VHFAPI", "OLEDB" })
+            {
+                int sourceInterfaceID = NewImportInterface(type, "Name: Source\r\nImportVersion: 1.0\r\nType: " + type + "\r\nConnectionString: Provider=SQLOLEDB;Data Source=x\r\n#ScriptStart\r\nSELECT 1\r\n#ScriptEnd\r\n", group.entityID);
+                refused = Assert.ThrowsAny<Exception>(() => RunImport(sourceInterfaceID, group.entityID));
+                Assert.Contains("Import type " + type + " is not supported", refused.Message);
+                Assert.Equal(0, Convert.ToInt32(TestSession.Scalar("SELECT COUNT(*) FROM dbo.UpdateTrans WHERE ImportInterfaceID = @ID", "@ID", sourceInterfaceID)));
+            }
         }
 
         [Fact]

@@ -43,10 +43,11 @@ namespace Elravik.Import
         }
 
         /// <summary>
-        /// The types ElravikImp10 reads. VHFAPI and LTTransactions are web APIs the engine has no
-        /// reader for.
+        /// The types ElravikImp10 reads here. VHFAPI and LTTransactions are web APIs the engine has
+        /// no reader for; OLEDB is left out because Mono has no OLE DB (its OleDbConnection throws
+        /// NotImplementedException even from its finalizer, which ends the process).
         /// </summary>
-        private static readonly string[] engineTypes = { "Delimited", "SDF", "Excel", "ExcelEDR", "XML", "XML2", "XML3", "XML4", "MSSQL", "ODBC", "OLEDB", "NPG" };
+        private static readonly string[] engineTypes = { "Delimited", "SDF", "Excel", "ExcelEDR", "XML", "XML2", "XML3", "XML4", "MSSQL", "ODBC", "NPG" };
 
         /// <summary>
         /// Runs the script on the result's file content (or FileName when no content is given).
