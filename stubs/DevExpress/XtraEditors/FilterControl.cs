@@ -107,6 +107,9 @@ namespace DevExpress.XtraEditors
             if (table != null)
                 foreach (DataColumn c in table.Columns) fieldBox.Items.Add(new FieldItem(c));
             if (fieldBox.Items.Count > 0) fieldBox.SelectedIndex = 0;
+            int widest = fieldBox.Width;
+            foreach (object item in fieldBox.Items) widest = Math.Max(widest, TextRenderer.MeasureText(item.ToString(), fieldBox.Font).Width + 24);
+            fieldBox.DropDownWidth = widest;
         }
 
         // ---- the operators offered by the builder ----

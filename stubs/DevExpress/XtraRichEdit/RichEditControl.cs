@@ -46,12 +46,24 @@ namespace DevExpress.XtraRichEdit
             set => base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.Fixed3D;
         }
 
-        /// <summary>Raised when the text changes.</summary>
+        bool contentChangedPending;
+
+        /// <summary>Raised when the text changes; changes made before the control has a window (FLoginInfo fills it in its
+        /// constructor, and its handler calls BeginInvoke) are reported once, when the window is created.</summary>
         public event EventHandler ContentChanged;
 
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);
+            if (IsHandleCreated) ContentChanged?.Invoke(this, EventArgs.Empty);
+            else contentChangedPending = true;
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (!contentChangedPending) return;
+            contentChangedPending = false;
             ContentChanged?.Invoke(this, EventArgs.Empty);
         }
 
@@ -77,6 +89,8 @@ namespace DevExpress.XtraRichEdit
             s = Regex.Replace(s, @"<\s*li[^>]*>", "• ", RegexOptions.IgnoreCase);
             s = Regex.Replace(s, @"<[^>]*>", "");
             s = Regex.Replace(s, @"[ \t]+", " ");
+            s = Regex.Replace(s, @" ?\n ?", "\n");
+            s = Regex.Replace(s, @"\n{3,}", "\n\n");
             return WebUtility.HtmlDecode(s).Trim();
         }
     }
