@@ -57,54 +57,58 @@ namespace Tests.DevExpressGrid
             int bankID = TestSession.NewReconGroup(entityID, "Bank");
             int ledgerID = TestSession.NewReconGroup(entityID, "Ledger");
 
-            using (Form form = new Form { Width = 400, Height = 600 })
+            List<string> messages = DismissingMessageBoxes(null, () =>
             {
-                ReconGroupTreeList control = new ReconGroupTreeList(2) { Dock = DockStyle.Fill };
-                form.Controls.Add(control);
-                form.Show();
-                control.RefreshTreeView(false, false, false, false, false);
-                Application.DoEvents();
+                using (Form form = new Form { Width = 400, Height = 600 })
+                {
+                    ReconGroupTreeList control = new ReconGroupTreeList(2) { Dock = DockStyle.Fill };
+                    form.Controls.Add(control);
+                    form.Show();
+                    control.RefreshTreeView(false, false, false, false, false);
+                    Application.DoEvents();
 
-                TreeList tree = control.GetReconGroupTree();
-                DataTable table = control.GetReconGroupTreeDataTable();
-                DataRow Row(TreeListNode n) => ((DataRowView)tree.GetRow(n.Id)).Row;
+                    TreeList tree = control.GetReconGroupTree();
+                    DataTable table = control.GetReconGroupTreeDataTable();
+                    DataRow Row(TreeListNode n) => ((DataRowView)tree.GetRow(n.Id)).Row;
 
-                // Every entity of the table is a root node, its recon groups its children.
-                Assert.Equal(table.Rows.Cast<DataRow>().Where(r => r["ReconGroupID"] == DBNull.Value).Select(r => Convert.ToInt32(r["EntityID"])).OrderBy(x => x),
-                    tree.Nodes.Select(n => Convert.ToInt32(Row(n)["EntityID"])).OrderBy(x => x));
-                TreeListNode entity = tree.Nodes.Single(n => Convert.ToInt32(Row(n)["EntityID"]) == entityID);
-                Assert.Equal(entityName, Row(entity)["Title"]);
-                Assert.Equal(new[] { bankID, ledgerID }, entity.Nodes.Select(n => Convert.ToInt32(Row(n)["ReconGroupID"])).OrderBy(x => x));
-                Assert.All(entity.Nodes, n => Assert.Equal(entityID + ":" + Row(n)["ReconGroupID"], Row(n)["KeyField"]));
-                Assert.All(entity.Nodes, n => Assert.True(n.Visible));
-                Assert.False(control.IsTreeListChecked());
+                    // Every entity of the table is a root node, its recon groups its children.
+                    Assert.Equal(table.Rows.Cast<DataRow>().Where(r => r["ReconGroupID"] == DBNull.Value).Select(r => Convert.ToInt32(r["EntityID"])).OrderBy(x => x),
+                        tree.Nodes.Select(n => Convert.ToInt32(Row(n)["EntityID"])).OrderBy(x => x));
+                    TreeListNode entity = tree.Nodes.Single(n => Convert.ToInt32(Row(n)["EntityID"]) == entityID);
+                    Assert.Equal(entityName, Row(entity)["Title"]);
+                    Assert.Equal(new[] { bankID, ledgerID }, entity.Nodes.Select(n => Convert.ToInt32(Row(n)["ReconGroupID"])).OrderBy(x => x));
+                    Assert.All(entity.Nodes, n => Assert.Equal(entityID + ":" + Row(n)["ReconGroupID"], Row(n)["KeyField"]));
+                    Assert.All(entity.Nodes, n => Assert.True(n.Visible));
+                    Assert.False(control.IsTreeListChecked());
 
-                // The user focuses the entity and presses Space on its check box.
-                tree.FocusedNode = entity;
-                Press(tree.Controls[0], Keys.Space);
+                    // The user focuses the entity and presses Space on its check box.
+                    tree.FocusedNode = entity;
+                    Press(tree.Controls[0], Keys.Space);
 
-                Assert.Equal(CheckState.Checked, entity.CheckState);
-                DataRow[] groupRows = table.Select("EntityID = " + entityID + " AND ReconGroupID IS NOT NULL");
-                Assert.Equal(2, groupRows.Length);
-                Assert.All(groupRows, r => Assert.True((bool)r["IsChecked"]));
-                Assert.True((bool)Row(entity)["IsChecked"]);
-                Assert.Equal(new[] { bankID, ledgerID }, control.GetReconGroupSelections().Where(s => s.EntityID == entityID).Select(s => s.ReconGroupID).OrderBy(x => x));
+                    Assert.Equal(CheckState.Checked, entity.CheckState);
+                    DataRow[] groupRows = table.Select("EntityID = " + entityID + " AND ReconGroupID IS NOT NULL");
+                    Assert.Equal(2, groupRows.Length);
+                    Assert.All(groupRows, r => Assert.True((bool)r["IsChecked"]));
+                    Assert.True((bool)Row(entity)["IsChecked"]);
+                    Assert.Equal(new[] { bankID, ledgerID }, control.GetReconGroupSelections().Where(s => s.EntityID == entityID).Select(s => s.ReconGroupID).OrderBy(x => x));
 
-                // Unchecking one group leaves the entity checked; unchecking the other unchecks it.
-                tree.FocusedNode = entity.Nodes[0];
-                Press(tree.Controls[0], Keys.Space);
-                Assert.True(entity.Checked);
-                tree.FocusedNode = entity.Nodes[1];
-                Press(tree.Controls[0], Keys.Space);
-                Assert.False(entity.Checked);
-                Assert.All(table.Select("EntityID = " + entityID), r => Assert.False((bool)r["IsChecked"]));
+                    // Unchecking one group leaves the entity checked; unchecking the other unchecks it.
+                    tree.FocusedNode = entity.Nodes[0];
+                    Press(tree.Controls[0], Keys.Space);
+                    Assert.True(entity.Checked);
+                    tree.FocusedNode = entity.Nodes[1];
+                    Press(tree.Controls[0], Keys.Space);
+                    Assert.False(entity.Checked);
+                    Assert.All(table.Select("EntityID = " + entityID), r => Assert.False((bool)r["IsChecked"]));
 
-                // Read-only: BeforeCheckNode refuses the change.
-                control.ReadOnly(true);
-                tree.FocusedNode = entity;
-                Press(tree.Controls[0], Keys.Space);
-                Assert.False(entity.Checked);
-            }
+                    // Read-only: BeforeCheckNode refuses the change.
+                    control.ReadOnly(true);
+                    tree.FocusedNode = entity;
+                    Press(tree.Controls[0], Keys.Space);
+                    Assert.False(entity.Checked);
+                }
+            });
+            Assert.Empty(messages);
         }
 
         [Fact]
@@ -116,7 +120,7 @@ namespace Tests.DevExpressGrid
             foreach (var (name, activated) in new[] { (active, true), (inactive, false) })
             {
                 TestSession.Scalar("INSERT INTO dbo.Users (UserProfileID, UserName, Password, FirstName, LastName, EmailAdress, Activated, WinAut, IsLogged, Rights, LanguageID) " +
-                    "VALUES (2, @Name, 'x', 'Grid', 'Test', 'grid@test', @Activated, 0, 0, NULL, 1)", "@Name", name, "@Activated", activated);
+                    "VALUES (2, @Name, @Password, 'Grid', 'Test', 'grid@test', @Activated, 0, 0, NULL, 1)", "@Password", "WF4iTUXtwVUkTfnua0Tkzw==", "@Name", name, "@Activated", activated);
             }
             string folder = Path.Combine(Path.GetTempPath(), "evvafen-usersgrid-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "Temp"));
@@ -124,41 +128,46 @@ namespace Tests.DevExpressGrid
             AppSetting.strApplicationFolder = folder + Path.DirectorySeparatorChar;
             try
             {
-                using (FManageUsers form = new FManageUsers())
+                List<string> messages = DismissingMessageBoxes(null, () =>
                 {
-                    form.Show();
-                    Application.DoEvents();
-                    UsersGrid usersGrid = (UsersGrid)Field(form, "_usersGrid");
-                    GridView view = (GridView)Field(usersGrid, "view");
-                    List<string> shown = Enumerable.Range(0, view.DataRowCount).Select(h => (string)view.GetRowCellValue(h, "UserName")).ToList();
-                    Assert.Contains(active, shown);
-                    Assert.Contains("sysadmin", shown);
-                    if (view.ActiveFilterString == "Activated = True")
+                    using (FManageUsers form = new FManageUsers())
                     {
-                        Assert.DoesNotContain(inactive, shown);
-                    }
-
-                    // The toolbar's export (it then asks the system to open the file, which Mono refuses with a
-                    // message box that is closed here).
-                    ToolStripButton export = (ToolStripButton)Field(usersGrid, "toolStripButtonExportToExcel");
-                    DismissingMessageBoxes(form, () => export.PerformClick());
-
-                    string file = Directory.GetFiles(folder, "*Export_*.xlsx", SearchOption.AllDirectories).Single();
-                    using (FileStream stream = File.OpenRead(file))
-                    {
-                        var sheet = new XSSFWorkbook(stream).GetSheetAt(0);
-                        var captions = Enumerable.Range(0, sheet.GetRow(0).LastCellNum).Select(i => sheet.GetRow(0).GetCell(i).StringCellValue).ToList();
-                        Assert.Equal(view.VisibleColumns.Select(c => c.Caption), captions);
-                        int nameColumn = view.VisibleColumns.IndexOf(view.Columns["UserName"]);
-                        Assert.Equal(shown, Enumerable.Range(1, sheet.LastRowNum).Select(r => sheet.GetRow(r).GetCell(nameColumn).StringCellValue));
-                        int activatedColumn = view.VisibleColumns.IndexOf(view.Columns["Activated"]);
-                        if (activatedColumn >= 0)
+                        form.Show();
+                        Application.DoEvents();
+                        UsersGrid usersGrid = (UsersGrid)Field(form, "_usersGrid");
+                        GridView view = (GridView)Field(usersGrid, "view");
+                        List<string> shown = Enumerable.Range(0, view.DataRowCount).Select(h => (string)view.GetRowCellValue(h, "UserName")).ToList();
+                        Assert.Contains(active, shown);
+                        Assert.Contains("sysadmin", shown);
+                        if (view.ActiveFilterString == "Activated = True")
                         {
-                            // Activated is an image combo: the export holds its descriptions, as shown.
-                            Assert.Equal(view.GetRowCellDisplayText(0, view.Columns["Activated"]), sheet.GetRow(1).GetCell(activatedColumn).StringCellValue);
+                            Assert.DoesNotContain(inactive, shown);
+                        }
+
+                        // The toolbar's export (it then asks the system to open the file; Mono refuses that with a
+                        // message box, which is closed here).
+                        ToolStripButton export = (ToolStripButton)Field(usersGrid, "toolStripButtonExportToExcel");
+                        export.PerformClick();
+
+                        string file = Directory.GetFiles(folder, "*Export_*.xlsx", SearchOption.AllDirectories).Single();
+                        using (FileStream stream = File.OpenRead(file))
+                        {
+                            var sheet = new XSSFWorkbook(stream).GetSheetAt(0);
+                            var captions = Enumerable.Range(0, sheet.GetRow(0).LastCellNum).Select(i => sheet.GetRow(0).GetCell(i).StringCellValue).ToList();
+                            Assert.Equal(view.VisibleColumns.Select(c => c.Caption), captions);
+                            int nameColumn = view.VisibleColumns.IndexOf(view.Columns["UserName"]);
+                            Assert.Equal(shown, Enumerable.Range(1, sheet.LastRowNum).Select(r => sheet.GetRow(r).GetCell(nameColumn).StringCellValue));
+                            int activatedColumn = view.VisibleColumns.IndexOf(view.Columns["Activated"]);
+                            if (activatedColumn >= 0)
+                            {
+                                // Activated is an image combo: the export holds its descriptions, as shown.
+                                Assert.Equal(view.GetRowCellDisplayText(0, view.Columns["Activated"]), sheet.GetRow(1).GetCell(activatedColumn).StringCellValue);
+                            }
                         }
                     }
-                }
+                });
+                // At most the one box of the failed "open the exported file".
+                Assert.True(messages.Count <= 1, string.Join(" / ", messages));
             }
             finally
             {
