@@ -238,15 +238,15 @@ namespace DevExpress.XtraTreeList
             int i = IndexOf(node);
             switch (e.KeyCode)
             {
-                case Keys.Up: Move(i - 1); break;
-                case Keys.Down: Move(i + 1); break;
-                case Keys.PageUp: Move(i - VisibleRowCapacity); break;
-                case Keys.PageDown: Move(i + VisibleRowCapacity); break;
-                case Keys.Home: Move(0); break;
-                case Keys.End: Move(rows.Count - 1); break;
+                case Keys.Up: MoveTo(i - 1); break;
+                case Keys.Down: MoveTo(i + 1); break;
+                case Keys.PageUp: MoveTo(i - VisibleRowCapacity); break;
+                case Keys.PageDown: MoveTo(i + VisibleRowCapacity); break;
+                case Keys.Home: MoveTo(0); break;
+                case Keys.End: MoveTo(rows.Count - 1); break;
                 case Keys.Right:
                 case Keys.Add:
-                    if (node != null && node.HasChildren && !node.Expanded) node.Expanded = true; else if (node?.HasChildren == true) Move(i + 1);
+                    if (node != null && node.HasChildren && !node.Expanded) node.Expanded = true; else if (node?.HasChildren == true) MoveTo(i + 1);
                     break;
                 case Keys.Left:
                 case Keys.Subtract:
@@ -262,7 +262,7 @@ namespace DevExpress.XtraTreeList
 
         protected override void OnKeyUp(KeyEventArgs e) { tree.RaiseKeyUp(e); base.OnKeyUp(e); }
 
-        void Move(int index)
+        void MoveTo(int index)
         {
             if (rows.Count == 0) return;
             index = Math.Max(0, Math.Min(rows.Count - 1, index));
