@@ -4,7 +4,8 @@
 // row), or a hierarchical list through ChildListFieldName. Node check states (System.Windows.Forms.CheckState) are
 // read from and written back to CheckBoxFieldName (bool; bool? or DBNull for Indeterminate). A click on a check box
 // raises BeforeCheckNode (CanCheck), changes the state, checks children and parents with
-// OptionsBehavior.AllowRecursiveNodeChecking, and raises AfterCheckNode; every state change raises NodeChanged.
+// OptionsBehavior.AllowRecursiveNodeChecking, and raises AfterCheckNode; every state change raises NodeChanged, and so
+// does focusing a node (ChangeType Selected).
 // Nodes are filtered by CustomRowFilter and ActiveFilterString (criteria evaluator): a node is shown when it passes or
 // one of its descendants does. The private instance field scrollInfo is read by reflection (ReconGroupTreeList.cs).
 using System;
@@ -244,6 +245,8 @@ namespace DevExpress.XtraTreeList
                 focusedNode = value;
                 view.ShowFocused();
                 FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, value));
+                // The newly focused node reports the change as well (FTestRule picks its group on it).
+                if (value != null) NodeChanged?.Invoke(this, new NodeChangedEventArgs(value, NodeChangeTypeEnum.Selected));
             }
         }
 

@@ -20,20 +20,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
     public partial class GridView
     {
+        /// <summary>A built-in item: captioned by GridLocalizer, Tag = its GridStringId (GridViewMenu.Hide).</summary>
         static DXMenuItem MenuItem(GridStringId id, Action action) =>
-            new DXMenuItem(GridLocalizer.Active.GetLocalizedString(id)) { Tag = new MenuAction(id, action) };
-
-        static DXMenuItem MenuItem(string caption, Action action) => new DXMenuItem(caption) { Tag = new MenuAction(null, action) };
-
-        /// <summary>What a built-in menu item does; Id is the GridStringId it is known by (GridViewMenu.Hide).</summary>
-        internal sealed class MenuAction
-        {
-            public MenuAction(object id, Action action) { Id = id; Action = action; }
-            public object Id { get; }
-            public Action Action { get; }
-            public override bool Equals(object obj) => obj is GridStringId s ? Equals(Id, s) : ReferenceEquals(this, obj);
-            public override int GetHashCode() => Id?.GetHashCode() ?? 0;
-        }
+            new DXMenuItem(GridLocalizer.Active.GetLocalizedString(id), (s, e) => action()) { Tag = id };
 
         void ShowColumnMenu(GridColumn column, Point gridPoint)
         {
@@ -90,32 +79,17 @@ namespace DevExpress.XtraGrid.Views.Grid
             finally { EndDataUpdate(); }
         }
 
-        /// <summary>Raises PopupMenuShowing and shows the menu's visible items (nothing when none is left).</summary>
+        /// <summary>Raises PopupMenuShowing and shows the menu's visible items (with the handlers' own items and their
+        /// Click handlers); nothing is shown when no item is left.</summary>
         void ShowMenu(GridMenuType type, GridViewMenu menu, GridHitInfo hit, Point gridPoint)
         {
             var e = new PopupMenuShowingEventArgs(type, menu, hit) { Point = gridPoint };
             PopupMenuShowing?.Invoke(this, e);
             if (!e.Allow || GridControl == null) return;
-            var strip = BuildStrip(menu.Items);
+            var strip = menu.CreateContextMenu();
             if (strip.Items.Count == 0) { strip.Dispose(); return; }
             strip.Closed += (s, a) => GridControl?.BeginInvoke(new Action(strip.Dispose));
             strip.Show(GridControl, e.Point);
-        }
-
-        static ContextMenuStrip BuildStrip(IEnumerable<DXMenuItem> items)
-        {
-            var strip = new ContextMenuStrip();
-            foreach (var item in items)
-            {
-                if (!item.Visible) continue;
-                var mi = new ToolStripMenuItem(item.Caption) { Image = item.ImageOptions.Image };
-                if (item is DXSubMenuItem sub && sub.Items.Count > 0)
-                    foreach (ToolStripItem child in BuildStrip(sub.Items).Items.Cast<ToolStripItem>().ToList()) mi.DropDownItems.Add(child);
-                var action = (item.Tag as MenuAction)?.Action;
-                if (action != null) mi.Click += (s, a) => action();
-                strip.Items.Add(mi);
-            }
-            return strip;
         }
 
         // ---------------------------------------------------------------- filter popup and editor

@@ -921,7 +921,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             set
             {
                 string v = value ?? "";
-                if (v == findFilterText) return;
+                if (v == findFilterText && v.Length == 0) return;
                 findFilterText = v;
                 InvalidateRows();
                 ShowFindText();

@@ -67,7 +67,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Hides the item with this id (its caption is GridLocalizer.Active's text for the id).</summary>
         public void Hide(GridStringId id)
         {
-            var item = Items.Find(i => Equals(i.Tag, id)) ?? Items[GridLocalizer.Active.GetLocalizedString(id)];
+            var item = Items.Find(i => i.Tag is GridStringId t && t == id) ?? Items[GridLocalizer.Active.GetLocalizedString(id)];
             if (item != null) item.Visible = false;
         }
     }
