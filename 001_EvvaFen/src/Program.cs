@@ -230,6 +230,25 @@ namespace EvvaFen
         private static void HandlePKConnection()
         {
             bool boolShowEditConnDialog = false;
+            SetConnectionString();
+        
+            Cursor.Current = Cursors.WaitCursor;
+            // Application.Exit does not stop Main, so after a failed test the caller still goes
+            // on, and CheckDBVersion then fails with its own message.
+            if (!IsSQLConnectionAvailable())
+            {
+                Cursor.Current = Cursors.Default;
+                if (boolShowEditConnDialog) Application.Exit();
+                MessageBox.Show("Database Connection Error", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Application.Exit();
+            }
+        }
+
+        /// <summary>
+        /// The connection part of HandlePKConnection, which the login window shares.
+        /// </summary>
+        internal static void SetConnectionString()
+        {
             // The key is opened writable, and it is created empty when missing, so later runs find
             // it.
             Key = Registry.CurrentUser.OpenSubKey(strRegkey, true);
@@ -254,11 +273,11 @@ namespace EvvaFen
                         string strConn = "Data Source=" + Key.GetValue("ConnServer").ToString();
                         if (Convert.ToBoolean(Key.GetValue("ConnUseWA")))
                         {
-                            strConn = strConn + ";Integrated Security=SSPI;Asynchronous Processing=true;Initial Catalog=" + Key.GetValue("ConnDatabase").ToString() + ";";
+                            strConn = strConn + ";Integrated Security=SSPI;Initial Catalog=" + Key.GetValue("ConnDatabase").ToString() + ";";
                         }
                         else
                         {
-                            strConn = strConn + ";Initial Catalog=" + Key.GetValue("ConnDatabase").ToString() + ";" + "Asynchronous Processing=true;User Id=" + Key.GetValue("ConnUserName").ToString() + ";Password=" + Key.GetValue("ConnPassword").ToString();
+                            strConn = strConn + ";Initial Catalog=" + Key.GetValue("ConnDatabase").ToString() + ";" + "User Id=" + Key.GetValue("ConnUserName").ToString() + ";Password=" + Key.GetValue("ConnPassword").ToString();
                         }
                         AppSetting.strConnectionString = strConn;
                     }
@@ -268,17 +287,6 @@ namespace EvvaFen
                     }
                 }
                 catch { }
-            }
-        
-            Cursor.Current = Cursors.WaitCursor;
-            // Application.Exit does not stop Main, so after a failed test the caller still goes
-            // on, and CheckDBVersion then fails with its own message.
-            if (!IsSQLConnectionAvailable())
-            {
-                Cursor.Current = Cursors.Default;
-                if (boolShowEditConnDialog) Application.Exit();
-                MessageBox.Show("Database Connection Error", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                Application.Exit();
             }
         }
 
@@ -326,7 +334,7 @@ FROM dbo.GeneralSettings";
         /// Opens and closes a test connection. Any open failure, including a malformed connection
         /// string, returns false.
         /// </summary>
-        private static bool IsSQLConnectionAvailable()
+        internal static bool IsSQLConnectionAvailable()
         {
             SqlConnection myConnection = new SqlConnection();
             try
