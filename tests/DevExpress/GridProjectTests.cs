@@ -137,8 +137,8 @@ namespace Tests.DevExpressGrid
                         UsersGrid usersGrid = (UsersGrid)Field(form, "_usersGrid");
                         GridView view = (GridView)Field(usersGrid, "view");
                         List<string> shown = Enumerable.Range(0, view.DataRowCount).Select(h => (string)view.GetRowCellValue(h, "UserName")).ToList();
-                        Assert.Contains(active, shown);
-                        Assert.Contains("sysadmin", shown);
+                        Assert.True(shown.Contains(active) && shown.Contains("sysadmin"), "users shown: " + shown.Count + " of " + ((System.Collections.IList)((global::DevExpress.XtraGrid.GridControl)Field(usersGrid, "grid")).DataSource)?.Count
+                            + ", filter '" + view.ActiveFilterString + "', all entities " + AppSetting.userCredentials.PermissionToAllEntities);
                         if (view.ActiveFilterString == "Activated = True")
                         {
                             Assert.DoesNotContain(inactive, shown);

@@ -94,8 +94,9 @@ namespace DevExpress.XtraGrid.Views.Grid
                 int rows = t.ColumnCount == 0 ? 0 : shown.Count;
                 if (t.RowCount != rows)
                 {
-                    if (t.CurrentCell != null && t.CurrentCell.RowIndex >= rows) t.CurrentCell = null;
-                    t.RowCount = rows;
+                    // Mono's DataGridView removes rows one by one (slow on large grids); clearing is quick.
+                    if (rows < t.RowCount) { t.CurrentCell = null; t.Rows.Clear(); }
+                    if (rows > 0) t.RowCount = rows;
                 }
                 t.Invalidate();
             }
@@ -109,7 +110,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             columnsDirty = false;
             t.CurrentCell = null;
-            t.RowCount = 0;
+            t.Rows.Clear();
             t.Columns.Clear();
             if (CheckBoxColumnShown)
             {
@@ -212,11 +213,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         int HandleAtRow(int tableRow) => tableRow >= 0 && tableRow < shown.Count ? shown[tableRow] : Invalid;
 
+        bool repaintPosted;
+
+        /// <summary>A row's values changed: one repaint is posted for any number of changes (InvalidateRow is slow
+        /// under Mono).</summary>
         void InvalidateDataRowDisplay(int rowHandle)
         {
-            var t = Table;
-            if (t == null || !rowsValid || !OnUiThread) return;
-            if (visibleIndexOf.TryGetValue(rowHandle, out int vi) && vi < t.RowCount) t.InvalidateRow(vi);
+            var grid = GridControl;
+            if (repaintPosted || Table == null || grid == null || !grid.IsHandleCreated || grid.IsDisposed) return;
+            repaintPosted = true;
+            try { grid.BeginInvoke(new Action(() => { repaintPosted = false; if (Table != null && !Table.IsDisposed) Table.Invalidate(); })); }
+            catch (InvalidOperationException) { repaintPosted = false; }
         }
 
         void InvalidateDisplay()

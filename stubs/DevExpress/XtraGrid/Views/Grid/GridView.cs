@@ -249,25 +249,39 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.PropertyDescriptorDeleted
                 || e.ListChangedType == ListChangedType.PropertyDescriptorChanged)
+            {
                 RefreshListSource();
-            InvalidateRows();
+                columnsDirty = true;
+            }
+            // Rows added, removed or moved: recomputed when next read; the display catches up once per batch.
+            rowsValid = false;
+            softDirty = false;
+            if (dataLock > 0) { rowsDirtyInLock = true; return; }
+            var grid = GridControl;
+            if (grid != null && grid.IsHandleCreated) PostSoftRefresh(true);
+            else SyncDisplay();
         }
 
-        void PostSoftRefresh()
+        void PostSoftRefresh(bool display = false)
         {
             var grid = GridControl;
+            if (display) displayPending = true;
             if (softRefreshPosted || grid == null || !grid.IsHandleCreated || grid.IsDisposed) return;
             softRefreshPosted = true;
             try { grid.BeginInvoke(new Action(ApplySoftRefresh)); }
             catch (InvalidOperationException) { softRefreshPosted = false; }
         }
+        bool displayPending;
 
+        /// <summary>Posted after data-source changes: values changed re-sort and re-filter now (unless an update or an
+        /// editor is open), added or removed rows are shown.</summary>
         void ApplySoftRefresh()
         {
             softRefreshPosted = false;
-            if (!softDirty) return;
-            if (updateLock > 0 || IsEditing) { return; }
-            InvalidateRows();
+            bool display = displayPending;
+            displayPending = false;
+            if (softDirty && updateLock == 0 && !IsEditing) { InvalidateRows(); return; }
+            if (display) SyncDisplay();
         }
 
         /// <summary>Marks the rows for recomputation and refreshes the display (deferred while updates are locked).</summary>
