@@ -94,7 +94,10 @@ namespace Tests.DevExpressStubs
         public void LoginInfoShowsTheHtmlAsTextInThePickedLanguage()
         {
             AppSetting.strConnectionString = TestSession.ConnectionString;
+            FLoginInfo.InfoType savedType = FLoginInfo.SetInfoType;
             FLoginInfo.SetInfoType = FLoginInfo.InfoType.WrongVersion;
+            try
+            {
             using (FLoginInfo info = new FLoginInfo())
             {
                 info.Show();
@@ -117,6 +120,8 @@ namespace Tests.DevExpressStubs
                 Assert.StartsWith(swedish, text.Text);
                 Assert.DoesNotContain(english, text.Text);   // the old text is replaced, not appended to
             }
+            }
+            finally { FLoginInfo.SetInfoType = savedType; }
         }
     }
 }

@@ -29,23 +29,19 @@ namespace Tests.DevExpressGrid
         private static void Press(Control control, Keys key) =>
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(key) });
 
-        /// <summary>Closes the message boxes a handler shows while <paramref name="action"/> runs.</summary>
-        private static List<string> DismissingMessageBoxes(Form owner, Action action)
+        /// <summary>Runs window code on the tests' UI thread, answering (and keeping the texts of) the message boxes it shows.</summary>
+        private static List<string> OnUiThread(Action action)
         {
-            var shown = new List<string>();
-            var guard = new Timer { Interval = 300 };
-            guard.Tick += (s, e) =>
+            List<string> texts = null;
+            UiThread.Run(() =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != owner && f.Modal).ToList())
+                using (MessageBoxWatcher boxes = new MessageBoxWatcher())
                 {
-                    shown.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
-                    f.Close();
+                    try { action(); }
+                    finally { texts = boxes.Texts; }
                 }
-            };
-            guard.Start();
-            try { action(); }
-            finally { guard.Stop(); guard.Dispose(); }
-            return shown;
+            });
+            return texts;
         }
 
         [Fact]
@@ -57,7 +53,7 @@ namespace Tests.DevExpressGrid
             int bankID = TestSession.NewReconGroup(entityID, "Bank");
             int ledgerID = TestSession.NewReconGroup(entityID, "Ledger");
 
-            List<string> messages = DismissingMessageBoxes(null, () =>
+            List<string> messages = OnUiThread(() =>
             {
                 using (Form form = new Form { Width = 400, Height = 600 })
                 {
@@ -128,7 +124,7 @@ namespace Tests.DevExpressGrid
             AppSetting.strApplicationFolder = folder + Path.DirectorySeparatorChar;
             try
             {
-                List<string> messages = DismissingMessageBoxes(null, () =>
+                List<string> messages = OnUiThread(() =>
                 {
                     using (FManageUsers form = new FManageUsers())
                     {

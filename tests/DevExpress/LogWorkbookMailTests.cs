@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Windows.Forms;
 using EvvaFen;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
@@ -102,30 +103,52 @@ namespace Tests.DevExpressStubs
                 "@Imported", imported, "@H", hours, "@M", minutes, "@S", seconds, "@ReconName", reconName);
         }
 
-        /// <summary>Runs SendLogInfo with the SMTP settings pointing at a capture, and returns the mailed workbook.</summary>
+        /// <summary>Runs SendLogInfo with the SMTP settings pointing at a capture, and returns the mailed workbook. The
+        /// settings it changes are put back afterwards.</summary>
         private static XSSFWorkbook SendLog(int batchID, bool error, out SmtpCapture capture)
         {
-            AppSetting.strConnectionString = TestSession.ConnectionString;
-            AppSetting.intBatchID = batchID;
-            AppSetting.strSMTPServerName = "127.0.0.1";
-            AppSetting.boolSMTPSSL = false;
-            AppSetting.strSMTPUserName = "";
-            AppSetting.strSMTPPassword = "";
-            AppSetting.strEmailAdress = "evvafen@test.example";
-            AppSetting.strPBMailNotificationRecipient = "ops@test.example\r\nlead@test.example";
+            var saved = (AppSetting.strConnectionString, AppSetting.intBatchID, AppSetting.strSMTPServerName, AppSetting.boolSMTPSSL,
+                AppSetting.strSMTPUserName, AppSetting.strSMTPPassword, AppSetting.strEmailAdress, AppSetting.strPBMailNotificationRecipient, AppSetting.intSMTPPort);
             capture = new SmtpCapture();
-            AppSetting.intSMTPPort = capture.Port;
+            try
+            {
+                AppSetting.strConnectionString = TestSession.ConnectionString;
+                AppSetting.intBatchID = batchID;
+                AppSetting.strSMTPServerName = "127.0.0.1";
+                AppSetting.boolSMTPSSL = false;
+                AppSetting.strSMTPUserName = "";
+                AppSetting.strSMTPPassword = "";
+                AppSetting.strEmailAdress = "evvafen@test.example";
+                AppSetting.strPBMailNotificationRecipient = "ops@test.example\r\nlead@test.example";
+                AppSetting.intSMTPPort = capture.Port;
 
-            // On a failure SendLogInfo shows a message box, which would wait for ever: run it where the test can give up.
-            Thread job = new Thread(() => CMail.SendLogInfo(error)) { IsBackground = true };
-            job.SetApartmentState(ApartmentState.STA);
-            job.Start();
-            Assert.True(job.Join(TimeSpan.FromSeconds(45)),
-                "SendLogInfo did not finish: it shows its errors in a message box. Under Mono the cause is CMail setting " +
-                "SmtpClient.UseDefaultCredentials = true, which Mono refuses with \"Default credentials are not supported\".");
-            Assert.True(capture.Received.Wait(TimeSpan.FromSeconds(5)) && capture.Message != null, "no mail was sent");
-            capture.Dispose();
-            return new XSSFWorkbook(new MemoryStream(Attachment(capture.Message)));
+                // On a failure SendLogInfo shows a message box and waits: it runs on its own thread, and a box still open
+                // after the wait is closed (an open box would hold up the tests after this one) and reported.
+                Thread job = new Thread(() => CMail.SendLogInfo(error)) { IsBackground = true };
+                job.SetApartmentState(ApartmentState.STA);
+                job.Start();
+                if (!job.Join(TimeSpan.FromSeconds(30)))
+                {
+                    List<string> boxes = new List<string>();
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.InvokeRequired).ToList())
+                    {
+                        boxes.Add("\"" + box.Text + "\"");
+                        box.BeginInvoke((MethodInvoker)box.Close);
+                    }
+                    job.Join(TimeSpan.FromSeconds(10));
+                    Assert.Fail("SendLogInfo did not finish; it showed " + (boxes.Count == 0 ? "nothing" : string.Join(", ", boxes)) + ". " +
+                        "Under Mono the cause is CMail setting SmtpClient.UseDefaultCredentials = true, which Mono refuses " +
+                        "(\"Default credentials are not supported\").");
+                }
+                Assert.True(capture.Received.Wait(TimeSpan.FromSeconds(5)) && capture.Message != null, "no mail was sent");
+                return new XSSFWorkbook(new MemoryStream(Attachment(capture.Message)));
+            }
+            finally
+            {
+                capture.Dispose();
+                (AppSetting.strConnectionString, AppSetting.intBatchID, AppSetting.strSMTPServerName, AppSetting.boolSMTPSSL,
+                    AppSetting.strSMTPUserName, AppSetting.strSMTPPassword, AppSetting.strEmailAdress, AppSetting.strPBMailNotificationRecipient, AppSetting.intSMTPPort) = saved;
+            }
         }
 
         private static int NewBatchID() => Convert.ToInt32(TestSession.Scalar("SELECT ISNULL(MAX(BatchID), 0) + 1000 FROM dbo.DBLog"));
