@@ -28,6 +28,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         const int GroupIndent = 16;
 
         GridTable attached;
+        (bool, bool, bool, bool, int) builtShape;
         bool syncing;
         bool columnsDirty = true;
         Keys navigationModifiers;
@@ -89,7 +90,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             syncing = true;
             try
             {
-                if (columnsDirty) BuildTableColumns(t);
+                var shape = (CheckBoxColumnShown, OptionsView.ColumnAutoWidth, OptionsView.ShowGroupedColumns, OptionsView.RowAutoHeight, groupOrder.Count);
+                if (!shape.Equals(builtShape)) columnsDirty = true;
+                if (columnsDirty) { BuildTableColumns(t); builtShape = shape; }
                 ApplyViewOptions(t);
                 int rows = t.ColumnCount == 0 ? 0 : shown.Count;
                 if (t.RowCount != rows)
@@ -123,6 +126,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             bool fill = OptionsView.ColumnAutoWidth;
             foreach (var c in visibleOrder)
             {
+                if (!OptionsView.ShowGroupedColumns && groupOrder.Contains(c)) continue;   // shown in the group rows
                 DataGridViewColumn dc = IsCheckColumn(c) ? new DataGridViewCheckBoxColumn { ThreeState = false } : (DataGridViewColumn)new DataGridViewTextBoxColumn();
                 dc.Name = string.IsNullOrEmpty(c.Name) ? c.FieldName : c.Name;
                 dc.HeaderText = c.OptionsColumn.ShowCaption ? c.Caption : "";
