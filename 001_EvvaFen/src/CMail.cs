@@ -57,7 +57,6 @@ namespace EvvaFen
 
                 smtpClient.EnableSsl = AppSetting.boolSMTPSSL;
                 smtpClient.Port = AppSetting.intSMTPPort;
-                smtpClient.UseDefaultCredentials = true;
                 smtpClient.DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network;
                 smtpClient.Credentials = new System.Net.NetworkCredential(AppSetting.strSMTPUserName, AppSetting.strSMTPPassword);
                 
@@ -260,7 +259,6 @@ namespace EvvaFen
 
                 smtpClient.EnableSsl = AppSetting.boolSMTPSSL;
                 smtpClient.Port = AppSetting.intSMTPPort;
-                smtpClient.UseDefaultCredentials = true;
                 smtpClient.DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network;
                 smtpClient.Credentials = new System.Net.NetworkCredential(AppSetting.strSMTPUserName, AppSetting.strSMTPPassword);
 
