@@ -62,7 +62,6 @@ namespace DevExpress.XtraGrid
             var v = View;
             if (v != null && v.TableMouseDown(e)) return;
             base.OnMouseDown(e);
-            v?.TableMouseDownDone(e);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)

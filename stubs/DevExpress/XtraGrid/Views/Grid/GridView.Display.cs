@@ -138,7 +138,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 dc.SortMode = DataGridViewColumnSortMode.Programmatic;
                 dc.ReadOnly = true;
                 dc.Tag = c;
-                var align = c.AppearanceCell.TextOptions.HAlignment;
                 if (IsNumericType(c.ColumnType) && c.ColumnEdit == null) dc.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
                 if (c.AppearanceCell.TextOptions.WordWrap == WordWrap.Wrap && OptionsView.RowAutoHeight) dc.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
                 t.Columns.Add(dc);
@@ -403,7 +402,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         static void Merge(AppearanceObject into, AppearanceObject from)
         {
             if (from == null) return;
-            if (!from.BackColor.IsEmpty && (from.Options.UseBackColor || true)) into.BackColor = from.BackColor;
+            if (!from.BackColor.IsEmpty) into.BackColor = from.BackColor;
             if (!from.ForeColor.IsEmpty) into.ForeColor = from.ForeColor;
             if (from.Options.UseFont || !ReferenceEquals(from.Font, Control.DefaultFont)) into.Font = from.Font;
             into.FontSizeDelta += from.FontSizeDelta;
@@ -439,7 +438,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (!rule.ApplyToRow && target != column) continue;
                 if (!RuleHolds(rule, h)) continue;
                 var ra = ab.Appearance;
-                if (!ra.BackColor.IsEmpty && (ra.Options.UseBackColor || true)) a.BackColor = ra.BackColor;
+                if (!ra.BackColor.IsEmpty) a.BackColor = ra.BackColor;
                 if (!ra.ForeColor.IsEmpty) a.ForeColor = ra.ForeColor;
                 a.FontStyleDelta |= ra.FontStyleDelta;
                 a.FontSizeDelta += ra.FontSizeDelta;
@@ -716,8 +715,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             else if ((mods & Keys.Shift) != 0) SelectFromAnchor(h, column, true);
             else SelectOnly(h, column);
         }
-
-        internal void TableMouseDownDone(MouseEventArgs e) { }
 
         internal bool TableMouseUp(MouseEventArgs e)
         {

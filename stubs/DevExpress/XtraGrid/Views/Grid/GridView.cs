@@ -1064,7 +1064,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 var g = GroupAt(rowHandle);
                 if (FieldSelection) return g.DataCount > 0 && Enumerable.Range(g.FirstData, g.DataCount).All(IsRowSelected);
-                return selectedGroups.Contains(g.Key) || (CellSelection && false);
+                return selectedGroups.Contains(g.Key);
             }
             if (!IsDataRow(rowHandle)) return false;
             if (FieldSelection)
