@@ -2,6 +2,7 @@ using EvvaFen.BusinessLogic.ManageReconRules;
 using EvvaFen.Storage.EditReconRule;
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using static EvvaFen.BusinessLogic.EditReconRule.CEditReconRule;
 
@@ -72,6 +73,65 @@ namespace EvvaFen.BusinessLogic.EditReconRule
             }
 
             return columnsSettings;
+        }
+
+        /// <summary>
+        /// The reference types a rule can use, with their display names.
+        /// </summary>
+        public static List<VerifyType> GetVerifyTypes()
+        {
+            List<VerifyType> verifyTypes = new List<VerifyType>();
+            foreach (var type in new[] {
+                new[] { RefType.EqualContent, "VerifyTexts_EqualContent" }, new[] { RefType.EqualNumeric, "VerifyTexts_EqualNumeric" },
+                new[] { RefType.Equal, "VerifyTexts_Equal" }, new[] { RefType.Contains, "VerifyTexts_Contains" },
+                new[] { RefType.EqualWith, "VerifyTexts_EqualWith" }, new[] { RefType.BeginsWith, "VerifyTexts_BeginsWith" },
+                new[] { RefType.EndsWith, "VerifyTexts_EndsWith" }, new[] { RefType.IsEmpty, "VerifyTexts_IsEmpty" },
+                new[] { RefType.IsNotEmpty, "VerifyTexts_IsNotEmpty" }, new[] { RefType.RegularExpression, "VerifyTexts_RegularExpression" } })
+            {
+                verifyTypes.Add(new VerifyType { Type = type[0], TypeName = AppSetting.resourceManager.GetString(type[1]) });
+            }
+
+            return verifyTypes;
+        }
+
+        /// <summary>
+        /// What the reconciliation engine takes from one cell value under a reference setting: the
+        /// words or numbers for the two Equal Content/Numeric types, otherwise the text the
+        /// pattern captures (group 1, later groups appended). Null when the value does not match.
+        /// An invalid expression throws ArgumentException.
+        /// </summary>
+        public static string VerifyText(CheckVerifySetting setting, string text, bool ignoreCase)
+        {
+            string expression = setting.Expression ?? "";
+            if (setting.Type == RefType.EqualContent || setting.Type == RefType.EqualNumeric)
+            {
+                List<string> terms = new List<string>();
+                foreach (string term in Regex.Split(text, setting.Type == RefType.EqualContent ? @"\s+" : @"\D+"))
+                {
+                    // Blank terms and single characters that are neither letter nor digit are dropped.
+                    if (term.Trim() != "" && (term.Length > 1 || char.IsLetterOrDigit(term[0])))
+                        terms.Add(ignoreCase ? term.ToUpper() : term);
+                }
+                return terms.Count > 0 ? string.Join(" ", terms) : null;
+            }
+
+            string regEx = expression;
+            if (setting.Type == RefType.Contains) regEx = "(" + expression + ")";
+            else if (setting.Type == RefType.BeginsWith) regEx = "^(" + expression + ")";
+            else if (setting.Type == RefType.EndsWith) regEx = "(" + expression + ")$|(" + expression + ")\r";
+            else if (setting.Type == RefType.EqualWith) regEx = "^(" + expression + ")$";
+            else if (setting.Type == RefType.IsEmpty) regEx = "(^)$";
+            else if (setting.Type == RefType.IsNotEmpty) regEx = "(^).+$";
+            else if (setting.Type == RefType.Equal) regEx = "^(.+)$";
+
+            Match match = Regex.Match(text, regEx, ignoreCase ? RegexOptions.IgnoreCase | RegexOptions.Multiline : RegexOptions.Multiline);
+            if (!match.Success)
+                return null;
+
+            string matchingText = match.Groups[0].Value;
+            for (int i = 1; i < match.Groups.Count; i++)
+                matchingText = i == 1 ? match.Groups[1].Value : matchingText + match.Groups[i].Value;
+            return ignoreCase ? matchingText.ToUpper() : matchingText;
         }
     }
 }
