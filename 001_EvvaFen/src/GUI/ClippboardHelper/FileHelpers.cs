@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -24,7 +27,16 @@ namespace EvvaFen.GUI.ClippboardHelper
         {
             if (data.GetDataPresent(DataFormats.FileDrop))
             {
-                return (string[])data.GetData(DataFormats.FileDrop);
+                // Windows hands over a string array; Mono's X11 clipboard may give the list in
+                // other shapes.
+                object fileDrop = data.GetData(DataFormats.FileDrop);
+                if (fileDrop is string[] fileNames)
+                    return fileNames;
+                if (fileDrop is StringCollection fileCollection)
+                    return fileCollection.Cast<string>().ToArray();
+                if (fileDrop is string fileText)
+                    return fileText.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                return new string[0];
             }
 
             List<string> files = new List<string>();

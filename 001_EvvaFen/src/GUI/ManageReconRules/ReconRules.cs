@@ -1840,6 +1840,7 @@ namespace EvvaFen.GUI.ManageReconRules {
 				// Drag files are written to a Temp folder under the application folder and
 				// overwritten on every drag, since the names depend only on order and rule name.
 				string tempPath = AppSetting.strApplicationFolder + "Temp";
+				Directory.CreateDirectory(tempPath);
 				File.WriteAllText(Path.Combine(tempPath, GetReconRuleSpecialExportFileName(reconRule)), rule);
 				dropFilesCollection.Add(Path.Combine(tempPath, GetReconRuleSpecialExportFileName(reconRule)));
 			}

@@ -919,6 +919,7 @@ namespace EvvaFen.GUI.ManageReconRules
 				// Files are written to the application's Temp folder under the export name. Two
 				// selected rules with the same order and safe name write to the same path.
 				var textFileFolder = AppSetting.strApplicationFolder + "Temp";
+				Directory.CreateDirectory(textFileFolder);
 				File.WriteAllText(Path.Combine(textFileFolder, ((GetReconRuleSpecialExportFileName(reconRule)))), PROC_NAME);
 
 				FileCollection.Add(Path.Combine(textFileFolder, (GetReconRuleSpecialExportFileName(reconRule))));
