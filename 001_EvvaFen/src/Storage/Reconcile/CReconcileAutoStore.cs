@@ -350,10 +350,8 @@ namespace EvvaFen.Storage.Reconcile
                                 if (deviationID == -1)
                                 {
                                     // The maximum is read inside the transaction, so it includes
-                                    // DevIDs already written in this call. It uses
-                                    // AppSetting.intSelectedReconGroup, not the reconGroupID
-                                    // parameter.
-                                    deviationID = GetMaxDeviationID(AppSetting.intSelectedReconGroup, conn, transaction) + 1;
+                                    // DevIDs already written in this call.
+                                    deviationID = GetMaxDeviationID(reconGroupID, conn, transaction) + 1;
                                 }
                                 else
                                 {
@@ -414,7 +412,7 @@ namespace EvvaFen.Storage.Reconcile
                                     }
                                     if (deviationID == -1)
                                     {
-                                        deviationID = GetMaxDeviationID(AppSetting.intSelectedReconGroup, conn, transaction) + 1;
+                                        deviationID = GetMaxDeviationID(reconGroupID, conn, transaction) + 1;
                                     }
                                     else
                                     {
