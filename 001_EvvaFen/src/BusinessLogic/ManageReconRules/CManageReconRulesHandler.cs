@@ -107,9 +107,9 @@ namespace EvvaFen.BusinessLogic.ManageReconRules
                     else
                     {
                         reconRuleFullName = reconRule.SReconRuleID + " - (S) " + BusinessLogic.ManageReconRules.CReconRuleHandler.ReconTypeTranslation(reconRule.SReconRuleSettings.ReconGeneral.TransRelationship, reconRule.SReconRuleSettings.ReconGeneral.NoDateCheck, reconRule.SReconRuleSettings.ReconGeneral.ReconType) + " - " + reconRule.SReconRuleName;
-                        // LastUpdated uses the rule's own UpdateDate in both branches, even for
-                        // template-based rules.
-                        reconRule.LastUpdated = reconRule.UpdateDate;
+                        // A link row has no date of its own; the template's date goes with its
+                        // editor shown above.
+                        reconRule.LastUpdated = reconRule.SUpdateDate;
                     }
 
                     reconRule.ReconRuleFullName = reconRuleFullName;
