@@ -148,6 +148,15 @@ namespace Tests.Rules
                 new List<CManageStandardReconRules.UncheckedShare>());
             int linkID = Convert.ToInt32(TestSession.Scalar("SELECT ReconRuleID FROM dbo.ReconRules WHERE ReconGroupID = @ID AND SReconRuleID = @S", "@ID", group.ReconGroupID, "@S", sRuleID));
 
+            // The group's rule list shows the link by the standard rule, with its editor and date.
+            using (new MessageBoxes())
+            {
+                CManageReconRules.ReconRule listed = CManageReconRulesHandler.GetReconRuleListForReconGroup(group.ReconGroupID).Single();
+                Assert.StartsWith(sRuleID + " - (S) ", listed.ReconRuleFullName);
+                Assert.EndsWith(groupName + " rule", listed.ReconRuleFullName);
+                Assert.Equal(DateTime.Today, listed.LastUpdated);
+            }
+
             CEditReconRule.EditInfo editInfo = CEditReconRuleHandler.GetEditInfoByReconRuleID(linkID);
             Assert.Equal(CEditReconRule.EditType.EditReconGroupStandardRule, editInfo.EditType);
             Assert.Equal(groupName + " rule", editInfo.StandardRuleInfo.SReconSettings.ReconGeneral.Name);
