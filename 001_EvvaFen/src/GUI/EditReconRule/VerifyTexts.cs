@@ -159,6 +159,7 @@ namespace EvvaFen.GUI.EditReconRule
             numericUpDownBundleSizeTo.Enabled = active && !checkBoxUniqueRef.Checked;
             dataGridViewRefs.Enabled = active;
             dataGridViewRefs.DefaultCellStyle.ForeColor = active ? System.Drawing.SystemColors.ControlText : System.Drawing.SystemColors.GrayText;
+            dataGridViewRefs.Invalidate();
         }
 
         /// <summary>
