@@ -87,6 +87,8 @@ namespace EvvaFen.GUI.TestReconRule
             _reconGroupTreeList.Dock = DockStyle.Fill;
 
             _reconGroupTreeList.TreeListNodeChanged += new ReconGroupTreeList.TreeListNodeChangedHandler(_reconGroupTreeList_TreeListNodeChanged);
+            // Choosing a group moves the focus, which the tree reports as a focus change only.
+            _reconGroupTreeList.TreeListFocusedNodeChanged += (s, e) => _reconGroupTreeList_TreeListNodeChanged(s, null);
 
             _reconGroupTreeList.EnableCheckSelection(false);
 
