@@ -72,6 +72,19 @@ namespace Tests.Rules
         }
 
         [Fact]
+        public void DeletedRule_LeavesTheGroup_AndIsAudited()
+        {
+            RuleData group = RuleData.NewGroup();
+            int keep = group.AddRule(RuleData.OneToOneOnRef("Keep"));
+            int delete = group.AddRule(RuleData.OneToOneOnRef("Delete"));
+
+            CReconRuleHandler.DeleteReconRule(new CManageReconRules.ReconRule { ReconGroupID = group.ReconGroupID, ReconRuleID = delete, ReconRuleName = "Delete" });
+
+            Assert.Equal(new[] { keep }, TestSession.Table("SELECT ReconRuleID FROM dbo.ReconRules WHERE ReconGroupID = @ID", "@ID", group.ReconGroupID).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray());
+            Assert.Equal(1, Convert.ToInt32(TestSession.Scalar("SELECT COUNT(*) FROM dbo.AuditLog WHERE EntryType = 'ConfigDeleted' AND JsonData LIKE @Like", "@Like", "%\"FromReconRuleId\":" + delete + ",%")));
+        }
+
+        [Fact]
         public void RuleTest_ReportsThePairsThatMatch_WithoutWritingThem()
         {
             RuleData group = RuleData.NewGroup();
