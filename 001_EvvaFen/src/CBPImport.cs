@@ -523,7 +523,9 @@ FROM Entities";
                         // allowed in Windows file names. The timestamp also makes the archive name
                         // differ from earlier copies of the same file.
                         string strDateTime = DateTime.Now.ToString("s").Replace(":", "");
-                        string strActualFileArchive = strPathArchive + "\\" + Path.GetFileNameWithoutExtension(strActualFile) + "_" + strDateTime + strExtension;
+                        // Path.Combine, not "\\": under Mono without MONO_IOMAP a backslash is part of
+                        // the file name, and the file would land beside the archive folder.
+                        string strActualFileArchive = Path.Combine(strPathArchive, Path.GetFileNameWithoutExtension(strActualFile) + "_" + strDateTime + strExtension);
                         File.Move(strActualFile, strActualFileArchive);
                     }
                 }
