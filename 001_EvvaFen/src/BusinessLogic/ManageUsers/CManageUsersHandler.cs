@@ -194,9 +194,9 @@ namespace EvvaFen.BusinessLogic.ManageUsers
 
             bool foundLanguage = false;
             List<Language> languages = GetLanguage();
-            // Uses the two-letter language part of the culture name. For example, "sv-SE" gives
-            // "sv". This assumes the name has at least two characters.
-            string langCulture = System.Globalization.CultureInfo.CurrentCulture.Name.Substring(0, 2);
+            // Uses the two-letter language of the culture. For example, "sv-SE" gives "sv"; the
+            // invariant culture (no locale set) gives "iv" and so falls back to "en".
+            string langCulture = System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
 
             // The loop does not break, so if several languages share a culture code, the last
             // match wins.
