@@ -11,6 +11,7 @@ public class SettingsProfile : UserControl
 
     private CManageProfiles.ProfilePermission _profileBeforeChanges;
     private CManageProfiles.ProfilePermission _profile;
+    private readonly BindingSource _bindingSource = new BindingSource();
 
     #endregion
 
@@ -237,57 +238,39 @@ public class SettingsProfile : UserControl
     }
 
     /// <summary>
-    /// WinForms throws if a second binding is added for a property that is already bound, so each
-    /// editor's bindings are cleared first. That lets RefreshGrid run more than once on the same
-    /// panel. Any editor added here needs both a Clear and an Add.
+    /// Mono's Binding stays attached to its control after DataBindings.Clear and goes on writing
+    /// into the profile shown before, so the editors are bound once, to a BindingSource pointed at
+    /// the profile shown. That lets RefreshGrid run more than once on the same panel.
     /// </summary>
     private void SetupBindings()
     {
-        textEditUserProfileName.DataBindings.Clear();
-        checkEditHasRightsToAllEntites.DataBindings.Clear();
-        checkEditHandleEntitiesReconGroupsAccounts.DataBindings.Clear();
-        checkEditHandleUsersSettings.DataBindings.Clear();
-        checkEditHandleReconRules.DataBindings.Clear();
-        checkEditHandleStandardReconRules.DataBindings.Clear();
-        checkEditHandleUndoUpdateBalance.DataBindings.Clear();
-        checkEditHandleUndoUpdateBalanceOnlyForTheirOwnImports.DataBindings.Clear();
-        checkEditHandleManageImports.DataBindings.Clear();
-        checkEditHandleManageReports.DataBindings.Clear();
-        checkEditHandleLicence.DataBindings.Clear();
-        checkEditHandleOptions.DataBindings.Clear();
-        checkEditHandleMoveTransactions.DataBindings.Clear();
-        checkEditHandleUpdateBalance.DataBindings.Clear();
-        checkEditHandleSearchTrans.DataBindings.Clear();
-        checkEditHandleRegisterTransactions.DataBindings.Clear();
-        checkEditHandleAutoReconcile.DataBindings.Clear();
-        checkEditHandleDeviationSettings.DataBindings.Clear();
-        checkEditHandleReconcileManually.DataBindings.Clear();
-        checkEditHandleUndoReconciled.DataBindings.Clear();
-        checkEditHandleUpdateCells.DataBindings.Clear();
+        _bindingSource.DataSource = _profile;
+        if (textEditUserProfileName.DataBindings.Count > 0)
+            return;
 
         // OnPropertyChanged writes each change into the profile at once instead of on validation,
         // so GetProfileAfterChanges is current even while focus is still in the editor.
-        textEditUserProfileName.DataBindings.Add(new("Text", _profile, "UserProfileName", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHasRightsToAllEntites.DataBindings.Add(new("Checked", _profile, "HasRightsToAllEntites", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleEntitiesReconGroupsAccounts.DataBindings.Add(new("Checked", _profile, "HandleEntitiesReconGroupsAccounts", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleUsersSettings.DataBindings.Add(new("Checked", _profile, "HandleUsersSettings", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleReconRules.DataBindings.Add(new("Checked", _profile, "HandleReconRules", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleStandardReconRules.DataBindings.Add(new("Checked", _profile, "HandleStandardReconRules", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleUndoUpdateBalance.DataBindings.Add(new("Checked", _profile, "HandleUndoUpdateBalance", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleUndoUpdateBalanceOnlyForTheirOwnImports.DataBindings.Add(new("Checked", _profile, "HandleUndoUpdateBalanceOnlyForTheirOwnImports", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleManageImports.DataBindings.Add(new("Checked", _profile, "HandleManageImports", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleManageReports.DataBindings.Add(new("Checked", _profile, "HandleManageReports", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleLicence.DataBindings.Add(new("Checked", _profile, "HandleLicence", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleOptions.DataBindings.Add(new("Checked", _profile, "HandleOptions", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleMoveTransactions.DataBindings.Add(new("Checked", _profile, "HandleMoveTransactions", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleUpdateBalance.DataBindings.Add(new("Checked", _profile, "HandleUpdateBalance", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleSearchTrans.DataBindings.Add(new("Checked", _profile, "HandleSearchTrans", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleRegisterTransactions.DataBindings.Add(new("Checked", _profile, "HandleRegisterTransactions", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleAutoReconcile.DataBindings.Add(new("Checked", _profile, "HandleAutoReconcile", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleDeviationSettings.DataBindings.Add(new("Checked", _profile, "HandleDeviationSettings", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleReconcileManually.DataBindings.Add(new("Checked", _profile, "HandleReconcileManually", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleUndoReconciled.DataBindings.Add(new("Checked", _profile, "HandleUndoReconciled", false, DataSourceUpdateMode.OnPropertyChanged));
-        checkEditHandleUpdateCells.DataBindings.Add(new("Checked", _profile, "HandleUpdateCells", false, DataSourceUpdateMode.OnPropertyChanged));
+        textEditUserProfileName.DataBindings.Add(new("Text", _bindingSource, "UserProfileName", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHasRightsToAllEntites.DataBindings.Add(new("Checked", _bindingSource, "HasRightsToAllEntites", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleEntitiesReconGroupsAccounts.DataBindings.Add(new("Checked", _bindingSource, "HandleEntitiesReconGroupsAccounts", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleUsersSettings.DataBindings.Add(new("Checked", _bindingSource, "HandleUsersSettings", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleReconRules.DataBindings.Add(new("Checked", _bindingSource, "HandleReconRules", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleStandardReconRules.DataBindings.Add(new("Checked", _bindingSource, "HandleStandardReconRules", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleUndoUpdateBalance.DataBindings.Add(new("Checked", _bindingSource, "HandleUndoUpdateBalance", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleUndoUpdateBalanceOnlyForTheirOwnImports.DataBindings.Add(new("Checked", _bindingSource, "HandleUndoUpdateBalanceOnlyForTheirOwnImports", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleManageImports.DataBindings.Add(new("Checked", _bindingSource, "HandleManageImports", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleManageReports.DataBindings.Add(new("Checked", _bindingSource, "HandleManageReports", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleLicence.DataBindings.Add(new("Checked", _bindingSource, "HandleLicence", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleOptions.DataBindings.Add(new("Checked", _bindingSource, "HandleOptions", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleMoveTransactions.DataBindings.Add(new("Checked", _bindingSource, "HandleMoveTransactions", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleUpdateBalance.DataBindings.Add(new("Checked", _bindingSource, "HandleUpdateBalance", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleSearchTrans.DataBindings.Add(new("Checked", _bindingSource, "HandleSearchTrans", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleRegisterTransactions.DataBindings.Add(new("Checked", _bindingSource, "HandleRegisterTransactions", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleAutoReconcile.DataBindings.Add(new("Checked", _bindingSource, "HandleAutoReconcile", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleDeviationSettings.DataBindings.Add(new("Checked", _bindingSource, "HandleDeviationSettings", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleReconcileManually.DataBindings.Add(new("Checked", _bindingSource, "HandleReconcileManually", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleUndoReconciled.DataBindings.Add(new("Checked", _bindingSource, "HandleUndoReconciled", false, DataSourceUpdateMode.OnPropertyChanged));
+        checkEditHandleUpdateCells.DataBindings.Add(new("Checked", _bindingSource, "HandleUpdateCells", false, DataSourceUpdateMode.OnPropertyChanged));
     }
 
     /// <summary>

@@ -11,6 +11,7 @@ namespace EvvaFen.GUI.ManageUsers
     {
         private CManageUsers.User _userSettings;
         private CManageUsers.User _userSettingsBeforeChanges;
+        private readonly BindingSource _bindingSource = new BindingSource();
         private System.Collections.Generic.List<CManageUsers.UserProfile> _userProfiles;
         private System.Collections.Generic.List<CManageUsers.Language> _language;
         private static class ErrorMessage
@@ -143,31 +144,25 @@ namespace EvvaFen.GUI.ManageUsers
         }
         private void SetupBindings()
         {
-            // Old bindings are removed first, because adding a second binding to the same property
-            // would throw. OnPropertyChanged writes every edit into _userSettings straight away.
-            checkEditActivated.DataBindings.Clear();
-            checkEditWinAut.DataBindings.Clear();
-            comboBoxEditUserProfileName.DataBindings.Clear();
-            comboBoxEditLanguageName.DataBindings.Clear();
-            textEditUserName.DataBindings.Clear();
-            textEditPassword.DataBindings.Clear();
-            textEditFirstName.DataBindings.Clear();
-            textEditLastName.DataBindings.Clear();
-            textEditEmailAdress.DataBindings.Clear();
-            textEditLastLogin.DataBindings.Clear();
-            textEditIsLogged.DataBindings.Clear();
+            // Mono's Binding stays attached to its control after DataBindings.Clear and goes on
+            // writing into the user shown before, so the editors are bound once, to a BindingSource
+            // pointed at the user shown. OnPropertyChanged writes every edit into _userSettings
+            // straight away.
+            _bindingSource.DataSource = _userSettings;
+            if (checkEditActivated.DataBindings.Count > 0)
+                return;
 
-            checkEditActivated.DataBindings.Add(new System.Windows.Forms.Binding("Checked", _userSettings, "Activated", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            checkEditWinAut.DataBindings.Add(new System.Windows.Forms.Binding("Checked", _userSettings, "WinAut", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            comboBoxEditUserProfileName.DataBindings.Add(new System.Windows.Forms.Binding("Text", _userSettings, "UserProfileName", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            comboBoxEditLanguageName.DataBindings.Add(new System.Windows.Forms.Binding("Text", _userSettings, "LanguageName", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            textEditUserName.DataBindings.Add(new System.Windows.Forms.Binding("Text", _userSettings, "UserName", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            textEditPassword.DataBindings.Add(new System.Windows.Forms.Binding("Text", _userSettings, "Password", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            textEditFirstName.DataBindings.Add(new System.Windows.Forms.Binding("Text", _userSettings, "FirstName", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            textEditLastName.DataBindings.Add(new System.Windows.Forms.Binding("Text", _userSettings, "LastName", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            textEditEmailAdress.DataBindings.Add(new System.Windows.Forms.Binding("Text", _userSettings, "EmailAdress", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            textEditLastLogin.DataBindings.Add(new System.Windows.Forms.Binding("Text", _userSettings, "LastLogin", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            textEditIsLogged.DataBindings.Add(new System.Windows.Forms.Binding("Text", _userSettings, "IsLogged", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            checkEditActivated.DataBindings.Add(new System.Windows.Forms.Binding("Checked", _bindingSource, "Activated", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            checkEditWinAut.DataBindings.Add(new System.Windows.Forms.Binding("Checked", _bindingSource, "WinAut", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            comboBoxEditUserProfileName.DataBindings.Add(new System.Windows.Forms.Binding("Text", _bindingSource, "UserProfileName", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            comboBoxEditLanguageName.DataBindings.Add(new System.Windows.Forms.Binding("Text", _bindingSource, "LanguageName", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            textEditUserName.DataBindings.Add(new System.Windows.Forms.Binding("Text", _bindingSource, "UserName", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            textEditPassword.DataBindings.Add(new System.Windows.Forms.Binding("Text", _bindingSource, "Password", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            textEditFirstName.DataBindings.Add(new System.Windows.Forms.Binding("Text", _bindingSource, "FirstName", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            textEditLastName.DataBindings.Add(new System.Windows.Forms.Binding("Text", _bindingSource, "LastName", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            textEditEmailAdress.DataBindings.Add(new System.Windows.Forms.Binding("Text", _bindingSource, "EmailAdress", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            textEditLastLogin.DataBindings.Add(new System.Windows.Forms.Binding("Text", _bindingSource, "LastLogin", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            textEditIsLogged.DataBindings.Add(new System.Windows.Forms.Binding("Text", _bindingSource, "IsLogged", false, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
         }
         public CManageUsers.User GetUserSettingsBeforeChanges()
         {
