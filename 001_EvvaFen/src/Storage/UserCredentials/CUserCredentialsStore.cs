@@ -13,8 +13,8 @@ namespace EvvaFen.Storage.UserCredentials
     {
         #region Public methods
         /// <summary>
-        /// Returns the rights groups linked to the user, ordered by name; an unknown user gives an
-        /// empty list.
+        /// Returns the rights groups linked to the user, ordered by name; the sysadmin, admin and
+        /// entityadmin profiles and an unknown user give an empty list.
         /// </summary>
         public List<CManageRightsGroups.RightsGroup> GetRightsGroupsPerUser(int userID)
         {
@@ -33,8 +33,8 @@ FROM dbo.UsersRightsGroups INNER JOIN
   dbo.Users ON UsersRightsGroups.UserID = Users.UserID INNER JOIN 
   dbo.UserProfiles ON Users.UserProfileID = UserProfiles.UserProfileID
 WHERE
-  (UserProfiles.UserProfileName NOT LIKE 'sysadmin' OR 
-  UserProfiles.UserProfileName NOT LIKE 'admin' OR 
+  (UserProfiles.UserProfileName NOT LIKE 'sysadmin' AND 
+  UserProfiles.UserProfileName NOT LIKE 'admin' AND 
   UserProfiles.UserProfileName NOT LIKE 'entityadmin') AND 
   Users.UserID = @UserID
 ORDER BY RightsGroups.RightsGroupName ASC";
