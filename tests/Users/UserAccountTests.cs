@@ -1,0 +1,149 @@
+using System;
+using System.Data;
+using System.Linq;
+using EvvaFen;
+using EvvaFen.BusinessLogic.Login;
+using EvvaFen.BusinessLogic.ManageUsers;
+using EvvaFen.BusinessLogic.UserCredentials;
+using EvvaFen.GUI.ReconGroupSelector;
+using Xunit;
+
+namespace Tests.Users
+{
+    /// <summary>
+    /// Users created and edited through CManageUsersHandler, as FManageUsers saves them, and read
+    /// back as the login and the rest of the program read them.
+    /// </summary>
+    public class UserAccountTests
+    {
+        internal static CManageUsers.User NewUser(string password = "Pa55word!")
+        {
+            CManageUsers.User user = CManageUsersHandler.SetupNewUserDefaultSettings();
+            user.UserName = TestSession.Unique("user");
+            user.WinAut = false;
+            user.Password = password;
+            user.FirstName = "Anna";
+            user.LastName = "Berg";
+            user.EmailAdress = "anna@example.com";
+            return user;
+        }
+
+        /// <summary>The rights tree as FManageUsers hands it to the handler, with the given recon groups checked.</summary>
+        internal static DataTable Rights(params int[] checkedReconGroupIDs)
+        {
+            ReconGroupTreeList tree = new ReconGroupTreeList(2);
+            System.Windows.Forms.Form host = new System.Windows.Forms.Form();
+            host.Controls.Add(tree);
+            host.Show();
+            tree.RefreshTreeView(true, false, false, false, true);
+            foreach (var entityNode in tree.GetReconGroupTree().Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>())
+            {
+                foreach (var groupNode in entityNode.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>())
+                {
+                    DataRowView row = (DataRowView)tree.GetReconGroupTree().GetRow(groupNode.Id);
+                    if (checkedReconGroupIDs.Contains(Convert.ToInt32(row["ReconGroupID"])))
+                    {
+                        groupNode.Checked = true;
+                    }
+                }
+            }
+
+            return tree.GetReconGroupTreeDataTable();
+        }
+
+        [Fact]
+        public void A_created_user_is_read_back_by_the_login_with_its_password_stored_encrypted()
+        {
+            TestSession.SignIn();
+            using (Dialogs dialogs = new Dialogs())
+            {
+                CManageUsers.User user = NewUser();
+                int userID = CManageUsersHandler.AddUser(user, Rights());
+
+                CLogin.ActiveUser login = CLoginHandler.GetActiveUsers().Single(u => u.UserName == user.UserName);
+                Assert.Equal(userID, login.UserID);
+                Assert.False(login.WinAut);
+                Assert.NotEqual("Pa55word!", login.Password);
+                Assert.Equal("Pa55word!", CEncrypt.Decrypt(login.Password, AppSetting.strPassWordKey));
+
+                CUserCredentials.UserCredentials credentials = CUserCredentialsHandler.GetUserCredentials(userID);
+                Assert.Equal(CUserCredentials.Profile.User, credentials.ProfileType);
+                Assert.Equal("en", credentials.UserInfo.LanguageCulture);
+                Assert.Equal("Anna Berg (" + user.UserName + ")", credentials.FullNameWithUserName);
+                Assert.Empty(dialogs.Messages);
+            }
+        }
+
+        [Fact]
+        public void The_recon_groups_checked_in_the_tree_are_the_users_rights()
+        {
+            TestSession.SignIn();
+            int entityID = TestSession.NewEntity(TestSession.Unique("Rights bank"));
+            int allowed = TestSession.NewReconGroup(entityID, "Cards");
+            int other = TestSession.NewReconGroup(entityID, "Payments");
+            using (Dialogs dialogs = new Dialogs())
+            {
+                int userID = CManageUsersHandler.AddUser(NewUser(), Rights(allowed));
+
+                CUserCredentials.UserCredentials credentials = CUserCredentialsHandler.GetUserCredentials(userID);
+                Assert.Contains(allowed, credentials.ReconGroupsPermission);
+                Assert.DoesNotContain(other, credentials.ReconGroupsPermission);
+                Assert.Contains(other, credentials.ReconGroupsNoPermission);
+                Assert.Contains(entityID, credentials.EntitiesPermission);
+                Assert.Empty(dialogs.Messages);
+            }
+        }
+
+        [Fact]
+        public void Editing_a_user_changes_the_stored_row_and_a_deactivated_user_can_no_longer_log_in()
+        {
+            TestSession.SignIn();
+            using (Dialogs dialogs = new Dialogs())
+            {
+                CManageUsers.User user = NewUser();
+                int userID = CManageUsersHandler.AddUser(user, Rights());
+                CManageUsers.User before = CManageUsersHandler.GetUsers().Single(u => u.UserID == userID);
+                CManageUsers.User after = (CManageUsers.User)before.Clone();
+                after.RightsGroups = new System.Collections.Generic.List<CManageUsers.RightsGroup>();
+                after.LastName = "Lind";
+                after.Password = "N3wer!";
+                CManageUsersHandler.UpdateUser(before, after, Rights(), false);
+
+                CManageUsers.User stored = CManageUsersHandler.GetUsers().Single(u => u.UserID == userID);
+                Assert.Equal("Anna Lind", stored.FullName);
+                Assert.Equal("N3wer!", CEncrypt.Decrypt(CLoginHandler.GetActiveUsers().Single(u => u.UserID == userID).Password, AppSetting.strPassWordKey));
+
+                CManageUsers.User deactivated = (CManageUsers.User)stored.Clone();
+                deactivated.RightsGroups = new System.Collections.Generic.List<CManageUsers.RightsGroup>();
+                deactivated.Activated = false;
+                CManageUsersHandler.UpdateUser(stored, deactivated, Rights(), false);
+
+                Assert.DoesNotContain(CLoginHandler.GetActiveUsers(), u => u.UserID == userID);
+                Assert.False(CManageUsersHandler.GetUsers().Single(u => u.UserID == userID).Activated);
+                Assert.Empty(dialogs.Messages);
+            }
+        }
+
+        [Fact]
+        public void Creating_and_editing_a_user_leave_audit_entries_naming_the_change()
+        {
+            TestSession.SignIn();
+            using (Dialogs dialogs = new Dialogs())
+            {
+                CManageUsers.User user = NewUser();
+                int userID = CManageUsersHandler.AddUser(user, Rights());
+                CManageUsers.User before = CManageUsersHandler.GetUsers().Single(u => u.UserID == userID);
+                CManageUsers.User after = (CManageUsers.User)before.Clone();
+                after.RightsGroups = new System.Collections.Generic.List<CManageUsers.RightsGroup>();
+                after.Activated = false;
+                CManageUsersHandler.UpdateUser(before, after, Rights(), false);
+
+                DataTable entries = TestSession.Table("SELECT EntryType, JsonData FROM dbo.AuditLog WHERE JsonData LIKE @Name ORDER BY EventId", "@Name", "%" + user.UserName + "%");
+                Assert.Equal(new[] { "User_Created", "User_Updated" }, entries.Rows.Cast<DataRow>().Select(r => r["EntryType"].ToString()).ToArray());
+                Assert.Contains("Activated: False", entries.Rows[1]["JsonData"].ToString());
+                Assert.DoesNotContain("Pa55word!", entries.Rows[0]["JsonData"].ToString());
+                Assert.Empty(dialogs.Messages);
+            }
+        }
+    }
+}
