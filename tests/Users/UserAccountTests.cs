@@ -102,7 +102,9 @@ namespace Tests.Users
             {
                 CManageUsers.User user = NewUser();
                 int userID = CManageUsersHandler.AddUser(user, Rights());
-                CManageUsers.User before = CManageUsersHandler.GetUsers().Single(u => u.UserID == userID);
+                System.Collections.Generic.List<CManageUsers.User> users = CManageUsersHandler.GetUsers();
+                Assert.Empty(dialogs.Messages);
+                CManageUsers.User before = users.Single(u => u.UserID == userID);
                 CManageUsers.User after = (CManageUsers.User)before.Clone();
                 after.RightsGroups = new System.Collections.Generic.List<CManageUsers.RightsGroup>();
                 after.LastName = "Lind";
@@ -132,7 +134,9 @@ namespace Tests.Users
             {
                 CManageUsers.User user = NewUser();
                 int userID = CManageUsersHandler.AddUser(user, Rights());
-                CManageUsers.User before = CManageUsersHandler.GetUsers().Single(u => u.UserID == userID);
+                System.Collections.Generic.List<CManageUsers.User> users = CManageUsersHandler.GetUsers();
+                Assert.Empty(dialogs.Messages);
+                CManageUsers.User before = users.Single(u => u.UserID == userID);
                 CManageUsers.User after = (CManageUsers.User)before.Clone();
                 after.RightsGroups = new System.Collections.Generic.List<CManageUsers.RightsGroup>();
                 after.Activated = false;
