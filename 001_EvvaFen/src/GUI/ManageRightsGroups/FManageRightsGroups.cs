@@ -22,8 +22,10 @@ namespace EvvaFen.GUI.ManageRightsGroups
       SetupForm();
       SetupLang();
       // Runs after InitializeComponent so the panel and label widths already exist. The
-      // SizeChanged handler of split5.Panel1 keeps it current afterwards.
+      // SizeChanged handler of split5.Panel1 keeps it current afterwards; under Mono the panels
+      // get their first size without a SizeChanged that fits, so it runs again once shown.
       CalculateTextBoxWidth();
+      Shown += (s, e) => CalculateTextBoxWidth();
     }
 
     private void SetupForm()
