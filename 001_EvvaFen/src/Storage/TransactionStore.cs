@@ -64,7 +64,8 @@ namespace EvvaFen.Storage
         /// <summary>
         /// $SEARCH is replaced in both halves of the UNION. TransID and TransHistoryID are null in
         /// the half they do not belong to, which tells the row's source table. UNION also drops
-        /// rows that are exact duplicates across the two halves.
+        /// rows that are exact duplicates across the two halves. Open transactions (ReconID null)
+        /// are searched only when @includeOpenTrans is 1.
         /// </summary>
         const string SelectPersonalData =
 @"
@@ -121,7 +122,7 @@ null AS 'TransHistoryID',
 FROM dbo.Transactions INNER JOIN
   dbo.Accounts ON Transactions.AccountID = Accounts.AccountID
    WHERE
-    (@includeOpenTrans = 1 OR ReconID IS NULL) AND
+    (@includeOpenTrans = 1 OR ReconID IS NOT NULL) AND
 	(
     $SEARCH)
 	UNION
@@ -187,12 +188,13 @@ FROM dbo.ReconTransHistory INNER JOIN
             DataTable outTable = new DataTable();
              
             
-            // With N fields this builds "OR f1 LIKE @searchKey" through "OR fN LIKE @searchKey".
-            // Substring(3) removes the leading "OR ", so GDPRFields must never be empty.
+            // With N fields this builds "OR f1 LIKE @searchKey " through "OR fN LIKE @searchKey ";
+            // the trailing space keeps "@searchKey" apart from the next "OR". Substring(3) removes
+            // the leading "OR ", so GDPRFields must never be empty.
             string searchTerms = "";
             foreach (var field in GDPRFields)
             {
-                searchTerms += "OR " + field + " LIKE @searchKey";
+                searchTerms += "OR " + field + " LIKE @searchKey ";
             }
             // The result is wrapped in parentheses in the SQL, so the OR chain cannot bind to the
             // includeOpenTrans or includeHistory condition.
