@@ -11,7 +11,8 @@ namespace EvvaFen
     public partial class FColumnsSettings : Form
     {
         /// <summary>
-        /// Profile ID to select first; not updated when the user picks another profile.
+        /// Profile ID to select first; not updated when the user picks another profile, but set to
+        /// a profile just inserted.
         /// </summary>
         int intColumnsSettingsID = 0;
         bool _startup;
@@ -614,6 +615,8 @@ namespace EvvaFen
 
                 }
                 sqlConnection.Close();
+                // The new profile is the one to select and to hand to FReconGroups.
+                intColumnsSettingsID = intName;
             }
             catch (Exception Err)
             {
@@ -784,8 +787,8 @@ namespace EvvaFen
             }
 
             // After inserting a new profile without reloading, the combo still points at the
-            // profile the copy was taken from, so that profile's ID is passed on.
-            FReconGroups.intNewColumnsSettingsID = Convert.ToInt32(dtColumnsSettingsInfo.Rows[toolStripComboBox1.SelectedIndex]["ColumnsSettingsID"]);
+            // profile the copy was taken from, so the new profile's ID is taken from the insert.
+            FReconGroups.intNewColumnsSettingsID = boolNewProfile ? intColumnsSettingsID : Convert.ToInt32(dtColumnsSettingsInfo.Rows[toolStripComboBox1.SelectedIndex]["ColumnsSettingsID"]);
             this.Close();
         }
         private void dataGridView1_CellContentClick(object sender, DataGridViewCellEventArgs e)
@@ -834,9 +837,8 @@ namespace EvvaFen
             dataGridView1.Columns["ShowColumn"].HeaderText = AppSetting.resourceManager.GetString("FColumnsSettings_DGV1_ShowColumn");
             dataGridView1.Columns["IsEditable"].HeaderText = AppSetting.resourceManager.GetString("FColumnsSettings_DGV1_IsEditable");
             dataGridView1.Columns["IsFiltered"].HeaderText = AppSetting.resourceManager.GetString("FColumnsSettings_DGV1_IsFiltered");
-            // "Fsettings" differs in case from "FSettings"; the column collection lookup by name
-            // ignores case, so it finds the same column.
-            dataGridView1.Columns["Fsettings"].HeaderText = AppSetting.resourceManager.GetString("FColumnsSettings_DGV1_Fsettings");
+            // Mono looks columns up by name with case, so the name is spelt as the designer has it.
+            dataGridView1.Columns["FSettings"].HeaderText = AppSetting.resourceManager.GetString("FColumnsSettings_DGV1_Fsettings");
         }
         private void button3_Click(object sender, EventArgs e)
         {//Save
