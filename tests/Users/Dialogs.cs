@@ -14,6 +14,7 @@ namespace Tests.Users
     internal sealed class Dialogs : IDisposable
     {
         private readonly Timer timer = new Timer { Interval = 50 };
+        private readonly HashSet<Form> seen = new HashSet<Form>();
 
         public List<string> Messages { get; } = new List<string>();
 
@@ -34,9 +35,18 @@ namespace Tests.Users
                         Messages.Add(Field(form, "msgbox_text"));
                         form.DialogResult = Field(form, "msgbox_buttons").StartsWith("Yes") ? Answer : DialogResult.OK;
                     }
-                    else if (form.Modal && OnForm != null)
+                    else if (form.Modal && form.Visible && OnForm != null)
                     {
-                        OnForm(form);
+                        // A dialog is handed over on the tick after it is first seen, once its
+                        // modal loop runs, as a user's first click would come.
+                        if (seen.Contains(form))
+                        {
+                            OnForm(form);
+                        }
+                        else
+                        {
+                            seen.Add(form);
+                        }
                     }
                 }
             };

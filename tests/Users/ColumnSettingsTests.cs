@@ -1,0 +1,134 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using EvvaFen;
+using Xunit;
+
+namespace Tests.Users
+{
+    /// <summary>
+    /// Column-settings profiles made and edited through FReconGroups and FColumnsSettings (with
+    /// FColumnFilter for a column's filter), read back as FOpenTrans reads them (CReconcileGrid).
+    /// </summary>
+    public class ColumnSettingsTests
+    {
+        /// <summary>Opens FReconGroups on the recon group, presses Column settings and lets edit work in FColumnsSettings.</summary>
+        private static Dialogs EditColumnSettings(int reconGroupID, Action<FColumnsSettings> edit)
+        {
+            Dialogs dialogs = new Dialogs();
+            bool edited = false;
+            dialogs.OnForm = form =>
+            {
+                if (form is FColumnsSettings columnsSettings && !edited)
+                {
+                    edited = true;
+                    edit(columnsSettings);
+                }
+            };
+            using (FReconGroups reconGroups = new FReconGroups())
+            {
+                reconGroups.Show();
+                DataGridView grid = Screen.Get<DataGridView>(reconGroups, "dataGridView1");
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToInt32(((DataRowView)r.DataBoundItem)["ReconGroupID"]) == reconGroupID);
+                grid.CurrentCell = row.Cells["EntityName"];
+                Screen.Press(reconGroups, "buttonColumnsSettings");
+            }
+
+            dialogs.Dispose();
+            Assert.True(edited, "FColumnsSettings opened");
+            return dialogs;
+        }
+
+        private static DataTable Columns(FColumnsSettings form) => Screen.Get<DataTable>(form, "dtColumnsSettings");
+
+        private static void SetColumnName(FColumnsSettings form, string columnName, string gridColumnName)
+        {
+            Columns(form).Select("ColumnName = '" + columnName + "'")[0]["GridColumnName"] = gridColumnName;
+            Screen.Get<Button>(form, "button3").Enabled = true;
+        }
+
+        [Fact]
+        public void A_new_profile_saved_and_closed_becomes_the_groups_columns()
+        {
+            TestSession.SignIn();
+            int reconGroupID = TestSession.NewReconGroup(TestSession.NewEntity(TestSession.Unique("Columns")), "Cards");
+            string profile = TestSession.Unique("Profile");
+
+            Dialogs dialogs = EditColumnSettings(reconGroupID, form =>
+            {
+                Screen.Press(form, "toolStripButton1");
+                Screen.Get<ToolStripTextBox>(form, "toolStripTextBox1").Text = profile;
+                SetColumnName(form, "Text", "Description");
+                SetColumnName(form, "Extra1", "Customer");
+                Columns(form).Select("ColumnName = 'Extra1'")[0]["ShowColumn"] = true;
+                Screen.Press(form, "button1");
+            });
+
+            CColumnSettings[] columns = CReconcileGrid.GetColumnSettings(reconGroupID);
+            Assert.All(columns, c => Assert.Equal(profile, c.Name));
+            Assert.Equal("Description", columns.Single(c => c.ColumnName == "Text").GridColumnName);
+            Assert.True(columns.Single(c => c.ColumnName == "Extra1").ShowColumn);
+            Assert.Equal("Customer", columns.Single(c => c.ColumnName == "Extra1").GridColumnName);
+            Assert.Equal("Amount", columns.Single(c => c.ColumnName == "Amount").GridColumnName);
+            Assert.Equal(Enumerable.Range(1, columns.Length), columns.Select(c => c.Order));
+            Assert.Equal("Text", CReconcileGrid.GetColumnSettings(TestSession.NewReconGroup(TestSession.NewEntity(TestSession.Unique("Untouched")), "Cards")).Single(c => c.ColumnName == "Text").GridColumnName);
+            Assert.Empty(dialogs.Messages);
+        }
+
+        [Fact]
+        public void An_edited_profile_keeps_its_group_and_its_column_filter_is_read_back()
+        {
+            TestSession.SignIn();
+            int reconGroupID = TestSession.NewReconGroup(TestSession.NewEntity(TestSession.Unique("Columns")), "Cards");
+            string profile = TestSession.Unique("Profile");
+            EditColumnSettings(reconGroupID, form =>
+            {
+                Screen.Press(form, "toolStripButton1");
+                Screen.Get<ToolStripTextBox>(form, "toolStripTextBox1").Text = profile;
+                Screen.Press(form, "button1");
+            });
+            int profileID = CReconcileGrid.GetColumnSettings(reconGroupID)[0].ID;
+
+            Dialogs dialogs = EditColumnSettings(reconGroupID, form =>
+            {
+                Assert.Equal(profile, Screen.Get<ToolStripTextBox>(form, "toolStripTextBox1").Text);
+                SetColumnName(form, "Ref", "Invoice");
+                DataGridView grid = Screen.Get<DataGridView>(form, "dataGridView1");
+                int refRow = Columns(form).Rows.IndexOf(Columns(form).Select("ColumnName = 'Ref'")[0]);
+                Columns(form).Rows[refRow]["IsFiltered"] = true;
+
+                // The filter settings link of the Ref row opens FColumnFilter.
+                FColumnsSettings.strFilterSettings = null;
+                Dialogs filterDialog = new Dialogs { OnForm = filter =>
+                {
+                    if (filter is FColumnFilter)
+                    {
+                        Screen.Get<CheckBox>(filter, "checkBoxDaily").Checked = true;
+                        Screen.Get<CheckBox>(filter, "checkBoxUseFilterPos").Checked = true;
+                        Screen.Get<RadioButton>(filter, "radioButtonEndPos").Checked = true;
+                        Screen.Get<NumericUpDown>(filter, "numericEndPos").Value = 4;
+                        Screen.Press(filter, "buttonOK");
+                    }
+                } };
+                grid.CurrentCell = grid.Rows[refRow].Cells["FSettings"];
+                Screen.Call(form, "dataGridView1_CellContentClick", grid, new DataGridViewCellEventArgs(grid.Columns["FSettings"].Index, refRow));
+                filterDialog.Dispose();
+                Screen.Press(form, "button1");
+            });
+
+            CColumnSettings[] columns = CReconcileGrid.GetColumnSettings(reconGroupID);
+            Assert.All(columns, c => Assert.Equal(profileID, c.ID));
+            Assert.Equal("Invoice", columns.Single(c => c.ColumnName == "Ref").GridColumnName);
+            Assert.True(columns.Single(c => c.ColumnName == "Ref").IsFiltered);
+            DataTable filter = new CReconcileGrid().GetFilterSettings(reconGroupID, "Ref");
+            Assert.True((bool)filter.Rows[0]["Daily"]);
+            Assert.True((bool)filter.Rows[0]["UseFilterPos"]);
+            Assert.False((bool)filter.Rows[0]["UseStartPos"]);
+            Assert.True((bool)filter.Rows[0]["UseEndPos"]);
+            Assert.Equal(4, Convert.ToInt32(filter.Rows[0]["EndPos"]));
+            Assert.Null(new CReconcileGrid().GetFilterSettings(reconGroupID, "Text"));
+            Assert.Empty(dialogs.Messages);
+        }
+    }
+}
