@@ -48,7 +48,9 @@ namespace Tests.Users
                 }
             }
 
-            return tree.GetReconGroupTreeDataTable();
+            DataTable rights = tree.GetReconGroupTreeDataTable();
+            host.Dispose();
+            return rights;
         }
 
         [Fact]
