@@ -4,7 +4,8 @@
 set -e
 cd "$(dirname "$0")/.."
 bash scripts/install-deps.sh
-[ -f scripts/db-start.sh ] && bash scripts/db-start.sh
+# The tests run on a freshly loaded database, so earlier runs leave nothing behind.
+bash scripts/db-start.sh --reload
 export MONO_IOMAP=all
 dotnet build EvvaFen.slnx -v q -nologo
 cd tests
