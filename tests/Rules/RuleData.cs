@@ -79,32 +79,4 @@ namespace Tests.Rules
 
         public object ReconID(long transID) => TestSession.Scalar("SELECT ReconID FROM dbo.Transactions WHERE TransID = @ID", "@ID", transID);
     }
-
-    /// <summary>
-    /// Closes the program's message boxes while a test runs a screen and keeps their texts (Mono
-    /// shows MessageBox.Show as a MessageBoxForm, which a timer on the same thread can close).
-    /// </summary>
-    internal sealed class MessageBoxes : IDisposable
-    {
-        private readonly Timer timer = new Timer { Interval = 200 };
-        private readonly DialogResult answer;
-        public readonly System.Collections.Generic.List<string> Texts = new System.Collections.Generic.List<string>();
-
-        public MessageBoxes(DialogResult answer = DialogResult.OK)
-        {
-            this.answer = answer;
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    Texts.Add((string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(box));
-                    box.DialogResult = this.answer;
-                    box.Close();
-                }
-            };
-            timer.Start();
-        }
-
-        public void Dispose() => timer.Dispose();
-    }
 }

@@ -149,7 +149,7 @@ namespace Tests.Rules
             int linkID = Convert.ToInt32(TestSession.Scalar("SELECT ReconRuleID FROM dbo.ReconRules WHERE ReconGroupID = @ID AND SReconRuleID = @S", "@ID", group.ReconGroupID, "@S", sRuleID));
 
             // The group's rule list shows the link by the standard rule, with its editor and date.
-            using (new MessageBoxes())
+            using (new MessageBoxWatcher())
             {
                 CManageReconRules.ReconRule listed = CManageReconRulesHandler.GetReconRuleListForReconGroup(group.ReconGroupID).Single();
                 Assert.StartsWith(sRuleID + " - (S) ", listed.ReconRuleFullName);

@@ -152,7 +152,7 @@ namespace Tests.Rules
                 sw.WriteLine(CEncrypt.Encrypt(CReconRuleHandler.ConvertReconRuleToXML(exported), AppSetting.strPassWordKey));
             }
 
-            using (MessageBoxes boxes = new MessageBoxes())
+            using (MessageBoxWatcher boxes = new MessageBoxWatcher())
             using (ReconRules reconRules = new ReconRules())
             {
                 var groupsView = (DevExpress.XtraGrid.Views.Grid.GridView)typeof(ReconRules).GetField("gridViewReconGroups", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reconRules);

@@ -24,9 +24,9 @@ namespace Tests.Users
         private static DataRow Row(long transID) => TestSession.Table("SELECT [Text], [Ref], Extra1, Notes FROM dbo.Transactions WHERE TransID = @ID", "@ID", transID).Rows[0];
 
         /// <summary>Runs the screen: search, then anonymize; returns the messages it showed.</summary>
-        private static Dialogs Anonymize(string searchText, bool includeOpenTransactions)
+        private static MessageBoxWatcher Anonymize(string searchText, bool includeOpenTransactions)
         {
-            Dialogs dialogs = new Dialogs();
+            MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes);
             // The progress dialog closes when the search ends; one still open after 20 s means the
             // search never ended, and is closed so the test fails instead of hanging.
             Stopwatch progress = Stopwatch.StartNew();
@@ -34,7 +34,7 @@ namespace Tests.Users
             {
                 if (dialog is FUpdateDialog && progress.Elapsed > TimeSpan.FromSeconds(20))
                 {
-                    dialogs.Messages.Add("search did not end");
+                    dialogs.Texts.Add("search did not end");
                     dialog.Close();
                 }
             };
@@ -44,7 +44,7 @@ namespace Tests.Users
             Screen.Get<ToolStripTextBox>(form, "searchCriteriaTextBox").Text = searchText;
             Screen.Get<ToolStripButton>(form, "includeOpenTransactionsButton").Checked = includeOpenTransactions;
             Screen.Press(form, "searchButton");
-            Assert.DoesNotContain("search did not end", dialogs.Messages);
+            Assert.DoesNotContain("search did not end", dialogs.Texts);
             Screen.Press(form, "anonymizeButton");
             Stopwatch watch = Stopwatch.StartNew();
             while (!form.IsDisposed && watch.Elapsed < TimeSpan.FromSeconds(30))
@@ -70,7 +70,7 @@ namespace Tests.Users
             long open = NewTransaction(accountID, updateID, "Open " + person, "R2", "", DBNull.Value);
             long unrelated = NewTransaction(accountID, updateID, "Rent", "R3", "", reconID);
 
-            Dialogs dialogs = Anonymize(person, false);
+            MessageBoxWatcher dialogs = Anonymize(person, false);
 
             DataRow changed = Row(reconciled);
             Assert.StartsWith("Anonymized ", changed["Text"].ToString());
@@ -78,7 +78,7 @@ namespace Tests.Users
             Assert.Equal("R1", changed["Ref"]);
             Assert.Equal("Open " + person, Row(open)["Text"]);
             Assert.Equal("Rent", Row(unrelated)["Text"]);
-            Assert.Contains(dialogs.Messages, m => m.StartsWith("1 transactions matching"));
+            Assert.Contains(dialogs.Texts, m => m.StartsWith("1 transactions matching"));
             Assert.Equal(1L, Convert.ToInt64(TestSession.Scalar("SELECT COUNT(*) FROM dbo.AuditLog WHERE EntryType = 'General_Operation_Performed' AND JsonData LIKE @Marker", "@Marker", "%" + changed["Text"].ToString().Split(' ').Last() + "%")));
         }
 

@@ -14,9 +14,9 @@ namespace Tests.Users
     public class ColumnSettingsTests
     {
         /// <summary>Opens FReconGroups on the recon group, presses Column settings and lets edit work in FColumnsSettings.</summary>
-        private static Dialogs EditColumnSettings(int reconGroupID, Action<FColumnsSettings> edit)
+        private static MessageBoxWatcher EditColumnSettings(int reconGroupID, Action<FColumnsSettings> edit)
         {
-            Dialogs dialogs = new Dialogs();
+            MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes);
             bool edited = false;
             dialogs.OnForm = form =>
             {
@@ -55,7 +55,7 @@ namespace Tests.Users
             int reconGroupID = TestSession.NewReconGroup(TestSession.NewEntity(TestSession.Unique("Columns")), "Cards");
             string profile = TestSession.Unique("Profile");
 
-            Dialogs dialogs = EditColumnSettings(reconGroupID, form =>
+            MessageBoxWatcher dialogs = EditColumnSettings(reconGroupID, form =>
             {
                 Screen.Press(form, "toolStripButton1");
                 Screen.Get<ToolStripTextBox>(form, "toolStripTextBox1").Text = profile;
@@ -73,7 +73,7 @@ namespace Tests.Users
             Assert.Equal("Amount", columns.Single(c => c.ColumnName == "Amount").GridColumnName);
             Assert.Equal(Enumerable.Range(1, columns.Length), columns.Select(c => c.Order));
             Assert.Equal("Text", CReconcileGrid.GetColumnSettings(TestSession.NewReconGroup(TestSession.NewEntity(TestSession.Unique("Untouched")), "Cards")).Single(c => c.ColumnName == "Text").GridColumnName);
-            Assert.Empty(dialogs.Messages);
+            Assert.Empty(dialogs.Texts);
         }
 
         [Fact]
@@ -90,7 +90,7 @@ namespace Tests.Users
             });
             int profileID = CReconcileGrid.GetColumnSettings(reconGroupID)[0].ID;
 
-            Dialogs dialogs = EditColumnSettings(reconGroupID, form =>
+            MessageBoxWatcher dialogs = EditColumnSettings(reconGroupID, form =>
             {
                 Assert.Equal(profile, Screen.Get<ToolStripTextBox>(form, "toolStripTextBox1").Text);
                 SetColumnName(form, "Ref", "Invoice");
@@ -100,7 +100,7 @@ namespace Tests.Users
 
                 // The filter settings link of the Ref row opens FColumnFilter.
                 FColumnsSettings.strFilterSettings = null;
-                Dialogs filterDialog = new Dialogs { OnForm = filter =>
+                MessageBoxWatcher filterDialog = new MessageBoxWatcher(text => DialogResult.Yes) { OnForm = filter =>
                 {
                     if (filter is FColumnFilter)
                     {
@@ -128,7 +128,7 @@ namespace Tests.Users
             Assert.True((bool)filter.Rows[0]["UseEndPos"]);
             Assert.Equal(4, Convert.ToInt32(filter.Rows[0]["EndPos"]));
             Assert.Null(new CReconcileGrid().GetFilterSettings(reconGroupID, "Text"));
-            Assert.Empty(dialogs.Messages);
+            Assert.Empty(dialogs.Texts);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Linq;
 using EvvaFen.BusinessLogic.ManageProfiles;
@@ -21,7 +22,7 @@ namespace Tests.Users
         public void A_created_profile_gives_its_members_its_permissions()
         {
             TestSession.SignIn();
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 int member = NewUserID();
                 int outsider = NewUserID();
@@ -42,7 +43,7 @@ namespace Tests.Users
                 Assert.False(credentials.PermissionToAllEntities);
                 Assert.Equal(CUserCredentials.Profile.User, CUserCredentialsHandler.GetUserCredentials(outsider).ProfileType);
                 Assert.Equal(new[] { member }, CManageProfilesHandler.GetProfileMembers(profileID).Select(m => m.UserID).ToArray());
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
             }
         }
 
@@ -50,7 +51,7 @@ namespace Tests.Users
         public void An_edited_profile_changes_its_members_permissions_and_a_removed_member_falls_back_to_user()
         {
             TestSession.SignIn();
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 int stays = NewUserID();
                 int leaves = NewUserID();
@@ -70,7 +71,7 @@ namespace Tests.Users
                 Assert.Equal((name + " all").ToLower(), credentials.UserInfo.UserProfileName);
                 Assert.True(credentials.PermissionToAllEntities);
                 Assert.Equal(CUserCredentials.Profile.User, CUserCredentialsHandler.GetUserCredentials(leaves).ProfileType);
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
             }
         }
 
@@ -78,7 +79,7 @@ namespace Tests.Users
         public void A_deleted_profile_is_gone_and_its_members_are_users_again()
         {
             TestSession.SignIn();
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 int member = NewUserID();
                 string name = TestSession.Unique("Temp");
@@ -90,7 +91,7 @@ namespace Tests.Users
                 CUserCredentials.UserCredentials credentials = CUserCredentialsHandler.GetUserCredentials(member);
                 Assert.Equal(CUserCredentials.Profile.User, credentials.ProfileType);
                 Assert.Contains(CLoginUsers(), id => id == member);
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
             }
         }
 

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Linq;
 using EvvaFen.BusinessLogic.ManageRightsGroups;
@@ -42,7 +43,7 @@ namespace Tests.Users
             int cards = TestSession.NewReconGroup(entityID, "Cards");
             int payments = TestSession.NewReconGroup(entityID, "Payments");
             int otherEntityGroup = TestSession.NewReconGroup(TestSession.NewEntity(TestSession.Unique("Other")), "Cards");
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 int userID = NewMember();
                 NewRightsGroup("[Entity] = '" + bank + "' And [ReconGroup] = 'Cards'", userID);
@@ -52,7 +53,7 @@ namespace Tests.Users
                 Assert.Contains(payments, credentials.ReconGroupsNoPermission);
                 Assert.Contains(otherEntityGroup, credentials.ReconGroupsNoPermission);
                 Assert.Equal(new[] { entityID }, credentials.EntitiesPermission.ToArray());
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
             }
         }
 
@@ -65,7 +66,7 @@ namespace Tests.Users
             int cards = TestSession.NewReconGroup(entityID, "Cards");
             int payments = TestSession.NewReconGroup(entityID, "Payments");
             int loans = TestSession.NewReconGroup(entityID, "Loans");
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 int userID = NewMember();
                 NewRightsGroup("[Entity] = '" + bank + "' And [ReconGroup] = 'Cards'", userID);
@@ -79,7 +80,7 @@ namespace Tests.Users
                 CManageRightsGroupsHandler.UpdateRightsGroup(before, after, members, members);
 
                 Assert.Equal(new[] { cards, loans }, CUserCredentialsHandler.GetUserCredentials(userID).ReconGroupsPermission.OrderBy(id => id).ToArray());
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
             }
         }
 
@@ -89,7 +90,7 @@ namespace Tests.Users
             TestSession.SignIn();
             string bank = TestSession.Unique("Bank");
             int cards = TestSession.NewReconGroup(TestSession.NewEntity(bank), "Cards");
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 int leaver = NewMember();
                 int stayer = NewMember();
@@ -103,7 +104,7 @@ namespace Tests.Users
                 CManageRightsGroupsHandler.DeleteRightsGroup(rightsGroupID, "deleted");
                 Assert.DoesNotContain(CManageRightsGroupsHandler.GetRightsGroups(), g => g.RightsGroupID == rightsGroupID);
                 Assert.DoesNotContain(cards, CUserCredentialsHandler.GetUserCredentials(stayer).ReconGroupsPermission);
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
             }
         }
 
@@ -120,7 +121,7 @@ namespace Tests.Users
             int entityID = TestSession.NewEntity(bank);
             int cards = TestSession.NewReconGroup(entityID, "Cards");
             int otherGroup = TestSession.NewReconGroup(TestSession.NewEntity(TestSession.Unique("Other")), "Cards");
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 CManageUsers.User user = UserAccountTests.NewUser();
                 user.UserProfileID = 3;
@@ -133,7 +134,7 @@ namespace Tests.Users
                 Assert.Equal(new[] { entityID }, credentials.EntitiesPermission.ToArray());
                 Assert.Contains(otherGroup, credentials.ReconGroupsNoPermission);
                 Assert.DoesNotContain(cards, credentials.ReconGroupsNoPermission);
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
             }
         }
     }

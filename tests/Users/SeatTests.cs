@@ -12,7 +12,7 @@ namespace Tests.Users
     {
         private static int ActiveSeats() => System.Convert.ToInt32(TestSession.Scalar("SELECT COUNT(*) FROM dbo.Users WHERE Activated = 1 AND UserProfileID != 1"));
 
-        private static string AddThroughScreen(string userName, Dialogs dialogs)
+        private static string AddThroughScreen(string userName, MessageBoxWatcher dialogs)
         {
             using (FManageUsers form = new FManageUsers())
             {
@@ -31,17 +31,17 @@ namespace Tests.Users
         {
             TestSession.SignIn();
             string userName = TestSession.Unique("seat");
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 AppSetting.intLicenseNumberOfUsers = ActiveSeats();
                 AddThroughScreen(userName, dialogs);
-                Assert.Contains(AppSetting.resourceManager.GetString("FManageUsers_NoUsersLeft"), dialogs.Messages);
+                Assert.Contains(AppSetting.resourceManager.GetString("FManageUsers_NoUsersLeft"), dialogs.Texts);
                 Assert.DoesNotContain(CManageUsersHandler.GetUsers(), u => u.UserName == userName);
 
-                dialogs.Messages.Clear();
+                dialogs.Texts.Clear();
                 AppSetting.intLicenseNumberOfUsers = ActiveSeats() + 1;
                 AddThroughScreen(userName, dialogs);
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
                 Assert.Single(CManageUsersHandler.GetUsers(), u => u.UserName == userName);
                 Assert.Equal(0, CManageUsersHandler.CountLicenseAvailableUsers());
 
@@ -53,14 +53,14 @@ namespace Tests.Users
         public void An_empty_or_taken_user_name_is_refused_with_the_screens_message()
         {
             TestSession.SignIn();
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 AppSetting.intLicenseNumberOfUsers = ActiveSeats() + 5;
                 string error = AddThroughScreen("  ", dialogs);
                 Assert.Equal(AppSetting.resourceManager.GetString("SettingsUser_UserNameIsEmpty"), error);
 
                 AddThroughScreen("sysadmin", dialogs);
-                Assert.Contains(AppSetting.resourceManager.GetString("FManageUsers_UserNameExists"), dialogs.Messages);
+                Assert.Contains(AppSetting.resourceManager.GetString("FManageUsers_UserNameExists"), dialogs.Texts);
                 Assert.Single(CManageUsersHandler.GetUsers(), u => u.UserName == "sysadmin");
                 AppSetting.intLicenseNumberOfUsers = 0;
             }

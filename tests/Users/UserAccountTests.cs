@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System;
 using System.Data;
 using System.Linq;
@@ -57,7 +58,7 @@ namespace Tests.Users
         public void A_created_user_is_read_back_by_the_login_with_its_password_stored_encrypted()
         {
             TestSession.SignIn();
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 CManageUsers.User user = NewUser();
                 int userID = CManageUsersHandler.AddUser(user, Rights());
@@ -72,7 +73,7 @@ namespace Tests.Users
                 Assert.Equal(CUserCredentials.Profile.User, credentials.ProfileType);
                 Assert.Equal("en", credentials.UserInfo.LanguageCulture);
                 Assert.Equal("Anna Berg (" + user.UserName + ")", credentials.FullNameWithUserName);
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
             }
         }
 
@@ -83,7 +84,7 @@ namespace Tests.Users
             int entityID = TestSession.NewEntity(TestSession.Unique("Rights bank"));
             int allowed = TestSession.NewReconGroup(entityID, "Cards");
             int other = TestSession.NewReconGroup(entityID, "Payments");
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 int userID = CManageUsersHandler.AddUser(NewUser(), Rights(allowed));
 
@@ -92,7 +93,7 @@ namespace Tests.Users
                 Assert.DoesNotContain(other, credentials.ReconGroupsPermission);
                 Assert.Contains(other, credentials.ReconGroupsNoPermission);
                 Assert.Contains(entityID, credentials.EntitiesPermission);
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
             }
         }
 
@@ -100,12 +101,12 @@ namespace Tests.Users
         public void Editing_a_user_changes_the_stored_row_and_a_deactivated_user_can_no_longer_log_in()
         {
             TestSession.SignIn();
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 CManageUsers.User user = NewUser();
                 int userID = CManageUsersHandler.AddUser(user, Rights());
                 System.Collections.Generic.List<CManageUsers.User> users = CManageUsersHandler.GetUsers();
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
                 CManageUsers.User before = users.Single(u => u.UserID == userID);
                 CManageUsers.User after = (CManageUsers.User)before.Clone();
                 after.RightsGroups = new System.Collections.Generic.List<CManageUsers.RightsGroup>();
@@ -124,7 +125,7 @@ namespace Tests.Users
 
                 Assert.DoesNotContain(CLoginHandler.GetActiveUsers(), u => u.UserID == userID);
                 Assert.False(CManageUsersHandler.GetUsers().Single(u => u.UserID == userID).Activated);
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
             }
         }
 
@@ -132,12 +133,12 @@ namespace Tests.Users
         public void Creating_and_editing_a_user_leave_audit_entries_naming_the_change()
         {
             TestSession.SignIn();
-            using (Dialogs dialogs = new Dialogs())
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 CManageUsers.User user = NewUser();
                 int userID = CManageUsersHandler.AddUser(user, Rights());
                 System.Collections.Generic.List<CManageUsers.User> users = CManageUsersHandler.GetUsers();
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
                 CManageUsers.User before = users.Single(u => u.UserID == userID);
                 CManageUsers.User after = (CManageUsers.User)before.Clone();
                 after.RightsGroups = new System.Collections.Generic.List<CManageUsers.RightsGroup>();
@@ -148,7 +149,7 @@ namespace Tests.Users
                 Assert.Equal(new[] { "User_Created", "User_Updated" }, entries.Rows.Cast<DataRow>().Select(r => r["EntryType"].ToString()).ToArray());
                 Assert.Contains("Activated: False", entries.Rows[1]["JsonData"].ToString());
                 Assert.DoesNotContain("Pa55word!", entries.Rows[0]["JsonData"].ToString());
-                Assert.Empty(dialogs.Messages);
+                Assert.Empty(dialogs.Texts);
             }
         }
     }
