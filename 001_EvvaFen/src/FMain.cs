@@ -194,8 +194,12 @@ namespace EvvaFen
 
             DataRow group = dtTree.Rows.Cast<DataRow>().First(r => r["ReconGroupID"] != DBNull.Value && Convert.ToInt32(r["ReconGroupID"]) == reconGroupID);
             openTrans = new FOpenTrans(this);
-            openTrans.SetupOpenTrans(entityID, reconGroupID, group["EntityName"].ToString(), group["ReconGroupName"].ToString(), group["EntityNo"].ToString());
+            // The tab gets its grid info (PopIn) before the set-up loads the transactions, whose
+            // completion writes into it; the tab's label and the selected group follow the set-up.
             PopInTab(openTrans);
+            openTrans.SetupOpenTrans(entityID, reconGroupID, group["EntityName"].ToString(), group["ReconGroupName"].ToString(), group["EntityNo"].ToString());
+            openTrans.Parent.Text = openTrans.tabLabel;
+            openTrans.BecameForemost();
             return openTrans;
         }
 
@@ -208,8 +212,9 @@ namespace EvvaFen
             openTrans.PopIn(fGridInfo);
             page.Controls.Add(openTrans);
             tabControlTrans.TabPages.Add(page);
-            openTrans.CanPopout = true;
             openTrans.Show();
+            // After Show: the form's Load (on its first showing) hides the pop-out button.
+            openTrans.CanPopout = true;
             tabControlTrans.SelectedTab = page;
             openTrans.BecameForemost();
         }
