@@ -610,7 +610,7 @@ namespace EvvaFen
             this.colFlag.Name = "colFlag";
             this.colFlag.Visible = true;
             this.colFlag.VisibleIndex = 1;
-            this.colFlag.Width = 45;
+            this.colFlag.Width = 60;
             // 
             // colAccount
             // 
