@@ -443,7 +443,8 @@ CREATE TABLE dbo.TransactionGridLayouts (
     SGridLayoutID int NULL,
     ReconGroupID int NOT NULL,
     Name nvarchar(256) NULL,
-    Split int NOT NULL DEFAULT (0),
+    -- NULL in a row that points at a global layout (AddGlobalLayoutToRecongroup writes NULL).
+    Split int NULL DEFAULT (0),
     XML nvarchar(max) NULL,
     SplitXML nvarchar(max) NULL,
     [Type] int NULL,

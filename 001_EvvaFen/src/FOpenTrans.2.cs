@@ -357,6 +357,8 @@ namespace EvvaFen
             {
                 LoadGridLayout(gridLayout);
             }
+            // The layout button lists the group's own and the global layouts.
+            PopulateLayoutList(null);
 
             LoadLayout();
 

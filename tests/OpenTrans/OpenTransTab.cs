@@ -105,6 +105,11 @@ namespace Tests.OpenTrans
 
         public T Control<T>(string name) where T : Control => Tab.Controls.Find(name, true).OfType<T>().Single();
 
+        /// <summary>An item of one of the tab's context menus (cell menu, layout menu), which are
+        /// components of the form rather than child controls.</summary>
+        public ToolStripItem MenuItem(string name) =>
+            (ToolStripItem)typeof(FOpenTrans).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Tab);
+
         /// <summary>The grid row showing the transaction with this text (-1 when none is shown).</summary>
         public int RowOf(string text)
         {
