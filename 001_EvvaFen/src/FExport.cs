@@ -1866,6 +1866,8 @@ ORDER BY ColumnsSettings.[Order] ASC";
         /// </summary>
         public string CheckTempFileExits(string strPath, string strFileName, string strExtension)
         {
+            // Nothing else makes the application's Temp folder, and writing into it fails without it.
+            Directory.CreateDirectory(strPath);
             for (int i = 0; i < 10000; i++)
             {
                 string filePath = strPath + "\\" + strFileName + i.ToString() + "." + strExtension;
