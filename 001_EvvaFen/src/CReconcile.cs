@@ -924,6 +924,14 @@ namespace EvvaFen
     /// </summary>
     public static decimal LoadDeviationSettings(out bool deviationTransInfoFromNewest)
     {
+      return LoadDeviationSettings(AppSetting.intSelectedReconGroup, out deviationTransInfoFromNewest);
+    }
+
+    /// <summary>
+    /// The deviation settings of the given recon group (FReconcileSettings).
+    /// </summary>
+    public static decimal LoadDeviationSettings(int reconGroupID, out bool deviationTransInfoFromNewest)
+    {
       DataTable myDataTable = new DataTable();
       decimal returnValue = 0;
 
@@ -943,7 +951,7 @@ namespace EvvaFen
                           Environment.NewLine + "FROM dbo.ReconGroups" +
                           Environment.NewLine + "WHERE" +
                           Environment.NewLine + "  ReconGroups.ReconGroupID = @ReconGroupID";
-        cmd.Parameters.AddWithValue("@ReconGroupID", AppSetting.intSelectedReconGroup);
+        cmd.Parameters.AddWithValue("@ReconGroupID", reconGroupID);
         cmd.CommandType = CommandType.Text;
         SqlDataAdapter dataAdapter = new SqlDataAdapter(cmd);
         // Fill the data table
@@ -972,6 +980,24 @@ namespace EvvaFen
         deviationTransInfoFromNewest = Convert.ToBoolean(myDataTable.Rows[0]["DeviationTransInfoFromNewest"]);
 
       return returnValue;
+    }
+
+    /// <summary>
+    /// Stores the recon group's deviation limit and whether a deviation transaction takes its
+    /// information from the newest selected transaction (FReconcileSettings).
+    /// </summary>
+    public static void SaveDeviationSettings(int reconGroupID, decimal deviationLimit, bool deviationTransInfoFromNewest)
+    {
+      CLoginHandler.CheckUserLogInDate();
+      using (SqlConnection conn = new SqlConnection(AppSetting.strConnectionString))
+      {
+        SqlCommand cmd = new SqlCommand("UPDATE dbo.ReconGroups SET DeviationLimit = @DeviationLimit, DeviationTransInfoFromNewest = @DeviationTransInfoFromNewest WHERE ReconGroupID = @ReconGroupID", conn);
+        cmd.Parameters.AddWithValue("@DeviationLimit", deviationLimit);
+        cmd.Parameters.AddWithValue("@DeviationTransInfoFromNewest", deviationTransInfoFromNewest);
+        cmd.Parameters.AddWithValue("@ReconGroupID", reconGroupID);
+        conn.Open();
+        cmd.ExecuteNonQuery();
+      }
     }
 
     /// <summary>
