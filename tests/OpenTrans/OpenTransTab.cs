@@ -128,6 +128,40 @@ namespace Tests.OpenTrans
         public List<string> ShownTexts() =>
             Enumerable.Range(0, View.DataRowCount).Select(handle => Convert.ToString(View.GetRowCellValue(handle, "Text"))).ToList();
 
+        /// <summary>Presses and releases a mouse button on a cell of the row, as a user does.</summary>
+        public void ClickCell(string text, string fieldName, MouseButtons button)
+        {
+            int handle = RowOf(text);
+            Assert.True(handle >= 0, "no row " + text);
+            DataGridView table = Grid.Controls.OfType<DataGridView>().Single();
+            DataGridViewColumn column = table.Columns.Cast<DataGridViewColumn>()
+                .Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == fieldName);
+            System.Drawing.Rectangle cell = table.GetCellDisplayRectangle(column.Index, View.GetVisibleIndex(handle), false);
+            Assert.False(cell.IsEmpty, fieldName + " of " + text + " is not shown");
+            MouseEventArgs args = new MouseEventArgs(button, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+            foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
+            {
+                typeof(Control).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(table, new object[] { args });
+            }
+
+            Application.DoEvents();
+        }
+
+        /// <summary>Types a value into a cell through its in-place editor and leaves the cell.</summary>
+        public void Edit(string text, string fieldName, string value)
+        {
+            int handle = RowOf(text);
+            Assert.True(handle >= 0, "no row " + text);
+            View.FocusedRowHandle = handle;
+            View.FocusedColumn = View.Columns.ColumnByFieldName(fieldName);
+            View.ShowEditor();
+            Assert.NotNull(View.ActiveEditor);
+            View.ActiveEditor.EditValue = value;
+            View.CloseEditor();
+            Application.DoEvents();
+        }
+
         /// <summary>Clicks the check box of the row as a user does: its in-place editor toggles.</summary>
         public void Check(string text)
         {

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using EvvaFen;
+using Xunit;
+
+namespace Tests.OpenTrans
+{
+    /// <summary>
+    /// The tab's toolbar: the suggestion of a counter-entry, the search of the group's
+    /// transactions, the split view of ledger and bank, and popping the tab out of the main window
+    /// and back in.
+    /// </summary>
+    public class ToolbarTests
+    {
+        private static void Seed(out int entity, out int group)
+        {
+            TestSession.SignIn();
+            entity = TestSession.NewEntity(TestSession.Unique("Entity"));
+            group = TestSession.NewReconGroup(entity, "Bank 1930");
+            int bank = TestSession.NewAccount(group, "1930", 2);
+            int ledger = TestSession.NewAccount(group, "L1930", 1);
+            int update = TestSession.NewUpdate();
+            TestSession.NewTransaction(bank, update, DateTime.Today, 100m, "Invoice");
+            TestSession.NewTransaction(ledger, update, DateTime.Today.AddDays(-1), -100m, "Payment");
+            TestSession.NewTransaction(ledger, update, DateTime.Today.AddDays(-30), -100m, "Old payment");
+            TestSession.NewTransaction(bank, update, DateTime.Today, 250m, "Deposit");
+        }
+
+        private static bool Checked(OpenTransTab tab, string text) => Convert.ToBoolean(tab.View.GetRowCellValue(tab.RowOf(text), "RSelect"));
+
+        [Fact]
+        public void TheSuggestionChecksTheCounterEntryNearestInDate() => UiThread.Run(() =>
+        {
+            Seed(out int entity, out int group);
+            using (OpenTransTab tab = OpenTransTab.Open(entity, group))
+            {
+                Assert.False(tab.Item("tsbtnSuggestion").Enabled);
+                tab.Check("Invoice");
+
+                tab.Click("tsbtnSuggestion");
+
+                Assert.True(Checked(tab, "Payment"));
+                Assert.False(Checked(tab, "Old payment"));
+                Assert.False(Checked(tab, "Deposit"));
+                Assert.True(tab.Item("tsbtnReconcile").Enabled);
+            }
+        });
+
+        [Fact]
+        public void TheSearchFindsTheGroupsTransactionsByTheirText() => UiThread.Run(() =>
+        {
+            Seed(out int entity, out int group);
+            string text = TestSession.Unique("Acme");
+            int otherGroup = TestSession.NewReconGroup(entity, "Other");
+            int otherAccount = TestSession.NewAccount(otherGroup, "1940", 2);
+            int bank = Convert.ToInt32(TestSession.Scalar("SELECT AccountID FROM dbo.Accounts WHERE ReconGroupID = @G AND Account = '1930'", "@G", group));
+            int update = TestSession.NewUpdate();
+            TestSession.NewTransaction(bank, update, DateTime.Today, 12m, "Paid " + text);
+            long reconciled = TestSession.NewTransaction(bank, update, DateTime.Today, 13m, text + " refund");
+            object reconID = TestSession.Scalar("INSERT INTO dbo.ReconTrans (UserID, ReconRuleID) OUTPUT inserted.ReconID VALUES (1, -1)");
+            TestSession.Scalar("UPDATE dbo.Transactions SET ReconID = @R WHERE TransID = @ID", "@R", reconID, "@ID", reconciled);
+            TestSession.NewTransaction(otherAccount, update, DateTime.Today, 14m, "Other " + text);
+
+            List<string> found = new List<string>();
+            using (OpenTransTab tab = OpenTransTab.Open(entity, group))
+            using (new DialogWatcher<FSearchTrans>(dialog =>
+            {
+                dialog.Controls.Find("textBoxSearch", true).Single().Text = text;
+                ((Button)dialog.Controls.Find("buttonSearch", true).Single()).PerformClick();
+                DataGridView result = (DataGridView)dialog.Controls.Find("dataGridViewResult", true).Single();
+                found.AddRange(result.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(((DataRowView)r.DataBoundItem)["Text"])));
+                ((Button)dialog.Controls.Find("buttonClose", true).Single()).PerformClick();
+            }))
+            {
+                tab.Click("tsbSearch");
+            }
+
+            Assert.Equal(new[] { "Paid " + text, text + " refund" }, found.OrderBy(t => t.Length));
+        });
+
+        [Fact]
+        public void TheSplitViewShowsTheLedgerAndTheBankApart() => UiThread.Run(() =>
+        {
+            Seed(out int entity, out int group);
+            using (OpenTransTab tab = OpenTransTab.Open(entity, group))
+            {
+                GridSplitContainer split = tab.Control<GridSplitContainer>("gridSplitContainer1");
+                tab.Click("tsbtnSplit");
+
+                Assert.True(split.IsSplitViewVisible);
+                Assert.True(tab.Item("tsbtnLinkViews").Available);
+                GridView bank = (GridView)split.SplitChildView;
+                Assert.Equal(new[] { "Payment", "Old payment" }, tab.ShownTexts());
+                Assert.Equal(new[] { "Invoice", "Deposit" }, Enumerable.Range(0, bank.DataRowCount).Select(h => Convert.ToString(bank.GetRowCellValue(h, "Text"))));
+
+                // A check in either view counts for the reconciliation.
+                tab.Check("Payment");
+                bank.SetRowCellValue(0, "RSelect", true);
+                Application.DoEvents();
+                Assert.True(tab.Item("tsbtnReconcile").Enabled);
+
+                tab.Click("tsbtnSplit");
+                Assert.False(split.IsSplitViewVisible);
+                Assert.Equal(4, tab.View.DataRowCount);
+            }
+        });
+
+        [Fact]
+        public void TheTabPopsOutIntoItsOwnWindowAndBackIn() => UiThread.Run(() =>
+        {
+            Seed(out int entity, out int group);
+            using (OpenTransTab tab = OpenTransTab.Open(entity, group))
+            {
+                TabControl tabs = tab.Main.Controls.Find("tabControlTrans", true).OfType<TabControl>().Single();
+                Assert.Same(tabs.SelectedTab, tab.Tab.Parent);
+
+                tab.Click("tsbtnPopOut");
+                Assert.True(tab.Tab.TopLevel);
+                Assert.True(tab.Tab.Visible);
+                Assert.Empty(tabs.TabPages);
+                Assert.Equal(4, tab.View.DataRowCount);
+
+                tab.Click("tsbtnPopOut");
+                Assert.False(tab.Tab.TopLevel);
+                Assert.Same(tabs.SelectedTab, tab.Tab.Parent);
+                Assert.Equal("Bank 1930", tabs.SelectedTab.Text);
+            }
+        });
+    }
+}
