@@ -90,12 +90,15 @@ namespace EvvaFen
       // Columns are mapped by hand. The table also holds IDs and the account type, which must not
       // appear as grid columns.
       this.dataGridView1.AutoGenerateColumns = false;
-      this.dataGridView1.DataSource = (object) this.dtAccountBalance;
       this.dataGridView1.Columns["Account"].DataPropertyName = "Account";
       this.dataGridView1.Columns["Balance"].DataPropertyName = "Balance";
       this.dataGridView1.Columns["Balance"].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
       this.dataGridView1.Columns["NewBalance"].DataPropertyName = "NewBalance";
       this.dataGridView1.Columns["SumRegistered"].DataPropertyName = "SumRegistered";
+      // Bound after the columns are mapped: Mono's DataGridView does not bind a column whose
+      // DataPropertyName is set once the grid is bound, and the sums written to its cells never
+      // reached the table (the audit entry then failed on them).
+      this.dataGridView1.DataSource = (object) this.dtAccountBalance;
       this.dtColumnsSettings = new DataTable();
       // This load fills strAccountList. The combo column below binds to that list, so the load
       // must run before the column is created.

@@ -1,0 +1,56 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using EvvaFen;
+using Xunit;
+
+namespace Tests.OpenTrans
+{
+    /// <summary>
+    /// The dialogs the tab opens that write transactions: the manual registration of a deviation.
+    /// </summary>
+    public class DialogTests
+    {
+        [Fact]
+        public void AManualRegistrationAddsItsTransactionToTheGroup() => UiThread.Run(() =>
+        {
+            TestSession.SignIn();
+            int entity = TestSession.NewEntity(TestSession.Unique("Entity"));
+            int group = TestSession.NewReconGroup(entity, "Bank 1930");
+            int bank = TestSession.NewAccount(group, "1930", 2);
+            int update = TestSession.NewUpdate();
+            TestSession.NewTransaction(bank, update, DateTime.Today, 100m, "Invoice");
+            TestSession.NewTransaction(bank, update, DateTime.Today, 250m, "Deposit");
+
+            using (OpenTransTab tab = OpenTransTab.Open(entity, group))
+            using (MessageBoxWatcher boxes = new MessageBoxWatcher())
+            {
+                tab.Check("Invoice");
+
+                // The registration offers the checked rows' deviation as its first row; OK books it.
+                using (new DialogWatcher<FManualRegistration>(dialog => ((Button)dialog.Controls.Find("button1", true).Single()).PerformClick()))
+                {
+                    tab.Click("manualRegistrationToolStripMenuItem");
+                }
+
+                tab.WaitIdle();
+                Assert.Empty(boxes.Texts);
+                DataTable added = TestSession.Table(
+                    "SELECT t.Amount, t.[Ref], t.Date1, u.PathInfo FROM dbo.Transactions t JOIN dbo.UpdateTrans u ON u.UpdateID = t.UpdateID WHERE t.AccountID = @A AND t.UpdateID <> @U",
+                    "@A", bank, "@U", update);
+                Assert.Equal(1, added.Rows.Count);
+                Assert.Equal(-100m, Convert.ToDecimal(added.Rows[0]["Amount"]));
+                Assert.Equal("Manually registered deviation", added.Rows[0]["Ref"]);
+                Assert.Equal(DateTime.Today, Convert.ToDateTime(added.Rows[0]["Date1"]));
+                Assert.Equal("Manual Registration", added.Rows[0]["PathInfo"]);
+                Assert.Equal(-100m, Convert.ToDecimal(TestSession.Scalar("SELECT Balance FROM dbo.Accounts WHERE AccountID = @A", "@A", bank)));
+
+                // The tab shows it beside the row that is still checked, ready to be reconciled.
+                Assert.Equal(3, tab.View.DataRowCount);
+                Assert.True(Convert.ToBoolean(tab.View.GetRowCellValue(tab.RowOf("Invoice"), "RSelect")));
+                Assert.Equal(-100m, Convert.ToDecimal(tab.Table.Rows.Cast<DataRow>().Single(r => r["Ref"] as string == "Manually registered deviation")["Amount"]));
+            }
+        });
+    }
+}
