@@ -8,7 +8,8 @@ using Xunit;
 namespace Tests.OpenTrans
 {
     /// <summary>
-    /// The dialogs the tab opens that write transactions: the manual registration of a deviation.
+    /// The dialogs the tab opens that write transactions: the manual registration of a deviation
+    /// and the export of the checked transactions to the group's export account.
     /// </summary>
     public class DialogTests
     {
@@ -50,6 +51,49 @@ namespace Tests.OpenTrans
                 Assert.Equal(3, tab.View.DataRowCount);
                 Assert.True(Convert.ToBoolean(tab.View.GetRowCellValue(tab.RowOf("Invoice"), "RSelect")));
                 Assert.Equal(-100m, Convert.ToDecimal(tab.Table.Rows.Cast<DataRow>().Single(r => r["Ref"] as string == "Manually registered deviation")["Amount"]));
+            }
+        });
+
+        [Fact]
+        public void TheCheckedTransactionsAreExportedToTheGroupsExportAccount() => UiThread.Run(() =>
+        {
+            TestSession.SignIn();
+            int entity = TestSession.NewEntity(TestSession.Unique("Entity"));
+            int group = TestSession.NewReconGroup(entity, "Bank 1930");
+            int bank = TestSession.NewAccount(group, "1930", 2);
+            int target = TestSession.NewAccount(TestSession.NewReconGroup(entity, "Receiving"), "2890", 1);
+            TestSession.Scalar("UPDATE dbo.ReconGroups SET ExportToAccountID = @A WHERE ReconGroupID = @G", "@A", target, "@G", group);
+            int update = TestSession.NewUpdate();
+            TestSession.NewTransaction(bank, update, DateTime.Today, 100m, "Invoice");
+            TestSession.NewTransaction(bank, update, DateTime.Today, 250m, "Deposit");
+            TestSession.NewTransaction(bank, update, DateTime.Today, -40m, "Fee");
+
+            using (OpenTransTab tab = OpenTransTab.Open(entity, group))
+            using (MessageBoxWatcher boxes = new MessageBoxWatcher())
+            {
+                Assert.True(tab.Item("tsbtnExportToAccount").Available);
+                tab.Check("Invoice");
+                tab.Check("Fee");
+
+                // Only the checked rows, with their sign reversed.
+                using (new DialogWatcher<FExportTransToAccount>(dialog =>
+                {
+                    ((RadioButton)dialog.Controls.Find("radioButton2", true).Single()).Checked = true;
+                    ((CheckBox)dialog.Controls.Find("checkBox1", true).Single()).Checked = true;
+                    ((Button)dialog.Controls.Find("button1", true).Single()).PerformClick();
+                }))
+                {
+                    tab.Click("tsbtnExportToAccount");
+                }
+
+                tab.WaitIdle();
+                Assert.Empty(boxes.Texts);
+                DataTable exported = TestSession.Table("SELECT [Text], Amount, ReconID FROM dbo.Transactions WHERE AccountID = @A ORDER BY Amount", "@A", target);
+                Assert.Equal(new[] { "Invoice", "Fee" }, exported.Rows.Cast<DataRow>().Select(r => (string)r["Text"]));
+                Assert.Equal(new[] { -100m, 40m }, exported.Rows.Cast<DataRow>().Select(r => Convert.ToDecimal(r["Amount"])));
+                Assert.Equal(-60m, Convert.ToDecimal(TestSession.Scalar("SELECT Balance FROM dbo.Accounts WHERE AccountID = @A", "@A", target)));
+                // The group's own transactions stay open.
+                Assert.Equal(3, tab.View.DataRowCount);
             }
         });
     }

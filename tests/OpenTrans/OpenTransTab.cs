@@ -136,7 +136,7 @@ namespace Tests.OpenTrans
             DataGridView table = Grid.Controls.OfType<DataGridView>().Single();
             DataGridViewColumn column = table.Columns.Cast<DataGridViewColumn>()
                 .Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == fieldName);
-            System.Drawing.Rectangle cell = table.GetCellDisplayRectangle(column.Index, View.GetVisibleIndex(handle), false);
+            System.Drawing.Rectangle cell = table.GetCellDisplayRectangle(column.Index, View.GetVisibleIndex(handle), true);
             Assert.False(cell.IsEmpty, fieldName + " of " + text + " is not shown");
             MouseEventArgs args = new MouseEventArgs(button, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
             foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
