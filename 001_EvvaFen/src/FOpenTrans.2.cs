@@ -421,6 +421,12 @@ namespace EvvaFen
             UpdateGridInfo();
             this.Parent = null;
             this.TopLevel = true;
+            // Mono keeps the window of a form that was a child under its hidden parent when the
+            // form becomes top level, so the popped-out window never showed; a new handle is a
+            // window of its own (Mono raises Load again for it, which the loaded form skips).
+            this.Load -= FOpenTrans_Load;
+            this.RecreateHandle();
+            this.Load += FOpenTrans_Load;
             this.FormBorderStyle = FormBorderStyle.Sizable;
 
             this.tsbtnPopOut.Image = global::EvvaFen.Properties.Resources.join_tab_16;
