@@ -42,7 +42,7 @@ namespace EvvaFen
             MinimizeBox = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(420, 130);
+            ClientSize = new Size(520, 130);
             Font = AppSetting.fontStandard;
 
             labelDeviationLimit.Name = "labelDeviationLimit";
@@ -54,24 +54,23 @@ namespace EvvaFen
             numericDeviationLimit.DecimalPlaces = 2;
             numericDeviationLimit.Maximum = 1000000000;
             numericDeviationLimit.Increment = 0.01m;
-            numericDeviationLimit.TextAlign = HorizontalAlignment.Right;
-            numericDeviationLimit.Location = new Point(270, 15);
+            numericDeviationLimit.Location = new Point(370, 15);
             numericDeviationLimit.Size = new Size(138, 20);
 
             checkBoxFromNewest.Name = "checkBoxFromNewest";
             checkBoxFromNewest.Text = AppSetting.resourceManager.GetString("FReconcileSettings_checkBoxFromNewest");
             checkBoxFromNewest.Location = new Point(12, 50);
-            checkBoxFromNewest.Size = new Size(396, 24);
+            checkBoxFromNewest.Size = new Size(496, 24);
 
             buttonOK.Name = "buttonOK";
             buttonOK.Text = AppSetting.resourceManager.GetString("FReconcileSettings_buttonOK");
-            buttonOK.Location = new Point(252, 92);
+            buttonOK.Location = new Point(352, 92);
             buttonOK.Size = new Size(75, 27);
             buttonOK.Click += new EventHandler(buttonOK_Click);
 
             buttonCancel.Name = "buttonCancel";
             buttonCancel.Text = AppSetting.resourceManager.GetString("FReconcileSettings_buttonCancel");
-            buttonCancel.Location = new Point(333, 92);
+            buttonCancel.Location = new Point(433, 92);
             buttonCancel.Size = new Size(75, 27);
             buttonCancel.DialogResult = DialogResult.Cancel;
 

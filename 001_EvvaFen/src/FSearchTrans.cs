@@ -15,7 +15,7 @@ namespace EvvaFen
     /// </summary>
     public partial class FSearchTrans : Form
     {
-        private static readonly string[] shownColumns = { "Account", "Date1", "Amount", "Ref", "Text", "Notes", "ReconID" };
+        private static readonly string[] shownColumns = { "Account", "Date1", "Ref", "Text", "Amount", "Notes", "ReconID" };
 
         private readonly int reconGroupID;
         private readonly Panel panelTop = new Panel();
@@ -75,12 +75,12 @@ namespace EvvaFen
             labelCount.AutoSize = true;
             buttonClose.Name = "buttonClose";
             buttonClose.Text = AppSetting.resourceManager.GetString("FSearchTrans_buttonClose");
-            buttonClose.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            buttonClose.Location = new Point(800, 7);
+            buttonClose.Dock = DockStyle.Right;
             buttonClose.Size = new Size(90, 25);
             buttonClose.DialogResult = DialogResult.Cancel;
             panelBottom.Dock = DockStyle.Bottom;
             panelBottom.Height = 40;
+            panelBottom.Padding = new Padding(7);
             panelBottom.Controls.Add(labelCount);
             panelBottom.Controls.Add(buttonClose);
 
@@ -124,6 +124,16 @@ namespace EvvaFen
             foreach (DataGridViewColumn column in dataGridViewResult.Columns)
             {
                 column.Visible = shownColumns.Contains(column.DataPropertyName);
+                if (!column.Visible)
+                {
+                    // Mono shares the fill width among hidden columns too.
+                    column.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+                }
+                else
+                {
+                    column.DisplayIndex = Array.IndexOf(shownColumns, column.DataPropertyName);
+                }
+
                 CColumnSettings setting = columnSettings.FirstOrDefault(c => c.ColumnName == column.DataPropertyName);
                 if (setting != null)
                 {
