@@ -242,6 +242,9 @@ namespace EvvaFen
             poppedOutTabs.Remove((FOpenTrans)form);
             if (form.Parent is TabPage page)
             {
+                // Mono's TabControl throws when the page removed last holds the focus (it reads
+                // the selected page that is gone), so the tree takes the focus first.
+                treeViewAccounts.Focus();
                 tabControlTrans.TabPages.Remove(page);
             }
         }

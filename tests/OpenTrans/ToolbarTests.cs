@@ -13,7 +13,7 @@ namespace Tests.OpenTrans
     /// <summary>
     /// The tab's toolbar: the suggestion of a counter-entry, the search of the group's
     /// transactions, the split view of ledger and bank, and popping the tab out of the main window
-    /// and back in.
+    /// and back in (and closing it).
     /// </summary>
     public class ToolbarTests
     {
@@ -129,6 +129,26 @@ namespace Tests.OpenTrans
                 Assert.False(tab.Tab.TopLevel);
                 Assert.Same(tabs.SelectedTab, tab.Tab.Parent);
                 Assert.Equal("Bank 1930", tabs.SelectedTab.Text);
+
+                // Closing the tab from the main window's tab menu leaves no page behind.
+                List<Exception> thrown = new List<Exception>();
+                System.Threading.ThreadExceptionEventHandler onException = (s, e) => thrown.Add(e.Exception);
+                Application.ThreadException += onException;
+                try
+                {
+                    tab.Tab.Controls.Find("dataGrid", true).Single().Focus();
+                    ContextMenuStrip tabMenu = (ContextMenuStrip)typeof(FMain).GetField("contextMenuTab", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tab.Main);
+                    tabMenu.Items["closeTabToolStripMenuItem"].PerformClick();
+                    Application.DoEvents();
+                }
+                finally
+                {
+                    Application.ThreadException -= onException;
+                }
+
+                Assert.Empty(thrown);
+                Assert.Empty(tabs.TabPages);
+                Assert.True(tab.Tab.IsDisposed || !tab.Tab.Visible);
             }
         });
     }
