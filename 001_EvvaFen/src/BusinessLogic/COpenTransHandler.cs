@@ -36,11 +36,11 @@ namespace EvvaFen.BusinessLogic
             selectedTransactions[reconGroupID] = Tuple.Create(transactionID, transactionID2);
         }
 
-        /// <summary>(-1, -1) when nothing was stored for the group.</summary>
+        /// <summary>(0, 0) when nothing was stored for the group: FOpenTrans takes 0 as no transaction.</summary>
         public Tuple<long, long> ReadSelectedTransaction(int reconGroupID)
         {
             Tuple<long, long> selected;
-            return selectedTransactions.TryGetValue(reconGroupID, out selected) ? selected : Tuple.Create(-1L, -1L);
+            return selectedTransactions.TryGetValue(reconGroupID, out selected) ? selected : Tuple.Create(0L, 0L);
         }
     }
 }
