@@ -435,12 +435,12 @@ namespace EvvaFen
       if (toolStripMenuItem == null)
         return;
       CTransactionGridLayout layoutXml = (CTransactionGridLayout) null;
-      // The global flag chooses the loader: global items go through LoadGridLayoutXML, others
-      // through LoadGlobalGridLayoutXML.
+      // The global flag chooses the loader: a global item's Value is a global layout's ID, any
+      // other item's the group layout's.
       if (toolStripMenuItem.IsGlobal)
-        layoutXml = this.layoutHandler.LoadGridLayoutXML(toolStripMenuItem.Value);
-      else
         layoutXml = this.layoutHandler.LoadGlobalGridLayoutXML(toolStripMenuItem.Value);
+      else
+        layoutXml = this.layoutHandler.LoadGridLayoutXML(toolStripMenuItem.Value);
       layoutXml.Name = "Copy of " + layoutXml.Name;
       int copyNumber = 2;
       // Tries "Copy of X", then "Copy 2 of X", "Copy 3 of X" and so on until the name is unused in

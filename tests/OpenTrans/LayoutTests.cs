@@ -10,7 +10,8 @@ namespace Tests.OpenTrans
 {
     /// <summary>
     /// Grid layouts from the tab's layout button: a saved layout is listed and brings its columns
-    /// back after the standard layout was chosen; it can be renamed and deleted from its menu.
+    /// back after the standard layout was chosen; it can be duplicated, renamed and deleted from its
+    /// menu.
     /// </summary>
     public class LayoutTests
     {
@@ -130,7 +131,7 @@ namespace Tests.OpenTrans
         });
 
         [Fact]
-        public void ALayoutIsRenamedAndDeletedFromItsMenu() => UiThread.Run(() =>
+        public void ALayoutIsDuplicatedRenamedAndDeletedFromItsMenu() => UiThread.Run(() =>
         {
             Seed(out int entity, out int group);
             string name = TestSession.Unique("Layout");
@@ -140,6 +141,13 @@ namespace Tests.OpenTrans
             using (MessageBoxWatcher boxes = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 SaveLayout(tab, name);
+
+                RightClick(LayoutItem(tab, name));
+                tab.MenuItem("duplicateToolStripMenuItem").PerformClick();
+                Assert.NotNull(LayoutItem(tab, "Copy of " + name));
+                Assert.Equal(2, Convert.ToInt32(TestSession.Scalar("SELECT COUNT(*) FROM dbo.TransactionGridLayouts WHERE ReconGroupID = @G", "@G", group)));
+                RightClick(LayoutItem(tab, "Copy of " + name));
+                tab.MenuItem("deleteToolStripMenuItem").PerformClick();
 
                 using (new DialogWatcher<FSaveGridLayout>(dialog =>
                 {
