@@ -54,6 +54,10 @@ namespace Tests.OpenTrans
                 Assert.Equal(DBNull.Value, TestSession.Scalar("SELECT ReconID FROM dbo.Transactions WHERE TransID = @ID", "@ID", payment));
                 Assert.Equal(0, Convert.ToInt32(TestSession.Scalar("SELECT COUNT(*) FROM dbo.ReconTrans WHERE ReconID = @ID", "@ID", reconID)));
                 Assert.Empty(tab.ShownTexts());
+
+                tab.Control<CheckBox>("chkbShowReconciled").Checked = false;
+                tab.WaitIdle();
+                Assert.Equal(new[] { "Invoice", "Other", "Payment" }, tab.ShownTexts().OrderBy(t => t));
             }
         });
     }
