@@ -40,6 +40,10 @@ namespace Tests.OpenTrans
 
         public static OpenTransTab Open(int entityID, int reconGroupID)
         {
+            // Other test runs sign the same user in meanwhile; the program's check of the login
+            // date would then stop the tab's work behind a message box (on the load's worker
+            // thread, where no watcher answers it).
+            AppSetting.DisableCheckUserLogInDate = true;
             FMain main = new FMain();
             main.Show();
             FOpenTrans tab = main.OpenReconGroup(entityID, reconGroupID);
