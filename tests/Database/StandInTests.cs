@@ -68,7 +68,7 @@ namespace Tests.Database
         }
 
         [Fact]
-        public void MovingToHistoryCopiesTheReconciledTransactionsAndRemovesThem() => UiThread.Run(() =>
+        public void MovingToHistoryCopiesTheReconciledTransactionsAndRemovesThem()
         {
             TestSession.SignIn();
             int group = TestSession.NewReconGroup(TestSession.NewEntity(TestSession.Unique("Entity")), "History");
@@ -88,7 +88,7 @@ namespace Tests.Database
 
             Assert.Equal(2, Convert.ToInt32(TestSession.Scalar("SELECT COUNT(*) FROM dbo.ReconTransHistory WHERE ReconID = @ReconID AND AccountID = @AccountID", "@ReconID", reconID, "@AccountID", account)));
             Assert.Equal(new[] { open }, TestSession.Table("SELECT TransID FROM dbo.Transactions WHERE AccountID = @AccountID", "@AccountID", account).Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt64(r[0])));
-        });
+        }
 
         [Fact]
         public void AFailingStatementReachesTheCallerWithThePostgreSqlMessage()

@@ -29,18 +29,15 @@ namespace Tests.DevExpressGrid
         private static void Press(Control control, Keys key) =>
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(key) });
 
-        /// <summary>Runs window code on the tests' UI thread, answering (and keeping the texts of) the message boxes it shows.</summary>
+        /// <summary>Runs window code, answering (and keeping the texts of) the message boxes it shows.</summary>
         private static List<string> OnUiThread(Action action)
         {
             List<string> texts = null;
-            UiThread.Run(() =>
+            using (MessageBoxWatcher boxes = new MessageBoxWatcher())
             {
-                using (MessageBoxWatcher boxes = new MessageBoxWatcher())
-                {
-                    try { action(); }
-                    finally { texts = boxes.Texts; }
-                }
-            });
+                try { action(); }
+                finally { texts = boxes.Texts; }
+            }
             return texts;
         }
 

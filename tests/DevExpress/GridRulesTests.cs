@@ -85,94 +85,82 @@ namespace Tests.DevExpressGrid
             [Fact]
             public void FollowTheCustomAbsoluteSort_AndTheFocusedRowFollowsItsRow()
             {
-                UiThread.Run(() =>
-                {
-                    DataTable data = Transactions();
-                    GridView view = Grid(data, out GridControl grid);
-                    view.CustomColumnSort += SortByAbsoluteAmount;
-                    view.FocusedRowHandle = 1;                       // TransID 2, -250
+                DataTable data = Transactions();
+                GridView view = Grid(data, out GridControl grid);
+                view.CustomColumnSort += SortByAbsoluteAmount;
+                view.FocusedRowHandle = 1;                       // TransID 2, -250
 
-                    view.Columns["Amount"].SortOrder = ColumnSortOrder.Ascending;
+                view.Columns["Amount"].SortOrder = ColumnSortOrder.Ascending;
 
-                    Assert.Same(data, grid.DataSource);
-                    Assert.Equal(new long[] { 6, 3, 5, 1, 2, 4 }, Ids(view));
-                    Assert.Equal(4, view.FocusedRowHandle);
-                    Assert.Equal(2L, view.GetFocusedDataRow()["TransID"]);
-                    Assert.Same(data.Rows[1], view.GetDataRow(4));
-                });
+                Assert.Same(data, grid.DataSource);
+                Assert.Equal(new long[] { 6, 3, 5, 1, 2, 4 }, Ids(view));
+                Assert.Equal(4, view.FocusedRowHandle);
+                Assert.Equal(2L, view.GetFocusedDataRow()["TransID"]);
+                Assert.Same(data.Rows[1], view.GetDataRow(4));
             }
 
             [Fact]
             public void FollowTheFilters_AndCustomRowFilterDecidesWhenItHandlesTheRow()
             {
-                UiThread.Run(() =>
-                {
-                    GridView view = Grid(Transactions(), out _);
-                    view.Columns["Account"].FilterInfo = new ColumnFilterInfo("[Account] = '2440'");
-                    Assert.Equal(new long[] { 2, 3, 5, 6 }, Ids(view));
+                GridView view = Grid(Transactions(), out _);
+                view.Columns["Account"].FilterInfo = new ColumnFilterInfo("[Account] = '2440'");
+                Assert.Equal(new long[] { 2, 3, 5, 6 }, Ids(view));
 
-                    view.CustomRowFilter += (s, e) =>
+                view.CustomRowFilter += (s, e) =>
+                {
+                    if (Convert.ToByte(((GridView)s).GetListSourceRowCellValue(e.ListSourceRow, "AccountType")) != 2)
                     {
-                        if (Convert.ToByte(((GridView)s).GetListSourceRowCellValue(e.ListSourceRow, "AccountType")) != 2)
-                        {
-                            e.Visible = false;
-                            e.Handled = true;
-                        }
-                    };
-                    view.RefreshData();
-                    Assert.Equal(new long[] { 2, 6 }, Ids(view));
-                    Assert.Null(view.GetRowCellValue(2, "TransID"));           // a handle past DataRowCount reads as null
-                    Assert.False(view.IsValidRowHandle(2));
-                });
+                        e.Visible = false;
+                        e.Handled = true;
+                    }
+                };
+                view.RefreshData();
+                Assert.Equal(new long[] { 2, 6 }, Ids(view));
+                Assert.Null(view.GetRowCellValue(2, "TransID"));           // a handle past DataRowCount reads as null
+                Assert.False(view.IsValidRowHandle(2));
             }
 
             [Fact]
             public void OfGroupRowsAreNegative_AndDataRowsKeepTheirHandlesUnderCollapsedGroups()
             {
-                UiThread.Run(() =>
-                {
-                    GridView view = Grid(Transactions(), out _);
-                    view.CustomColumnSort += SortByAbsoluteAmount;
-                    view.Columns["Amount"].SortOrder = ColumnSortOrder.Ascending;
+                GridView view = Grid(Transactions(), out _);
+                view.CustomColumnSort += SortByAbsoluteAmount;
+                view.Columns["Amount"].SortOrder = ColumnSortOrder.Ascending;
 
-                    view.Columns["Account"].Group();
+                view.Columns["Account"].Group();
 
-                    Assert.Equal(1, view.GroupCount);
-                    Assert.Equal(6, view.DataRowCount);
-                    Assert.Equal(2, view.RowCount);                              // both groups collapsed
-                    Assert.True(view.IsGroupRow(-1) && view.IsGroupRow(-2) && !view.IsValidRowHandle(-3));
-                    Assert.Equal("1930", view.GetGroupRowValue(-1));
-                    Assert.Equal(2, view.GetChildRowCount(-1));
-                    Assert.Equal(new long[] { 1, 4, 6, 3, 5, 2 }, Ids(view));   // grouped first, then by |Amount|
-                    Assert.Equal(-2, view.GetParentRowHandle(view.GetChildRowHandle(-2, 0)));
+                Assert.Equal(1, view.GroupCount);
+                Assert.Equal(6, view.DataRowCount);
+                Assert.Equal(2, view.RowCount);                              // both groups collapsed
+                Assert.True(view.IsGroupRow(-1) && view.IsGroupRow(-2) && !view.IsValidRowHandle(-3));
+                Assert.Equal("1930", view.GetGroupRowValue(-1));
+                Assert.Equal(2, view.GetChildRowCount(-1));
+                Assert.Equal(new long[] { 1, 4, 6, 3, 5, 2 }, Ids(view));   // grouped first, then by |Amount|
+                Assert.Equal(-2, view.GetParentRowHandle(view.GetChildRowHandle(-2, 0)));
 
-                    view.ExpandAllGroups();
-                    Assert.Equal(8, view.RowCount);
-                    Assert.Equal(3, view.GetVisibleIndex(-2));
-                    Assert.Equal(2, view.GetVisibleRowHandle(4));
-                });
+                view.ExpandAllGroups();
+                Assert.Equal(8, view.RowCount);
+                Assert.Equal(3, view.GetVisibleIndex(-2));
+                Assert.Equal(2, view.GetVisibleRowHandle(4));
             }
 
             [Fact]
             public void KeepTheirRowsWhileALoopWritesValues_UntilTheViewIsRefreshed()
             {
-                UiThread.Run(() =>
+                DataTable data = Transactions();
+                GridView view = Grid(data, out _);
+                view.Columns["RSelect"].FilterInfo = new ColumnFilterInfo("[RSelect] = False");
+                Assert.Equal(6, view.DataRowCount);
+
+                // checkAll in FOpenTrans.3.cs: for i < DataRowCount: GetDataRow(i)["RSelect"] = true
+                for (int i = 0; i < view.DataRowCount; i++)
                 {
-                    DataTable data = Transactions();
-                    GridView view = Grid(data, out _);
-                    view.Columns["RSelect"].FilterInfo = new ColumnFilterInfo("[RSelect] = False");
-                    Assert.Equal(6, view.DataRowCount);
+                    view.GetDataRow(i)["RSelect"] = true;
+                }
 
-                    // checkAll in FOpenTrans.3.cs: for i < DataRowCount: GetDataRow(i)["RSelect"] = true
-                    for (int i = 0; i < view.DataRowCount; i++)
-                    {
-                        view.GetDataRow(i)["RSelect"] = true;
-                    }
-
-                    Assert.All(data.Rows.Cast<DataRow>(), r => Assert.True((bool)r["RSelect"]));
-                    view.RefreshData();
-                    Assert.Equal(0, view.DataRowCount);
-                });
+                Assert.All(data.Rows.Cast<DataRow>(), r => Assert.True((bool)r["RSelect"]));
+                view.RefreshData();
+                Assert.Equal(0, view.DataRowCount);
             }
         }
 
@@ -181,40 +169,34 @@ namespace Tests.DevExpressGrid
             [Fact]
             public void TakeTheDesignersVisibleIndexes_AndInsertAtAVisibleIndexAsDevExpressDoes()
             {
-                UiThread.Run(() =>
-                {
-                    GridView view = Grid(Transactions(), out _);
-                    Assert.Equal(new[] { "RSelect", "Flag", "Account", "Amount", "Text" }, view.VisibleColumns.Select(c => c.FieldName));
-                    Assert.Equal(-1, view.Columns["TransID"].VisibleIndex);
+                GridView view = Grid(Transactions(), out _);
+                Assert.Equal(new[] { "RSelect", "Flag", "Account", "Amount", "Text" }, view.VisibleColumns.Select(c => c.FieldName));
+                Assert.Equal(-1, view.Columns["TransID"].VisibleIndex);
 
-                    // ExportToExcel in FOpenTrans.2.cs: the reversed column goes right after Amount, then Amount is hidden.
-                    GridColumn amount = view.Columns["Amount"];
-                    GridColumn reverse = new GridColumn { FieldName = "AmountReverse", Name = "AmountReverse", UnboundDataType = typeof(decimal), UnboundExpression = "[Amount] * -1" };
-                    view.Columns.Add(reverse);
-                    reverse.VisibleIndex = amount.VisibleIndex + 1;
-                    amount.Visible = false;
+                // ExportToExcel in FOpenTrans.2.cs: the reversed column goes right after Amount, then Amount is hidden.
+                GridColumn amount = view.Columns["Amount"];
+                GridColumn reverse = new GridColumn { FieldName = "AmountReverse", Name = "AmountReverse", UnboundDataType = typeof(decimal), UnboundExpression = "[Amount] * -1" };
+                view.Columns.Add(reverse);
+                reverse.VisibleIndex = amount.VisibleIndex + 1;
+                amount.Visible = false;
 
-                    Assert.Equal(3, reverse.VisibleIndex);
-                    Assert.Equal(-250m, view.GetRowCellValue(view.GetRowHandle(3), reverse));
-                    Assert.Equal(250m, view.GetRowCellValue(view.GetRowHandle(1), reverse));
+                Assert.Equal(3, reverse.VisibleIndex);
+                Assert.Equal(-250m, view.GetRowCellValue(view.GetRowHandle(3), reverse));
+                Assert.Equal(250m, view.GetRowCellValue(view.GetRowHandle(1), reverse));
 
-                    amount.Visible = true;                                        // shown again: appended
-                    Assert.Equal(view.VisibleColumns.Count - 1, amount.VisibleIndex);
-                });
+                amount.Visible = true;                                        // shown again: appended
+                Assert.Equal(view.VisibleColumns.Count - 1, amount.VisibleIndex);
             }
 
             [Fact]
             public void ByAnUnknownNameAreNull()
             {
-                UiThread.Run(() =>
-                {
-                    GridView view = Grid(Transactions(), out _);
-                    Assert.Null(view.Columns["NoSuchField"]);
-                    Assert.Null(view.Columns.ColumnByFieldName("NoSuchField"));
-                    Assert.Null(view.Columns.ColumnByName("colNoSuchColumn"));
-                    Assert.Null(view.FormatRules["FRuleNoSuchRule"]);
-                    Assert.Same(view.Columns[2], view.Columns.ColumnByName("colAccount"));
-                });
+                GridView view = Grid(Transactions(), out _);
+                Assert.Null(view.Columns["NoSuchField"]);
+                Assert.Null(view.Columns.ColumnByFieldName("NoSuchField"));
+                Assert.Null(view.Columns.ColumnByName("colNoSuchColumn"));
+                Assert.Null(view.FormatRules["FRuleNoSuchRule"]);
+                Assert.Same(view.Columns[2], view.Columns.ColumnByName("colAccount"));
             }
         }
 
@@ -223,60 +205,51 @@ namespace Tests.DevExpressGrid
             [Fact]
             public void ColumnFilterStringIsReturnedExactlyAsBuilt_SoASecondClickRemovesIt()
             {
-                UiThread.Run(() =>
-                {
-                    GridView view = Grid(Transactions(), out _);
-                    GridColumn amount = view.Columns["Amount"];
-                    string filter = string.Format("[{0}] = '{1}' Or [{0}] = '{2}'", "Amount", 250m, -250m);
+                GridView view = Grid(Transactions(), out _);
+                GridColumn amount = view.Columns["Amount"];
+                string filter = string.Format("[{0}] = '{1}' Or [{0}] = '{2}'", "Amount", 250m, -250m);
 
-                    amount.FilterInfo = new ColumnFilterInfo(filter);
-                    Assert.Equal(filter, amount.FilterInfo.FilterString);
-                    Assert.Equal(new long[] { 2, 4 }, Ids(view));
-                    Assert.Equal(filter, view.ActiveFilterString);
+                amount.FilterInfo = new ColumnFilterInfo(filter);
+                Assert.Equal(filter, amount.FilterInfo.FilterString);
+                Assert.Equal(new long[] { 2, 4 }, Ids(view));
+                Assert.Equal(filter, view.ActiveFilterString);
 
-                    if (amount.FilterInfo.FilterString == filter) amount.FilterInfo = new ColumnFilterInfo();
-                    Assert.Equal("", amount.FilterInfo.FilterString);
-                    Assert.Equal(6, view.DataRowCount);
-                });
+                if (amount.FilterInfo.FilterString == filter) amount.FilterInfo = new ColumnFilterInfo();
+                Assert.Equal("", amount.FilterInfo.FilterString);
+                Assert.Equal(6, view.DataRowCount);
             }
 
             [Fact]
             public void ActiveFilterStringIsReturnedAsSet_AndSettingItClearsTheColumnFilters()
             {
-                UiThread.Run(() =>
-                {
-                    GridView view = Grid(Transactions(), out _);
-                    int changes = 0;
-                    view.ColumnFilterChanged += (s, e) => changes++;
-                    view.Columns["Account"].FilterInfo = new ColumnFilterInfo("[Account] = '1930'");
+                GridView view = Grid(Transactions(), out _);
+                int changes = 0;
+                view.ColumnFilterChanged += (s, e) => changes++;
+                view.Columns["Account"].FilterInfo = new ColumnFilterInfo("[Account] = '1930'");
 
-                    view.ActiveFilterString = "not(" + view.ActiveFilterString + ")";
+                view.ActiveFilterString = "not(" + view.ActiveFilterString + ")";
 
-                    Assert.Equal("not([Account] = '1930')", view.ActiveFilterString);
-                    Assert.Equal("", view.Columns["Account"].FilterInfo.FilterString);
-                    Assert.Equal(new long[] { 2, 3, 5, 6 }, Ids(view));
-                    Assert.Equal(2, changes);
-                    view.ActiveFilterString = "";
-                    Assert.Equal(6, view.DataRowCount);
-                });
+                Assert.Equal("not([Account] = '1930')", view.ActiveFilterString);
+                Assert.Equal("", view.Columns["Account"].FilterInfo.FilterString);
+                Assert.Equal(new long[] { 2, 3, 5, 6 }, Ids(view));
+                Assert.Equal(2, changes);
+                view.ActiveFilterString = "";
+                Assert.Equal(6, view.DataRowCount);
             }
 
             [Fact]
             public void FindFilterTextSearchesTheShownTextOfTheVisibleColumns_AndRaisesColumnFilterChanged()
             {
-                UiThread.Run(() =>
-                {
-                    GridView view = Grid(Transactions(), out _);
-                    int rowCountSeen = -1;
-                    view.ColumnFilterChanged += (s, e) => rowCountSeen = view.RowCount;     // FAnonymization counts here
+                GridView view = Grid(Transactions(), out _);
+                int rowCountSeen = -1;
+                view.ColumnFilterChanged += (s, e) => rowCountSeen = view.RowCount;     // FAnonymization counts here
 
-                    view.FindFilterText = "\"payment 3\"";
+                view.FindFilterText = "\"payment 3\"";
 
-                    Assert.Equal(1, rowCountSeen);
-                    Assert.Equal(new long[] { 3 }, Ids(view));
-                    view.FindFilterText = "";
-                    Assert.Equal(6, view.DataRowCount);
-                });
+                Assert.Equal(1, rowCountSeen);
+                Assert.Equal(new long[] { 3 }, Ids(view));
+                view.FindFilterText = "";
+                Assert.Equal(6, view.DataRowCount);
             }
         }
 
@@ -285,45 +258,39 @@ namespace Tests.DevExpressGrid
             [Fact]
             public void FollowsTheSelectedRowsAcrossSorting()
             {
-                UiThread.Run(() =>
-                {
-                    GridView view = Grid(Transactions(), out _);
-                    view.SelectRow(0);
-                    view.SelectRow(3);
-                    Assert.Equal(new[] { 0, 3 }, view.GetSelectedRows());
+                GridView view = Grid(Transactions(), out _);
+                view.SelectRow(0);
+                view.SelectRow(3);
+                Assert.Equal(new[] { 0, 3 }, view.GetSelectedRows());
 
-                    view.Columns["Amount"].SortOrder = ColumnSortOrder.Descending;
+                view.Columns["Amount"].SortOrder = ColumnSortOrder.Descending;
 
-                    Assert.Equal(2, view.SelectedRowsCount);
-                    Assert.Equal(new long[] { 1, 4 }, view.GetSelectedRows().Select(h => Convert.ToInt64(view.GetRowCellValue(h, "TransID"))).OrderBy(x => x));
-                });
+                Assert.Equal(2, view.SelectedRowsCount);
+                Assert.Equal(new long[] { 1, 4 }, view.GetSelectedRows().Select(h => Convert.ToInt64(view.GetRowCellValue(h, "TransID"))).OrderBy(x => x));
             }
 
             [Fact]
             public void OfCellsIsPerCell_AndCheckBoxSelectionIsTheBoundField()
             {
-                UiThread.Run(() =>
-                {
-                    DataTable data = Transactions();
-                    GridView view = Grid(data, out _);
-                    view.OptionsSelection.MultiSelectMode = GridMultiSelectMode.CellSelect;
-                    GridColumn account = view.Columns["Account"], amount = view.Columns["Amount"], text = view.Columns["Text"];
+                DataTable data = Transactions();
+                GridView view = Grid(data, out _);
+                view.OptionsSelection.MultiSelectMode = GridMultiSelectMode.CellSelect;
+                GridColumn account = view.Columns["Account"], amount = view.Columns["Amount"], text = view.Columns["Text"];
 
-                    view.SelectCells(1, account, 2, amount);
+                view.SelectCells(1, account, 2, amount);
 
-                    Assert.True(view.IsCellSelected(2, amount));
-                    Assert.False(view.IsCellSelected(2, text));
-                    Assert.Equal(new[] { account, amount }, view.GetSelectedCells(1));
-                    Assert.Equal(new[] { 1, 2 }, view.GetSelectedRows());
+                Assert.True(view.IsCellSelected(2, amount));
+                Assert.False(view.IsCellSelected(2, text));
+                Assert.Equal(new[] { account, amount }, view.GetSelectedCells(1));
+                Assert.Equal(new[] { 1, 2 }, view.GetSelectedRows());
 
-                    view.OptionsSelection.MultiSelectMode = GridMultiSelectMode.CheckBoxRowSelect;
-                    view.OptionsSelection.CheckBoxSelectorField = "RSelect";
-                    view.ClearSelection();
-                    view.SelectRow(4);
-                    Assert.True((bool)data.Rows[4]["RSelect"]);
-                    Assert.True(view.IsRowSelected(4));
-                    Assert.Equal(new[] { 4 }, view.GetSelectedRows());
-                });
+                view.OptionsSelection.MultiSelectMode = GridMultiSelectMode.CheckBoxRowSelect;
+                view.OptionsSelection.CheckBoxSelectorField = "RSelect";
+                view.ClearSelection();
+                view.SelectRow(4);
+                Assert.True((bool)data.Rows[4]["RSelect"]);
+                Assert.True(view.IsRowSelected(4));
+                Assert.Equal(new[] { 4 }, view.GetSelectedRows());
             }
         }
 
@@ -332,53 +299,47 @@ namespace Tests.DevExpressGrid
             [Fact]
             public void RoundTripKeepsColumnsOrderWidthsSortAndFilters_AndForeignXmlIsIgnored()
             {
-                UiThread.Run(() =>
-                {
-                    GridView view = Grid(Transactions(), out _);
-                    view.Columns["Amount"].Width = 123;
-                    view.Columns["Text"].VisibleIndex = 0;
-                    view.Columns["Amount"].SortOrder = ColumnSortOrder.Descending;
-                    view.Columns["Flag"].FilterInfo = new ColumnFilterInfo("[Flag] Is Null");
-                    MemoryStream saved = new MemoryStream();
-                    view.SaveLayoutToStream(saved);
+                GridView view = Grid(Transactions(), out _);
+                view.Columns["Amount"].Width = 123;
+                view.Columns["Text"].VisibleIndex = 0;
+                view.Columns["Amount"].SortOrder = ColumnSortOrder.Descending;
+                view.Columns["Flag"].FilterInfo = new ColumnFilterInfo("[Flag] Is Null");
+                MemoryStream saved = new MemoryStream();
+                view.SaveLayoutToStream(saved);
 
-                    view.Columns["Amount"].Width = 50;
-                    view.Columns["Account"].Visible = false;
-                    view.ClearSorting();
-                    view.ActiveFilterString = "";
-                    saved.Position = 0;
-                    view.RestoreLayoutFromStream(saved);
+                view.Columns["Amount"].Width = 50;
+                view.Columns["Account"].Visible = false;
+                view.ClearSorting();
+                view.ActiveFilterString = "";
+                saved.Position = 0;
+                view.RestoreLayoutFromStream(saved);
 
-                    Assert.Equal(new[] { "Text", "RSelect", "Flag", "Account", "Amount" }, view.VisibleColumns.Select(c => c.FieldName));
-                    Assert.Equal(123, view.Columns["Amount"].Width);
-                    Assert.Equal(ColumnSortOrder.Descending, view.Columns["Amount"].SortOrder);
-                    Assert.Equal("[Flag] Is Null", view.Columns["Flag"].FilterInfo.FilterString);
-                    Assert.Equal(5, view.DataRowCount);
+                Assert.Equal(new[] { "Text", "RSelect", "Flag", "Account", "Amount" }, view.VisibleColumns.Select(c => c.FieldName));
+                Assert.Equal(123, view.Columns["Amount"].Width);
+                Assert.Equal(ColumnSortOrder.Descending, view.Columns["Amount"].SortOrder);
+                Assert.Equal("[Flag] Is Null", view.Columns["Flag"].FilterInfo.FilterString);
+                Assert.Equal(5, view.DataRowCount);
 
-                    view.RestoreLayoutFromStream(new MemoryStream(Encoding.UTF8.GetBytes("<XtraSerializer version=\"1.0\"><property name=\"Columns\" /></XtraSerializer>")));
-                    view.RestoreLayoutFromStream(new MemoryStream(Encoding.UTF8.GetBytes("not xml at all")));
-                    Assert.Equal(123, view.Columns["Amount"].Width);
-                    Assert.Equal(5, view.VisibleColumns.Count);
-                });
+                view.RestoreLayoutFromStream(new MemoryStream(Encoding.UTF8.GetBytes("<XtraSerializer version=\"1.0\"><property name=\"Columns\" /></XtraSerializer>")));
+                view.RestoreLayoutFromStream(new MemoryStream(Encoding.UTF8.GetBytes("not xml at all")));
+                Assert.Equal(123, view.Columns["Amount"].Width);
+                Assert.Equal(5, view.VisibleColumns.Count);
             }
 
             [Fact]
             public void WithoutDataSettingsLeavesSortingAndFilters()
             {
-                UiThread.Run(() =>
-                {
-                    GridView view = Grid(Transactions(), out _);
-                    view.Columns["Amount"].SortOrder = ColumnSortOrder.Ascending;
-                    OptionsLayoutGrid noData = new OptionsLayoutGrid { StoreDataSettings = false };
-                    MemoryStream saved = new MemoryStream();
-                    view.SaveLayoutToStream(saved, noData);
+                GridView view = Grid(Transactions(), out _);
+                view.Columns["Amount"].SortOrder = ColumnSortOrder.Ascending;
+                OptionsLayoutGrid noData = new OptionsLayoutGrid { StoreDataSettings = false };
+                MemoryStream saved = new MemoryStream();
+                view.SaveLayoutToStream(saved, noData);
 
-                    view.Columns["Amount"].SortOrder = ColumnSortOrder.Descending;
-                    saved.Position = 0;
-                    view.RestoreLayoutFromStream(saved, noData);
+                view.Columns["Amount"].SortOrder = ColumnSortOrder.Descending;
+                saved.Position = 0;
+                view.RestoreLayoutFromStream(saved, noData);
 
-                    Assert.Equal(ColumnSortOrder.Descending, view.Columns["Amount"].SortOrder);
-                });
+                Assert.Equal(ColumnSortOrder.Descending, view.Columns["Amount"].SortOrder);
             }
         }
 
@@ -387,31 +348,28 @@ namespace Tests.DevExpressGrid
             [Fact]
             public void XlsxHoldsTheShownRowsAndVisibleColumns()
             {
-                UiThread.Run(() =>
+                GridView view = Grid(Transactions(), out _);
+                view.Columns["Account"].FilterInfo = new ColumnFilterInfo("[Account] = '1930'");
+                view.Columns["Amount"].DisplayFormat.FormatType = FormatType.Numeric;
+                view.Columns["Amount"].DisplayFormat.FormatString = "N2";
+                string file = Path.Combine(Path.GetTempPath(), "grid-rules-" + Guid.NewGuid().ToString("N") + ".xlsx");
+                try
                 {
-                    GridView view = Grid(Transactions(), out _);
-                    view.Columns["Account"].FilterInfo = new ColumnFilterInfo("[Account] = '1930'");
-                    view.Columns["Amount"].DisplayFormat.FormatType = FormatType.Numeric;
-                    view.Columns["Amount"].DisplayFormat.FormatString = "N2";
-                    string file = Path.Combine(Path.GetTempPath(), "grid-rules-" + Guid.NewGuid().ToString("N") + ".xlsx");
-                    try
-                    {
-                        view.ExportToXlsx(file, new global::DevExpress.XtraPrinting.XlsxExportOptionsEx { ExportType = global::DevExpress.Export.ExportType.WYSIWYG });
+                    view.ExportToXlsx(file, new global::DevExpress.XtraPrinting.XlsxExportOptionsEx { ExportType = global::DevExpress.Export.ExportType.WYSIWYG });
 
-                        using (FileStream stream = File.OpenRead(file))
-                        {
-                            var sheet = new XSSFWorkbook(stream).GetSheetAt(0);
-                            Assert.Equal(new[] { "RSelect", "Flag", "Account", "Amount", "Text" }, Enumerable.Range(0, 5).Select(i => sheet.GetRow(0).GetCell(i).StringCellValue));
-                            Assert.Equal(2, sheet.LastRowNum);
-                            Assert.Equal(new[] { 100.0, 250.0 }, new[] { sheet.GetRow(1).GetCell(3).NumericCellValue, sheet.GetRow(2).GetCell(3).NumericCellValue });
-                            Assert.Equal("Payment 4", sheet.GetRow(2).GetCell(4).StringCellValue);
-                        }
-                    }
-                    finally
+                    using (FileStream stream = File.OpenRead(file))
                     {
-                        File.Delete(file);
+                        var sheet = new XSSFWorkbook(stream).GetSheetAt(0);
+                        Assert.Equal(new[] { "RSelect", "Flag", "Account", "Amount", "Text" }, Enumerable.Range(0, 5).Select(i => sheet.GetRow(0).GetCell(i).StringCellValue));
+                        Assert.Equal(2, sheet.LastRowNum);
+                        Assert.Equal(new[] { 100.0, 250.0 }, new[] { sheet.GetRow(1).GetCell(3).NumericCellValue, sheet.GetRow(2).GetCell(3).NumericCellValue });
+                        Assert.Equal("Payment 4", sheet.GetRow(2).GetCell(4).StringCellValue);
                     }
-                });
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
             }
         }
 
@@ -420,66 +378,60 @@ namespace Tests.DevExpressGrid
             [Fact]
             public void ACheckEditorIsAChildOfTheGridControl_AndPostingItRaisesCellValueChanged()
             {
-                UiThread.Run(() =>
+                DataTable data = Transactions();
+                using (Form form = new Form { Width = 600, Height = 300 })
                 {
-                    DataTable data = Transactions();
-                    using (Form form = new Form { Width = 600, Height = 300 })
+                    GridView view = Grid(data, out GridControl grid);
+                    RepositoryItemCheckEdit check = new RepositoryItemCheckEdit();
+                    grid.RepositoryItems.Add(check);
+                    view.Columns["RSelect"].ColumnEdit = check;
+                    grid.Dock = DockStyle.Fill;
+                    form.Controls.Add(grid);
+                    form.Show();
+                    Application.DoEvents();
+                    GridControl parentSeen = null;
+                    // repositoryItemCheckEdit1_EditValueChanged in FOpenTrans.4.cs
+                    check.EditValueChanged += (s, e) =>
                     {
-                        GridView view = Grid(data, out GridControl grid);
-                        RepositoryItemCheckEdit check = new RepositoryItemCheckEdit();
-                        grid.RepositoryItems.Add(check);
-                        view.Columns["RSelect"].ColumnEdit = check;
-                        grid.Dock = DockStyle.Fill;
-                        form.Controls.Add(grid);
-                        form.Show();
-                        Application.DoEvents();
-                        GridControl parentSeen = null;
-                        // repositoryItemCheckEdit1_EditValueChanged in FOpenTrans.4.cs
-                        check.EditValueChanged += (s, e) =>
-                        {
-                            parentSeen = (s as BaseEdit).Parent as GridControl;
-                            parentSeen.MainView.PostEditor();
-                            (parentSeen.FocusedView as GridView).UpdateCurrentRow();
-                        };
-                        string changed = null;
-                        view.CellValueChanged += (s, e) => changed = e.Column.FieldName + " " + e.RowHandle + " " + e.Value;
+                        parentSeen = (s as BaseEdit).Parent as GridControl;
+                        parentSeen.MainView.PostEditor();
+                        (parentSeen.FocusedView as GridView).UpdateCurrentRow();
+                    };
+                    string changed = null;
+                    view.CellValueChanged += (s, e) => changed = e.Column.FieldName + " " + e.RowHandle + " " + e.Value;
 
-                        view.FocusedRowHandle = 2;
-                        view.FocusedColumn = view.Columns["RSelect"];
-                        view.ShowEditor();
-                        Assert.True(view.ActiveEditor is CheckEdit);
-                        ((CheckEdit)view.ActiveEditor).Toggle();
+                    view.FocusedRowHandle = 2;
+                    view.FocusedColumn = view.Columns["RSelect"];
+                    view.ShowEditor();
+                    Assert.True(view.ActiveEditor is CheckEdit);
+                    ((CheckEdit)view.ActiveEditor).Toggle();
 
-                        Assert.Same(grid, parentSeen);
-                        Assert.Equal("RSelect 2 True", changed);
-                        Assert.True((bool)data.Rows[2]["RSelect"]);
-                        view.CloseEditor();
-                        Assert.Null(view.ActiveEditor);
-                    }
-                });
+                    Assert.Same(grid, parentSeen);
+                    Assert.Equal("RSelect 2 True", changed);
+                    Assert.True((bool)data.Rows[2]["RSelect"]);
+                    view.CloseEditor();
+                    Assert.Null(view.ActiveEditor);
+                }
             }
 
             [Fact]
             public void ShowingEditorCanRefuseTheEditor()
             {
-                UiThread.Run(() =>
+                using (Form form = new Form { Width = 600, Height = 300 })
                 {
-                    using (Form form = new Form { Width = 600, Height = 300 })
-                    {
-                        GridView view = Grid(Transactions(), out GridControl grid);
-                        grid.Dock = DockStyle.Fill;
-                        form.Controls.Add(grid);
-                        form.Show();
-                        Application.DoEvents();
-                        view.ShowingEditor += (s, e) => e.Cancel = true;
-                        view.FocusedColumn = view.Columns["Text"];
+                    GridView view = Grid(Transactions(), out GridControl grid);
+                    grid.Dock = DockStyle.Fill;
+                    form.Controls.Add(grid);
+                    form.Show();
+                    Application.DoEvents();
+                    view.ShowingEditor += (s, e) => e.Cancel = true;
+                    view.FocusedColumn = view.Columns["Text"];
 
-                        view.ShowEditor();
+                    view.ShowEditor();
 
-                        Assert.Null(view.ActiveEditor);
-                        Assert.False(view.IsEditing);
-                    }
-                });
+                    Assert.Null(view.ActiveEditor);
+                    Assert.False(view.IsEditing);
+                }
             }
         }
     }

@@ -24,7 +24,7 @@ namespace Tests.OpenTrans
         }
 
         [Fact]
-        public void AFlagSetFromTheCellMenuIsStoredAndTheRowsAreFilteredByIt() => UiThread.Run(() =>
+        public void AFlagSetFromTheCellMenuIsStoredAndTheRowsAreFilteredByIt()
         {
             Seed(out int entity, out int group, out long invoice, out long payment);
             using (OpenTransTab tab = OpenTransTab.Open(entity, group))
@@ -54,10 +54,10 @@ namespace Tests.OpenTrans
                 Application.DoEvents();
                 Assert.Equal(DBNull.Value, TestSession.Scalar("SELECT Flag FROM dbo.Transactions WHERE TransID = @ID", "@ID", invoice));
             }
-        });
+        }
 
         [Fact]
-        public void ACellEditedInPlaceIsWrittenToTheDatabase() => UiThread.Run(() =>
+        public void ACellEditedInPlaceIsWrittenToTheDatabase()
         {
             Seed(out int entity, out int group, out long invoice, out long payment);
             using (OpenTransTab tab = OpenTransTab.Open(entity, group))
@@ -74,6 +74,6 @@ namespace Tests.OpenTrans
             {
                 Assert.Equal("Paid by card", tab.View.GetRowCellValue(tab.RowOf("Payment"), "Notes"));
             }
-        });
+        }
     }
 }

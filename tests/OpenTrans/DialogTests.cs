@@ -14,7 +14,7 @@ namespace Tests.OpenTrans
     public class DialogTests
     {
         [Fact]
-        public void AManualRegistrationAddsItsTransactionToTheGroup() => UiThread.Run(() =>
+        public void AManualRegistrationAddsItsTransactionToTheGroup()
         {
             TestSession.SignIn();
             int entity = TestSession.NewEntity(TestSession.Unique("Entity"));
@@ -52,10 +52,10 @@ namespace Tests.OpenTrans
                 Assert.True(Convert.ToBoolean(tab.View.GetRowCellValue(tab.RowOf("Invoice"), "RSelect")));
                 Assert.Equal(-100m, Convert.ToDecimal(tab.Table.Rows.Cast<DataRow>().Single(r => r["Ref"] as string == "Manually registered deviation")["Amount"]));
             }
-        });
+        }
 
         [Fact]
-        public void TheCheckedTransactionsAreExportedToTheGroupsExportAccount() => UiThread.Run(() =>
+        public void TheCheckedTransactionsAreExportedToTheGroupsExportAccount()
         {
             TestSession.SignIn();
             int entity = TestSession.NewEntity(TestSession.Unique("Entity"));
@@ -95,6 +95,6 @@ namespace Tests.OpenTrans
                 // The group's own transactions stay open.
                 Assert.Equal(3, tab.View.DataRowCount);
             }
-        });
+        }
     }
 }

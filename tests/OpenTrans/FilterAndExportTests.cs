@@ -48,7 +48,7 @@ namespace Tests.OpenTrans
         }
 
         [Fact]
-        public void TheFilterItsInversionAndClearingChooseTheRowsShown() => UiThread.Run(() =>
+        public void TheFilterItsInversionAndClearingChooseTheRowsShown()
         {
             Seed(out int entity, out int group);
             using (OpenTransTab tab = OpenTransTab.Open(entity, group))
@@ -63,10 +63,10 @@ namespace Tests.OpenTrans
                 tab.Click("clearFilterToolStripMenuItem");
                 Assert.Equal(new[] { "Payment", "Invoice", "Deposit" }, tab.ShownTexts());
             }
-        });
+        }
 
         [Fact]
-        public void TheExportWritesAWorkbookWithTheShownRows() => UiThread.Run(() =>
+        public void TheExportWritesAWorkbookWithTheShownRows()
         {
             Seed(out int entity, out int group);
             string folder = Path.Combine(Path.GetTempPath(), TestSession.Unique("export").Replace(' ', '_')) + Path.DirectorySeparatorChar;
@@ -107,6 +107,6 @@ namespace Tests.OpenTrans
             {
                 AppSetting.strApplicationFolder = applicationFolder;
             }
-        });
+        }
     }
 }

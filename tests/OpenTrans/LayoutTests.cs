@@ -55,7 +55,7 @@ namespace Tests.OpenTrans
         }
 
         [Fact]
-        public void ASavedLayoutIsListedAndRestored() => UiThread.Run(() =>
+        public void ASavedLayoutIsListedAndRestored()
         {
             Seed(out int entity, out int group);
             string name = TestSession.Unique("Layout");
@@ -95,10 +95,10 @@ namespace Tests.OpenTrans
             {
                 Assert.NotNull(LayoutItem(tab, name));
             }
-        });
+        }
 
         [Fact]
-        public void AGlobalLayoutIsOfferedToOtherGroupsAndCopiedIntoThem() => UiThread.Run(() =>
+        public void AGlobalLayoutIsOfferedToOtherGroupsAndCopiedIntoThem()
         {
             Seed(out int entity, out int group);
             Seed(out int otherEntity, out int otherGroup);
@@ -128,10 +128,10 @@ namespace Tests.OpenTrans
                     "SELECT COUNT(*) FROM dbo.TransactionGridLayouts l JOIN dbo.TransactionGridLayoutsStandard s ON s.SGridLayoutID = l.SGridLayoutID WHERE l.ReconGroupID = @G AND s.SName = @N",
                     "@G", otherGroup, "@N", name)));
             }
-        });
+        }
 
         [Fact]
-        public void ALayoutIsDuplicatedRenamedAndDeletedFromItsMenu() => UiThread.Run(() =>
+        public void ALayoutIsDuplicatedRenamedAndDeletedFromItsMenu()
         {
             Seed(out int entity, out int group);
             string name = TestSession.Unique("Layout");
@@ -169,6 +169,6 @@ namespace Tests.OpenTrans
                 Assert.Null(LayoutItem(tab, renamed));
                 Assert.Equal(0, Convert.ToInt32(TestSession.Scalar("SELECT COUNT(*) FROM dbo.TransactionGridLayouts WHERE ReconGroupID = @G", "@G", group)));
             }
-        });
+        }
     }
 }

@@ -45,7 +45,7 @@ namespace Tests.OpenTrans
         private static object ReconID(long transID) => TestSession.Scalar("SELECT ReconID FROM dbo.Transactions WHERE TransID = @ID", "@ID", transID);
 
         [Fact]
-        public void AnUnbalancedSelectionIsRefused() => UiThread.Run(() =>
+        public void AnUnbalancedSelectionIsRefused()
         {
             Seed(out int entity, out int group, out _, out _);
             using (OpenTransTab tab = OpenTransTab.Open(entity, group))
@@ -57,10 +57,10 @@ namespace Tests.OpenTrans
                 Assert.False(tab.Item("tsbtnReconcile").Enabled);
 
             }
-        });
+        }
 
         [Fact]
-        public void ADeviationWithinTheLimitIsBookedOnceTheUserAgrees() => UiThread.Run(() =>
+        public void ADeviationWithinTheLimitIsBookedOnceTheUserAgrees()
         {
             Seed(out int entity, out int group, out int bank, out int ledger);
             using (OpenTransTab tab = OpenTransTab.Open(entity, group))
@@ -97,10 +97,10 @@ namespace Tests.OpenTrans
                 Assert.Equal(new[] { "Payment", "Part payment" }, tab.ShownTexts());
                 Assert.Equal(0.30m, Convert.ToDecimal(tab.View.GetRowCellValue(0, "Amount")));
             }
-        });
+        }
 
         [Fact]
-        public void NoToTheDeviationQuestionReconcilesNothing() => UiThread.Run(() =>
+        public void NoToTheDeviationQuestionReconcilesNothing()
         {
             Seed(out int entity, out int group, out _, out _);
             TestSession.Scalar("UPDATE dbo.ReconGroups SET DeviationLimit = 1 WHERE ReconGroupID = @G", "@G", group);
@@ -117,6 +117,6 @@ namespace Tests.OpenTrans
                 Assert.Equal(DBNull.Value, ReconID(payment));
                 Assert.Equal(3, tab.View.DataRowCount);
             }
-        });
+        }
     }
 }

@@ -13,7 +13,7 @@ namespace Tests.OpenTrans
     public class ReconcileTests
     {
         [Fact]
-        public void ReconcilingTwoCheckedTransactionsGivesThemOneReconIDAndUndoClearsIt() => UiThread.Run(() =>
+        public void ReconcilingTwoCheckedTransactionsGivesThemOneReconIDAndUndoClearsIt()
         {
             TestSession.SignIn();
             int entity = TestSession.NewEntity(TestSession.Unique("Entity"));
@@ -59,6 +59,6 @@ namespace Tests.OpenTrans
                 tab.WaitIdle();
                 Assert.Equal(new[] { "Invoice", "Other", "Payment" }, tab.ShownTexts().OrderBy(t => t));
             }
-        });
+        }
     }
 }

@@ -14,7 +14,7 @@ namespace Tests.OpenTrans
     public class ReconciledViewTests
     {
         [Fact]
-        public void TheRuleMarkOfAReconciliationShowsTheRuleThatMadeIt() => UiThread.Run(() =>
+        public void TheRuleMarkOfAReconciliationShowsTheRuleThatMadeIt()
         {
             TestSession.SignIn();
             int entity = TestSession.NewEntity(TestSession.Unique("Entity"));
@@ -71,6 +71,6 @@ namespace Tests.OpenTrans
                     Assert.Contains(ruleName, shown);
                 }
             }
-        });
+        }
     }
 }

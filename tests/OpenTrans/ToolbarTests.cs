@@ -34,7 +34,7 @@ namespace Tests.OpenTrans
         private static bool Checked(OpenTransTab tab, string text) => Convert.ToBoolean(tab.View.GetRowCellValue(tab.RowOf(text), "RSelect"));
 
         [Fact]
-        public void TheSuggestionChecksTheCounterEntryNearestInDate() => UiThread.Run(() =>
+        public void TheSuggestionChecksTheCounterEntryNearestInDate()
         {
             Seed(out int entity, out int group);
             using (OpenTransTab tab = OpenTransTab.Open(entity, group))
@@ -49,10 +49,10 @@ namespace Tests.OpenTrans
                 Assert.False(Checked(tab, "Deposit"));
                 Assert.True(tab.Item("tsbtnReconcile").Enabled);
             }
-        });
+        }
 
         [Fact]
-        public void TheSearchFindsTheGroupsTransactionsByTheirText() => UiThread.Run(() =>
+        public void TheSearchFindsTheGroupsTransactionsByTheirText()
         {
             Seed(out int entity, out int group);
             string text = TestSession.Unique("Acme");
@@ -81,10 +81,10 @@ namespace Tests.OpenTrans
             }
 
             Assert.Equal(new[] { "Paid " + text, text + " refund" }, found.OrderBy(t => t.Length));
-        });
+        }
 
         [Fact]
-        public void TheSplitViewShowsTheLedgerAndTheBankApart() => UiThread.Run(() =>
+        public void TheSplitViewShowsTheLedgerAndTheBankApart()
         {
             Seed(out int entity, out int group);
             using (OpenTransTab tab = OpenTransTab.Open(entity, group))
@@ -108,10 +108,10 @@ namespace Tests.OpenTrans
                 Assert.False(split.IsSplitViewVisible);
                 Assert.Equal(4, tab.View.DataRowCount);
             }
-        });
+        }
 
         [Fact]
-        public void TheTabPopsOutIntoItsOwnWindowAndBackIn() => UiThread.Run(() =>
+        public void TheTabPopsOutIntoItsOwnWindowAndBackIn()
         {
             Seed(out int entity, out int group);
             using (OpenTransTab tab = OpenTransTab.Open(entity, group))
@@ -150,6 +150,6 @@ namespace Tests.OpenTrans
                 Assert.Empty(tabs.TabPages);
                 Assert.True(tab.Tab.IsDisposed || !tab.Tab.Visible);
             }
-        });
+        }
     }
 }

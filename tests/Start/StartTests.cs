@@ -59,26 +59,26 @@ namespace Tests.Start
         }
 
         [Fact]
-        public void LoginRefusesAWrongAndAnEmptyPassword() => UiThread.Run(() =>
+        public void LoginRefusesAWrongAndAnEmptyPassword()
         {
             CLoginLang.Tags tags = CLoginLangHandler.GetLangTags(CLoginLang.Lang.English);
 
             Assert.Equal(tags.WrongPasswordOrUserNameInfo, LoginTexts("sysadmin", "wrong"));
             Assert.Equal(tags.PasswordMissing, LoginTexts("sysadmin", ""));
             Assert.Equal(tags.WrongPasswordOrUserNameInfo, LoginTexts("nobody", "sysadmin"));
-        });
+        }
 
         [Fact]
-        public void LoginWithoutALicenceDoesNotOpenTheMainWindow() => UiThread.Run(() =>
+        public void LoginWithoutALicenceDoesNotOpenTheMainWindow()
         {
             string texts = LoginTexts("sysadmin", "sysadmin", text => DialogResult.Yes);
 
             Assert.EndsWith(AppSetting.resourceManager.GetString("FLogin_MB_Text_LicenseMissing"), texts);
             Assert.Equal(0, AppSetting.intUserID);
-        });
+        }
 
         [Fact]
-        public void MainWindowShowsTheEntitiesAndReconGroupsWithTheirOpenCounts() => UiThread.Run(() =>
+        public void MainWindowShowsTheEntitiesAndReconGroupsWithTheirOpenCounts()
         {
             TestSession.SignIn();
             string entity = TestSession.Unique("Entity");
@@ -95,6 +95,6 @@ namespace Tests.Start
 
                 Assert.Equal(new[] { "Bank 1930 (2)" }, entityNode.Nodes.Cast<TreeNode>().Select(n => n.Text));
             }
-        });
+        }
     }
 }

@@ -8,8 +8,10 @@ using EvvaFen.BusinessLogic.Settings;
 using EvvaFen.BusinessLogic.UserCredentials;
 using Xunit;
 
-// The program keeps its session in static members (AppSetting, CUser, AuditLog), so tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+// The program keeps its session in static members (AppSetting, CUser, AuditLog), so tests run one at a time,
+// and all on one thread: Mono's Windows Forms delivers a background worker's completion only to the thread
+// that made the first window, as the program has its one UI thread.
+[assembly: CollectionBehavior(DisableTestParallelization = true, MaxParallelThreads = 1)]
 
 namespace Tests
 {

@@ -38,23 +38,26 @@ namespace Tests.Users
                     dialog.Close();
                 }
             };
-            FAnonymization form = new FAnonymization();
-            form.Show();
-            Application.DoEvents();
-            Screen.Get<ToolStripTextBox>(form, "searchCriteriaTextBox").Text = searchText;
-            Screen.Get<ToolStripButton>(form, "includeOpenTransactionsButton").Checked = includeOpenTransactions;
-            Screen.Press(form, "searchButton");
-            Assert.DoesNotContain("search did not end", dialogs.Texts);
-            Screen.Press(form, "anonymizeButton");
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!form.IsDisposed && watch.Elapsed < TimeSpan.FromSeconds(30))
+            using (dialogs)
             {
+                FAnonymization form = new FAnonymization();
+                form.Show();
                 Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
+                Screen.Get<ToolStripTextBox>(form, "searchCriteriaTextBox").Text = searchText;
+                Screen.Get<ToolStripButton>(form, "includeOpenTransactionsButton").Checked = includeOpenTransactions;
+                Screen.Press(form, "searchButton");
+                Assert.DoesNotContain("search did not end", dialogs.Texts);
+                Screen.Press(form, "anonymizeButton");
+                Stopwatch watch = Stopwatch.StartNew();
+                while (!form.IsDisposed && watch.Elapsed < TimeSpan.FromSeconds(30))
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+
+                Assert.True(form.IsDisposed, "the screen closes when the anonymization is done");
             }
 
-            Assert.True(form.IsDisposed, "the screen closes when the anonymization is done");
-            dialogs.Dispose();
             return dialogs;
         }
 
