@@ -43,7 +43,6 @@ namespace EvvaFen
             //dtColumnsSettings
             dtColumnsSettings = new DataTable();
             dataGridView1.AutoGenerateColumns = false;
-            dataGridView1.DataSource = dtColumnsSettings;
             dataGridView1.Columns["ColumnName"].DataPropertyName = "ColumnName";
             dataGridView1.Columns["GridColumnName"].DataPropertyName = "GridColumnName";
             dataGridView1.Columns["ShowColumn"].DataPropertyName = "ShowColumn";
@@ -73,6 +72,8 @@ namespace EvvaFen
             this.toolStrip1.Font = AppSetting.fontStandard;
             this.toolStripComboBox1.Font = AppSetting.fontStandard;
             this.toolStripTextBox1.Font = AppSetting.fontStandard;
+            // Mono sizes the name box by its hosted text box, which it otherwise leaves a few pixels wide.
+            this.toolStripTextBox1.TextBox.MinimumSize = new Size(194, 0);
             this.button1.Font = AppSetting.fontStandard;
             this.button2.Font = AppSetting.fontStandard;
             this.button3.Font = AppSetting.fontStandard;
@@ -171,6 +172,8 @@ namespace EvvaFen
 
                 SqlDataAdapter da = new SqlDataAdapter(sqlCmd);
                 da.Fill(dtColumnsSettings);
+                // Bound once the table has its columns: Mono leaves the cells unbound otherwise.
+                dataGridView1.DataSource = dtColumnsSettings;
                 sqlConnection.Close();
                 da.Dispose();
             }

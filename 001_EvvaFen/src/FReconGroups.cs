@@ -30,7 +30,7 @@ namespace EvvaFen
             ClientSize = new Size(700, 450);
             Font = AppSetting.fontStandard;
 
-            Panel panelButtons = new Panel { Dock = DockStyle.Bottom, Height = 44 };
+            Panel panelButtons = new Panel { Dock = DockStyle.Bottom, Height = 44, Width = ClientSize.Width };
             buttonColumnsSettings.SetBounds(8, 8, 160, 28);
             buttonClose.SetBounds(600, 8, 90, 28);
             buttonClose.Anchor = AnchorStyles.Top | AnchorStyles.Right;

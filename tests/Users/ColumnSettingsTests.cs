@@ -33,6 +33,12 @@ namespace Tests.Users
                 DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToInt32(((DataRowView)r.DataBoundItem)["ReconGroupID"]) == reconGroupID);
                 grid.CurrentCell = row.Cells["EntityName"];
                 Screen.Press(reconGroups, "buttonColumnsSettings");
+
+                // The Close button lies on the form, and closes it.
+                Button close = Screen.Get<Button>(reconGroups, "buttonClose");
+                Assert.True(reconGroups.ClientRectangle.Contains(reconGroups.RectangleToClient(close.RectangleToScreen(close.ClientRectangle))));
+                Screen.Press(reconGroups, "buttonClose");
+                Assert.False(reconGroups.Visible);
             }
 
             dialogs.Dispose();
@@ -42,26 +48,44 @@ namespace Tests.Users
 
         private static DataTable Columns(FColumnsSettings form) => Screen.Get<DataTable>(form, "dtColumnsSettings");
 
-        private static void SetColumnName(FColumnsSettings form, string columnName, string gridColumnName)
+        /// <summary>Types a value into a cell of the editor grid (the row of the named column) and leaves the cell, as a user does.</summary>
+        private static void Type(FColumnsSettings form, string columnName, string cellName, object value)
         {
-            Columns(form).Select("ColumnName = '" + columnName + "'")[0]["GridColumnName"] = gridColumnName;
-            Screen.Get<Button>(form, "button3").Enabled = true;
+            DataGridView grid = Screen.Get<DataGridView>(form, "dataGridView1");
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => Equals(r.Cells["ColumnName"].Value, columnName));
+            grid.CurrentCell = row.Cells[cellName];
+            grid.BeginEdit(true);
+            if (grid.EditingControl is TextBox box)
+            {
+                box.Text = (string)value;
+            }
+            else
+            {
+                ((IDataGridViewEditingCell)grid.CurrentCell).EditingCellFormattedValue = value;
+                grid.NotifyCurrentCellDirty(true);
+            }
+
+            grid.CurrentCell = row.Cells["ColumnName"];
+            Application.DoEvents();
         }
 
         [Fact]
         public void A_new_profile_saved_and_closed_becomes_the_groups_columns()
         {
             TestSession.SignIn();
-            int reconGroupID = TestSession.NewReconGroup(TestSession.NewEntity(TestSession.Unique("Columns")), "Cards");
+            int entityID = TestSession.NewEntity(TestSession.Unique("Columns"));
+            int reconGroupID = TestSession.NewReconGroup(entityID, "Cards");
+            TestSession.NewAccount(reconGroupID, "1930", 2);
             string profile = TestSession.Unique("Profile");
 
             MessageBoxWatcher dialogs = EditColumnSettings(reconGroupID, form =>
             {
                 Screen.Press(form, "toolStripButton1");
                 Screen.Get<ToolStripTextBox>(form, "toolStripTextBox1").Text = profile;
-                SetColumnName(form, "Text", "Description");
-                SetColumnName(form, "Extra1", "Customer");
-                Columns(form).Select("ColumnName = 'Extra1'")[0]["ShowColumn"] = true;
+                Type(form, "Text", "GridColumnName", "Description");
+                Type(form, "Extra1", "GridColumnName", "Customer");
+                Type(form, "Extra1", "ShowColumn", true);
+                Type(form, "Period", "ShowColumn", false);
                 Screen.Press(form, "button1");
             });
 
@@ -69,11 +93,19 @@ namespace Tests.Users
             Assert.All(columns, c => Assert.Equal(profile, c.Name));
             Assert.Equal("Description", columns.Single(c => c.ColumnName == "Text").GridColumnName);
             Assert.True(columns.Single(c => c.ColumnName == "Extra1").ShowColumn);
+            Assert.False(columns.Single(c => c.ColumnName == "Period").ShowColumn);
             Assert.Equal("Customer", columns.Single(c => c.ColumnName == "Extra1").GridColumnName);
             Assert.Equal("Amount", columns.Single(c => c.ColumnName == "Amount").GridColumnName);
             Assert.Equal(Enumerable.Range(1, columns.Length), columns.Select(c => c.Order));
             Assert.Equal("Text", CReconcileGrid.GetColumnSettings(TestSession.NewReconGroup(TestSession.NewEntity(TestSession.Unique("Untouched")), "Cards")).Single(c => c.ColumnName == "Text").GridColumnName);
             Assert.Empty(dialogs.Texts);
+
+            // The group's tab shows the typed caption and hides the unticked column.
+            using (OpenTrans.OpenTransTab tab = OpenTrans.OpenTransTab.Open(entityID, reconGroupID))
+            {
+                Assert.Equal("Description", tab.View.Columns.ColumnByFieldName("Text").Caption);
+                Assert.False(tab.View.Columns.ColumnByFieldName("Period").Visible);
+            }
         }
 
         [Fact]
@@ -93,10 +125,11 @@ namespace Tests.Users
             MessageBoxWatcher dialogs = EditColumnSettings(reconGroupID, form =>
             {
                 Assert.Equal(profile, Screen.Get<ToolStripTextBox>(form, "toolStripTextBox1").Text);
-                SetColumnName(form, "Ref", "Invoice");
+                Type(form, "Ref", "GridColumnName", "Invoice");
+                Type(form, "Ref", "IsFiltered", true);
                 DataGridView grid = Screen.Get<DataGridView>(form, "dataGridView1");
                 int refRow = Columns(form).Rows.IndexOf(Columns(form).Select("ColumnName = 'Ref'")[0]);
-                Columns(form).Rows[refRow]["IsFiltered"] = true;
+                Assert.NotEqual("", grid.Rows[refRow].Cells["FSettings"].FormattedValue);
 
                 // The filter settings link of the Ref row opens FColumnFilter.
                 FColumnsSettings.strFilterSettings = null;
