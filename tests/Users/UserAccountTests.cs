@@ -4,8 +4,10 @@ using System.Data;
 using System.Linq;
 using EvvaFen;
 using EvvaFen.BusinessLogic.Login;
+using EvvaFen.BusinessLogic.ManageProfiles;
 using EvvaFen.BusinessLogic.ManageUsers;
 using EvvaFen.BusinessLogic.UserCredentials;
+using EvvaFen.GUI.ManageUsers;
 using EvvaFen.GUI.ReconGroupSelector;
 using Xunit;
 
@@ -126,6 +128,41 @@ namespace Tests.Users
                 Assert.DoesNotContain(CLoginHandler.GetActiveUsers(), u => u.UserID == userID);
                 Assert.False(CManageUsersHandler.GetUsers().Single(u => u.UserID == userID).Activated);
                 Assert.Empty(dialogs.Texts);
+            }
+        }
+
+        [Fact]
+        public void The_profile_box_switches_between_made_and_built_in_profiles_and_the_rights_panel_and_stored_profile_follow()
+        {
+            TestSession.SignIn();
+            using (MessageBoxWatcher dialogs = new MessageBoxWatcher(text => DialogResult.Yes))
+            {
+                int userID = CManageUsersHandler.AddUser(NewUser(), Rights());
+                string reviewer = TestSession.Unique("Reviewer");
+                int profileID = CManageProfilesHandler.AddProfile(new CManageProfiles.ProfilePermission { UserProfileName = reviewer, HasRightsToAllEntites = true }, new System.Collections.Generic.List<CManageProfiles.User>());
+                using (FManageUsers screen = new FManageUsers())
+                {
+                    screen.Show();
+                    Application.DoEvents();
+                    UsersGrid usersGrid = Screen.Get<UsersGrid>(screen, "_usersGrid");
+                    DevExpress.XtraGrid.Views.Grid.GridView view = Screen.Get<DevExpress.XtraGrid.Views.Grid.GridView>(usersGrid, "view");
+                    view.FocusedRowHandle = Enumerable.Range(0, view.RowCount).Single(i => ((CManageUsers.User)view.GetRow(i)).UserID == userID);
+                    Screen.Press(usersGrid, "toolStripButtonEditUser");
+                    DevExpress.XtraEditors.ComboBoxEdit profiles = Screen.Get<DevExpress.XtraEditors.ComboBoxEdit>(Screen.Get<SettingsUser>(screen, "settingsUser"), "comboBoxEditUserProfileName");
+                    SplitContainer rights = Screen.Get<SplitContainer>(screen, "split4");
+
+                    // A profile with rights to all entities has no rights panel; the built-in user has.
+                    foreach (string name in new[] { reviewer, "user", reviewer })
+                    {
+                        profiles.SelectedIndex = profiles.Properties.Items.IndexOf(name);
+                        Application.DoEvents();
+                        Assert.Equal(name == reviewer, rights.Panel2Collapsed);
+                    }
+
+                    Screen.Press(screen, "buttonSave");
+                }
+
+                Assert.Equal(profileID, CManageUsersHandler.GetUsers().Single(u => u.UserID == userID).UserProfileID);
             }
         }
 

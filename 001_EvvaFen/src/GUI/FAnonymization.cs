@@ -49,6 +49,8 @@ namespace EvvaFen.GUI
 				gc.Caption = gc.FieldName;
 			}
 			ActiveControl = searchCriteriaTextBox.Control;
+			// Mono lays the box out at its text box's preferred width, which follows the (empty) text.
+			searchCriteriaTextBox.TextBox.MinimumSize = new System.Drawing.Size(300, 0);
 			dataGrid.Enabled = false;
 			SetupLang();
 		}

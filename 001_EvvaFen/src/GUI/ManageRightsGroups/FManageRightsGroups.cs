@@ -273,6 +273,8 @@ namespace EvvaFen.GUI.ManageRightsGroups
       // Fills the toolstrip row beside the label. For example, a 330 px panel and a 93 px label
       // give a 227 px text box.
       toolStripTextBoxRightsGroup.Width = panelWidth - labelWidth - 10;
+      // Mono lays the box out at its text box's preferred width, which follows the text (none after Add).
+      toolStripTextBoxRightsGroup.TextBox.MinimumSize = new Size(panelWidth - labelWidth - 10, 0);
     }
 
     private void splitContainer1_Panel1_SizeChanged(object sender, EventArgs e)

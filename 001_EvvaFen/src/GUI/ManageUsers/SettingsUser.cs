@@ -366,6 +366,8 @@ namespace EvvaFen.GUI.ManageUsers
             // The combo index is used directly as a position in _userProfiles. This depends on
             // AddUsersProfiles filling both lists in the same order.
             _userSettings.UserProfileID = _userProfiles[comboBoxEdit.SelectedIndex].UserProfileID;
+            // The name too: Mono's Text binding writes it only after this event, and listeners read both.
+            _userSettings.UserProfileName = _userProfiles[comboBoxEdit.SelectedIndex].UserProfileName;
 
             if (ComboBoxEditUserProfileNameSelectedIndexChanged != null)
                 ComboBoxEditUserProfileNameSelectedIndexChanged(sender, e);
