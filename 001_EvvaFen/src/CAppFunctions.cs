@@ -1027,6 +1027,22 @@ namespace EvvaFen
 
 
         /// <summary>
+        /// Takes a value typed into a number box when the box is left, as .NET does; Mono takes it only
+        /// on Enter or the spin buttons, so a value left with Tab never reached ValueChanged.
+        /// </summary>
+        public static void TakeTypedValueOnLeave(params NumericUpDown[] boxes)
+        {
+            foreach (NumericUpDown box in boxes)
+            {
+                box.Leave += (sender, e) =>
+                {
+                    if (decimal.TryParse(box.Text, out decimal typed))
+                        box.Value = Math.Max(box.Minimum, Math.Min(box.Maximum, typed));
+                };
+            }
+        }
+
+        /// <summary>
         /// When boolDefaultFontSize is false, the grid uses the configured grid font size and its
         /// column widths instead of fontStandard, and returns before fontStandard is applied.
         /// </summary>

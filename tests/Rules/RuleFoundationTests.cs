@@ -77,6 +77,47 @@ namespace Tests.Rules
         }
 
         [Fact]
+        public void Editor_TakesTheDateDeviationTypedIntoItsBox_AndTheEngineReconcilesWithinIt()
+        {
+            RuleData group = RuleData.NewGroup("Deviation");
+            long bank1 = group.Bank(1, 100m, "R1");
+            long ledger1 = group.Ledger(3, -100m, "R1");
+            long bank2 = group.Bank(1, 200m, "R2");
+            long ledger2 = group.Ledger(10, -200m, "R2");
+            CEditReconRule.EditInfo editInfo = new CEditReconRule.EditInfo
+            {
+                EditType = CEditReconRule.EditType.NewReconGroupRule,
+                ReconGroupRuleInfo = new CEditReconRule.ReconGroupRuleInfo { ReconGroupID = group.ReconGroupID }
+            };
+
+            using (FEditReconRule form = new FEditReconRule(editInfo))
+            {
+                form.Show();
+                TextBox name = Field<TextBox>(Field<Generally>(form, "generally"), "textBoxName");
+                name.Text = group.Name;
+                DateDeviation deviation = Field<DateDeviation>(form, "dateDeviation");
+                Assert.False(Field<SplitContainer>(deviation, "splitContainerFourth").Panel1Collapsed);
+
+                // Typed into the simple box and left with Tab, as a user does.
+                NumericUpDown days = Field<NumericUpDown>(deviation, "numericUpDownDateDiv");
+                days.Focus();
+                days.Text = "3";
+                Application.DoEvents();
+                name.Focus();
+                Application.DoEvents();
+                typeof(FEditReconRule).GetMethod("buttonOK_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+            }
+
+            int ruleID = Convert.ToInt32(TestSession.Scalar("SELECT ReconRuleID FROM dbo.ReconRules WHERE ReconGroupID = @ID AND ReconName = @Name", "@ID", group.ReconGroupID, "@Name", group.Name));
+            DataTable result = CReconcileAutoHandler.StartReconcileAutoTest(group.ReconGroupID, SavedRuleAsTheEngineReadsIt(ruleID), new ReconInfo());
+            object ReconIDOf(long transID) => result.Rows.Cast<DataRow>().Single(r => r["TransID"] != DBNull.Value && Convert.ToInt64(r["TransID"]) == transID)["ReconID"];
+            Assert.NotEqual(DBNull.Value, ReconIDOf(bank1));
+            Assert.Equal(ReconIDOf(bank1), ReconIDOf(ledger1));
+            Assert.Equal(DBNull.Value, ReconIDOf(bank2));
+            Assert.Equal(DBNull.Value, ReconIDOf(ledger2));
+        }
+
+        [Fact]
         public void Editor_WithReferencesOff_SavesNoConditions()
         {
             RuleData group = RuleData.NewGroup("Editor");

@@ -26,6 +26,7 @@ namespace EvvaFen.GUI.EditReconRule
             toolStripAmountDeviation.Renderer = new GUI.Util.MySR();
             toolStripLabelAmountDeviation.Font = AppSetting.fontStandardBold;
             checkBoxActivate.Font = AppSetting.fontStandard;
+            CAppFunctions.TakeTypedValueOnLeave(numericUpDownLeft, numericUpDownRight);
             labelDeviationType.Font = AppSetting.fontStandard;
             comboBoxReconcileType.Font = AppSetting.fontStandard;
             labelLeft.Font = AppSetting.fontStandard;

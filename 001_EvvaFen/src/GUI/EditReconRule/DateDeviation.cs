@@ -58,6 +58,8 @@ namespace EvvaFen.GUI.EditReconRule
             numericUpDownDateDivBundleRightP.Font = AppSetting.fontStandard;
             labelLeftNeg.Font = AppSetting.fontStandard;
             labelLeftPos.Font = AppSetting.fontStandard;
+            CAppFunctions.TakeTypedValueOnLeave(numericUpDownDateDiv, numericUpDownDateDivLeftN, numericUpDownDateDivRightP,
+                numericUpDownDateDivBundleLeftN, numericUpDownDateDivBundleLeftR, numericUpDownDateDivBundleRightN, numericUpDownDateDivBundleRightP);
             labelRightNeg.Font = AppSetting.fontStandard;
             labelRightPos.Font = AppSetting.fontStandard;
             checkBoxMaxDiv.Font = AppSetting.fontStandard;
@@ -258,6 +260,8 @@ namespace EvvaFen.GUI.EditReconRule
             }
             else
             {
+                // .NET shows the other panel when one collapses; Mono leaves both collapsed.
+                splitContainerFourth.Panel1Collapsed = false;
                 splitContainerFourth.Panel2Collapsed = true;
                 splitContainerThird.SplitterDistance = splitContainerThird.SplitterDistance - _panelHightAdvancedSettings;
             }

@@ -222,6 +222,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             EnsureRows();
             int first = shown.Count > 0 ? shown[0] : Invalid;
             SetFocus(first, prev, prev != Invalid || first != Invalid);
+            if (RowSelection && first >= 0) SetRowSelected(first, true);
             SyncDisplay();
         }
 
@@ -964,7 +965,10 @@ namespace DevExpress.XtraGrid.Views.Grid
                     else return;
                 }
                 if (h >= 0) MakeRowVisible(h);
+                bool moved = h != focusedHandle;
                 SetFocus(h, focusedHandle, false);
+                // With multiple row selection, focusing a row in code selects it alone.
+                if (moved && RowSelection && h >= 0) SelectOnly(h, FocusedColumn);
             }
         }
 
@@ -1040,6 +1044,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         bool FieldSelection => OptionsSelection.MultiSelect && OptionsSelection.MultiSelectMode == GridMultiSelectMode.CheckBoxRowSelect
             && OptionsSelection.CheckBoxSelectorField.Length > 0;
         bool CellSelection => OptionsSelection.MultiSelect && OptionsSelection.MultiSelectMode == GridMultiSelectMode.CellSelect;
+        bool RowSelection => OptionsSelection.MultiSelect && OptionsSelection.MultiSelectMode == GridMultiSelectMode.RowSelect;
         bool CheckBoxColumnShown => OptionsSelection.MultiSelect && OptionsSelection.MultiSelectMode == GridMultiSelectMode.CheckBoxRowSelect;
 
         /// <summary>Selected row handles in display order (group rows included); without MultiSelect, the focused row.</summary>
