@@ -542,6 +542,7 @@ namespace EvvaFen
           this.LoadOpenTransactions(this.ReconGroupId);
         }
       }
+      this.toolStrip5.PerformLayout();
       Cursor.Current = Cursors.Default;
     }
 

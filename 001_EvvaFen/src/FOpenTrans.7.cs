@@ -106,6 +106,8 @@ namespace EvvaFen
                 // Each load shows open transactions only, so the reconciled flag starts out false.
                 ShowRecociled = false;
                 SetupUserRights();
+                // Mono does not lay the tool strip out again when its items are shown or hidden.
+                toolStrip5.PerformLayout();
                 updateDialog.Close();
             }
             catch (NullReferenceException)

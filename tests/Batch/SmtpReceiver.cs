@@ -11,9 +11,8 @@ using NPOI.XSSF.UserModel;
 namespace Tests.Batch
 {
     /// <summary>
-    /// A minimal SMTP receiver on 127.0.0.1 (as in LogWorkbookMailTests, but for any number of
-    /// sessions, since a job may send its completion mail and its error mail): it keeps each
-    /// message's recipients and text.
+    /// A minimal SMTP receiver on 127.0.0.1 (for any number of sessions, since a job may send its
+    /// completion mail and its error mail): it keeps each message's recipients and text.
     /// </summary>
     internal sealed class SmtpReceiver : IDisposable
     {

@@ -58,6 +58,10 @@ namespace Tests.OpenTrans
                 tab.Control<CheckBox>("chkbShowReconciled").Checked = false;
                 tab.WaitIdle();
                 Assert.Equal(new[] { "Invoice", "Other", "Payment" }, tab.ShownTexts().OrderBy(t => t));
+
+                // The toolbar is laid out again: no shown item lies over another.
+                ToolStripItem[] shown = tab.Item("tsbtnSplit").Owner.Items.Cast<ToolStripItem>().Where(i => i.Available && i.Placement == ToolStripItemPlacement.Main).ToArray();
+                Assert.DoesNotContain(shown, a => shown.Any(b => a != b && a.Bounds.IntersectsWith(b.Bounds)));
             }
         }
     }

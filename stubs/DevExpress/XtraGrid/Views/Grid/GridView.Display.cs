@@ -485,6 +485,18 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
             {
                 if (IsGroupRow(HandleAtRow(e.RowIndex))) e.Handled = true;  // painted across the row in RowPostPaint
+                else if (e.FormattedValue is string text && text.IndexOf('&') >= 0 && t[e.ColumnIndex, e.RowIndex] is DataGridViewTextBoxCell)
+                {
+                    // Cell text as it is: Mono's drawing would take '&' as a mnemonic marker.
+                    e.Paint(e.CellBounds, e.PaintParts & ~DataGridViewPaintParts.ContentForeground);
+                    string align = e.CellStyle.Alignment.ToString();
+                    TextFormatFlags flags = TextFormatFlags.NoPrefix | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis
+                        | (align.EndsWith("Right") ? TextFormatFlags.Right : align.EndsWith("Center") ? TextFormatFlags.HorizontalCenter : TextFormatFlags.Left);
+                    bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
+                    TextRenderer.DrawText(e.Graphics, text, e.CellStyle.Font ?? t.Font, Rectangle.Inflate(e.CellBounds, -2, 0),
+                        selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, flags);
+                    e.Handled = true;
+                }
                 return;
             }
             if (e.RowIndex == -1 && e.ColumnIndex >= 0 && CustomDrawColumnHeader != null && t.Columns[e.ColumnIndex].Tag is GridColumn c)
