@@ -112,7 +112,8 @@ namespace Tests.Users
         public void An_edited_profile_keeps_its_group_and_its_column_filter_is_read_back()
         {
             TestSession.SignIn();
-            int reconGroupID = TestSession.NewReconGroup(TestSession.NewEntity(TestSession.Unique("Columns")), "Cards");
+            int entityID = TestSession.NewEntity(TestSession.Unique("Columns"));
+            int reconGroupID = TestSession.NewReconGroup(entityID, "Cards");
             string profile = TestSession.Unique("Profile");
             EditColumnSettings(reconGroupID, form =>
             {
@@ -162,6 +163,31 @@ namespace Tests.Users
             Assert.Equal(4, Convert.ToInt32(filter.Rows[0]["EndPos"]));
             Assert.Null(new CReconcileGrid().GetFilterSettings(reconGroupID, "Text"));
             Assert.Empty(dialogs.Texts);
+
+            // In the group's tab a click on a Ref link filters on its last four characters; a second click removes the filter.
+            int account = TestSession.NewAccount(reconGroupID, "1930", 2);
+            int update = TestSession.NewUpdate();
+            foreach (string[] row in new[] { new[] { "Invoice", "INV-1001" }, new[] { "Refund", "ABC-1001" }, new[] { "Other", "INV-2002" } })
+            {
+                TestSession.Scalar("UPDATE dbo.Transactions SET [Ref] = @Ref WHERE TransID = @ID", "@Ref", row[1], "@ID", TestSession.NewTransaction(account, update, new DateTime(2024, 3, 1), 10m, row[0]));
+            }
+
+            using (OpenTrans.OpenTransTab tab = OpenTrans.OpenTransTab.Open(entityID, reconGroupID))
+            {
+                void ClickLink(string text)
+                {
+                    tab.ClickCell(text, "Ref", MouseButtons.Left);
+                    LinkLabel link = Assert.IsAssignableFrom<LinkLabel>(tab.View.ActiveEditor);
+                    typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                    tab.WaitIdle();
+                }
+
+                ClickLink("Invoice");
+                Assert.Equal(new[] { "Invoice", "Refund" }, tab.ShownTexts().OrderBy(t => t));
+                ClickLink("Invoice");
+                Assert.Equal(3, tab.ShownTexts().Count);
+            }
         }
     }
 }
