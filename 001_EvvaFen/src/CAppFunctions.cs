@@ -1043,11 +1043,31 @@ namespace EvvaFen
         }
 
         /// <summary>
+        /// Draws a text cell holding '&' as it is; Mono's drawing of grid cells takes '&' as a mnemonic marker.
+        /// </summary>
+        private static void DrawCellTextAsIs(object sender, DataGridViewCellPaintingEventArgs e)
+        {
+            DataGridView dgv = (DataGridView)sender;
+            if (e.Handled || e.RowIndex < 0 || e.ColumnIndex < 0 || !(e.FormattedValue is string text) || text.IndexOf('&') < 0
+                || !(dgv[e.ColumnIndex, e.RowIndex] is DataGridViewTextBoxCell))
+                return;
+            e.Paint(e.CellBounds, e.PaintParts & ~DataGridViewPaintParts.ContentForeground);
+            string align = e.CellStyle.Alignment.ToString();
+            TextFormatFlags flags = TextFormatFlags.NoPrefix | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis
+                | (align.EndsWith("Right") ? TextFormatFlags.Right : align.EndsWith("Center") ? TextFormatFlags.HorizontalCenter : TextFormatFlags.Left);
+            bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
+            TextRenderer.DrawText(e.Graphics, text, e.CellStyle.Font ?? dgv.Font, System.Drawing.Rectangle.Inflate(e.CellBounds, -2, 0),
+                selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, flags);
+            e.Handled = true;
+        }
+
+        /// <summary>
         /// When boolDefaultFontSize is false, the grid uses the configured grid font size and its
         /// column widths instead of fontStandard, and returns before fontStandard is applied.
         /// </summary>
         public static void DataGridViewStandard(DataGridView dgv, bool boolDefaultFontSize)
         {
+            dgv.CellPainting += DrawCellTextAsIs;
             dgv.EnableHeadersVisualStyles = false;
             dgv.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.EnableResizing;
             dgv.ColumnHeadersHeight = 23;
