@@ -272,9 +272,10 @@ namespace EvvaFen.GUI.ManageRightsGroups
       int labelWidth = toolStripLabelRightsGroup.Width;
       // Fills the toolstrip row beside the label. For example, a 330 px panel and a 93 px label
       // give a 227 px text box.
-      toolStripTextBoxRightsGroup.Width = panelWidth - labelWidth - 10;
+      int width = panelWidth - labelWidth - 10;
+      toolStripTextBoxRightsGroup.Width = width;
       // Mono lays the box out at its text box's preferred width, which follows the text (none after Add).
-      toolStripTextBoxRightsGroup.TextBox.MinimumSize = new Size(panelWidth - labelWidth - 10, 0);
+      toolStripTextBoxRightsGroup.TextBox.MinimumSize = new Size(width, 0);
     }
 
     private void splitContainer1_Panel1_SizeChanged(object sender, EventArgs e)
