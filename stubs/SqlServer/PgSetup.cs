@@ -49,6 +49,8 @@ CREATE OR REPLACE FUNCTION tds.datediff(p text, a timestamp, b timestamp) RETURN
     WHEN lower(p) IN ('second','ss','s') THEN date_part('epoch', date_trunc('second', b)) - date_part('epoch', date_trunc('second', a))
     WHEN lower(p) IN ('millisecond','ms') THEN round((date_part('epoch', b) - date_part('epoch', a)) * 1000)
     ELSE CAST(b AS date) - CAST(a AS date) END AS integer) $f$;
+CREATE OR REPLACE FUNCTION tds.emptyas(x anyelement) RETURNS anyelement LANGUAGE plpgsql IMMUTABLE AS $f$
+  BEGIN IF pg_typeof(x) IN ('timestamp'::regtype, 'timestamptz'::regtype, 'date'::regtype) THEN RETURN '1900-01-01'; END IF; RETURN ''; END $f$;
 CREATE OR REPLACE FUNCTION tds.toxml(doc text) RETURNS xml LANGUAGE sql IMMUTABLE AS $f$
   SELECT CASE WHEN doc IS NULL OR btrim(doc) = '' THEN NULL
     ELSE XMLPARSE(DOCUMENT regexp_replace(regexp_replace(doc COLLATE ""default"", '^\s*<\?xml[^>]*\?>', ''), '\sxmlns=""[^""]*""', '', 'g')) END $f$;
@@ -76,7 +78,7 @@ CREATE VIEW tds.sys_databases AS
   SELECT CAST(datname AS text) COLLATE tds.ci AS name, CAST(oid AS bigint) AS database_id FROM pg_database WHERE NOT datistemplate;
 ";
 
-        const string Version = "stand-in 3"; // raise when Script changes: databases are brought up to date on connect
+        const string Version = "stand-in 4"; // raise when Script changes: databases are brought up to date on connect
         static readonly HashSet<string> ready = new HashSet<string>();
 
         /// <summary>Makes sure the database carries the stand-in's helpers; run once per database and process.</summary>

@@ -138,6 +138,7 @@ namespace SqlServerStandIn
             vars[name] = new Var { Value = value, Type = null };
         }
         public void ClearParameters() { vars.Clear(); }
+        public bool IsEmptyString(string name) => vars.TryGetValue(name, out var v) && v.Value is string s && s.Length == 0;
 
         public static string ServerProperty(string name) => name.ToLowerInvariant() switch
         {

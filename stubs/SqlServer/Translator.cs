@@ -528,6 +528,12 @@ namespace SqlServerStandIn
                 t.Put(node.TopRowFilter, () => "");
                 t.after[node.LastTokenIndex] = () => " LIMIT " + t.R(node.TopRowFilter.Expression);
             }
+            public override void Visit(BooleanComparisonExpression node)
+            {   // SQL Server converts '' to the other side's type (1900-01-01 for a date); PostgreSQL refuses '' as a date
+                foreach (var (v, other) in new[] { (node.FirstExpression, node.SecondExpression), (node.SecondExpression, node.FirstExpression) })
+                    if (v is VariableReference r && other is ColumnReferenceExpression && t.ses.IsEmptyString(r.Name))
+                        t.Put(v, () => "tds.emptyas(" + t.R(other) + ")");
+            }
             public override void Visit(ExistsPredicate node) => t.Put(node, () => "EXISTS " + t.R(node.Subquery));
             public override void Visit(GlobalVariableExpression node) => t.Put(node, () => t.ses.VarSql(node.Name));
         }

@@ -8,7 +8,7 @@ namespace Tests.OpenTrans
 {
     /// <summary>
     /// Reconciling by hand from the tab: checked transactions that net to zero get one ReconID in
-    /// the database, and undoing the reconciliation from the reconciled view clears it.
+    /// the database (the reconciled view is empty before), and undoing the reconciliation from the reconciled view clears it.
     /// </summary>
     public class ReconcileTests
     {
@@ -29,6 +29,13 @@ namespace Tests.OpenTrans
             using (MessageBoxWatcher boxes = new MessageBoxWatcher(text => DialogResult.Yes))
             {
                 Assert.Equal(new[] { "Other", "Invoice", "Payment" }, tab.ShownTexts());
+                // Nothing reconciled yet: the reconciled view is empty, with no error.
+                tab.Control<CheckBox>("chkbShowReconciled").Checked = true;
+                tab.WaitIdle();
+                Assert.Empty(tab.ShownTexts());
+                Assert.Empty(boxes.Texts);
+                tab.Control<CheckBox>("chkbShowReconciled").Checked = false;
+                tab.WaitIdle();
                 Assert.False(tab.Item("tsbtnReconcile").Enabled);
 
                 tab.Check("Invoice");
