@@ -164,7 +164,7 @@ namespace Tests.Users
             Assert.Null(new CReconcileGrid().GetFilterSettings(reconGroupID, "Text"));
             Assert.Empty(dialogs.Texts);
 
-            // In the group's tab a click on a Ref link filters on its last four characters; a second click removes the filter.
+            // In the group's tab a single click on a Ref link filters on its last four characters; a second one removes the filter.
             int account = TestSession.NewAccount(reconGroupID, "1930", 2);
             int update = TestSession.NewUpdate();
             foreach (string[] row in new[] { new[] { "Invoice", "INV-1001" }, new[] { "Refund", "ABC-1001" }, new[] { "Other", "INV-2002" } })
@@ -174,13 +174,12 @@ namespace Tests.Users
 
             using (OpenTrans.OpenTransTab tab = OpenTrans.OpenTransTab.Open(entityID, reconGroupID))
             {
+                // One click opens the link (SingleClick); the new filter closes the link's editor.
                 void ClickLink(string text)
                 {
                     tab.ClickCell(text, "Ref", MouseButtons.Left);
-                    LinkLabel link = Assert.IsAssignableFrom<LinkLabel>(tab.View.ActiveEditor);
-                    typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                        .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
                     tab.WaitIdle();
+                    Assert.False(tab.View.IsEditing);
                 }
 
                 ClickLink("Invoice");

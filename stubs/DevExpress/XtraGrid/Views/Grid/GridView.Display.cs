@@ -743,6 +743,9 @@ namespace DevExpress.XtraGrid.Views.Grid
                 {
                     Click?.Invoke(this, args);
                     RowCellClick?.Invoke(this, new RowCellClickEventArgs(args, h, column));
+                    // A click that leaves a SingleClick link editor open on this cell opens the link at once.
+                    if (e.Button == MouseButtons.Left && activeEditor is GridHyperLinkEditor link && link.Properties.SingleClick && editColumn == column && FocusedRowHandle == h)
+                        link.Properties.RaiseOpenLink(link, new OpenLinkEventArgs(link.EditValue));
                 }
             }
             mouseDownHandle = Invalid;

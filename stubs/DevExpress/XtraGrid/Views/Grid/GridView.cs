@@ -159,6 +159,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal void OnColumnFilterChanged(GridColumn column)
         {
+            CloseEditor();
             InvalidateRows();
             PartnerFilterChanged();
             ColumnFilterChanged?.Invoke(this, EventArgs.Empty);
@@ -900,6 +901,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             set
             {
                 string v = value ?? "";
+                CloseEditor();
                 foreach (var c in Columns) c.LoadFilterInfo(ColumnFilterInfo.Empty);
                 activeFilterString = v;
                 InvalidateRows();
