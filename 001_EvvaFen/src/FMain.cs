@@ -269,6 +269,13 @@ namespace EvvaFen
             tabControlTrans.SelectedTab?.Controls.OfType<FOpenTrans>().FirstOrDefault()?.BecameForemost();
         }
 
+        // "Close tab" is offered on the tab headers only: a right-click inside a page belongs to the page's own menus.
+        private void tabControlTrans_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Right && Enumerable.Range(0, tabControlTrans.TabCount).Any(i => tabControlTrans.GetTabRect(i).Contains(e.Location)))
+                contextMenuTab.Show(tabControlTrans, e.Location);
+        }
+
         private void closeTabToolStripMenuItem_Click(object sender, EventArgs e)
         {
             tabControlTrans.SelectedTab?.Controls.OfType<FOpenTrans>().FirstOrDefault()?.Close();
@@ -480,7 +487,7 @@ namespace EvvaFen
             // 
             // tabControlTrans
             // 
-            this.tabControlTrans.ContextMenuStrip = this.contextMenuTab;
+            this.tabControlTrans.MouseUp += new System.Windows.Forms.MouseEventHandler(this.tabControlTrans_MouseUp);
             this.tabControlTrans.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabControlTrans.Name = "tabControlTrans";
             this.tabControlTrans.SelectedIndexChanged += new System.EventHandler(this.tabControlTrans_SelectedIndexChanged);

@@ -45,6 +45,7 @@ namespace EvvaFen
             dataGridView1.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             dataGridView1.RowHeadersVisible = false;
             dataGridView1.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            CAppFunctions.DataGridViewStandard(dataGridView1, true);
             Controls.Add(dataGridView1);
             Controls.Add(panelButtons);
 
@@ -54,7 +55,8 @@ namespace EvvaFen
             CancelButton = buttonClose;
 
             SetupLang();
-            LoadReconGroups();
+            // Loaded when shown: Mono binds the grid again then, and the column setup made in the constructor was lost.
+            Load += (s, e) => LoadReconGroups();
         }
 
         private void SetupLang()

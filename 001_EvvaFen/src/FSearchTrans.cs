@@ -68,6 +68,7 @@ namespace EvvaFen
             dataGridViewResult.RowHeadersVisible = false;
             dataGridViewResult.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             dataGridViewResult.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            CAppFunctions.DataGridViewStandard(dataGridViewResult, true);
             dataGridViewResult.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(dataGridViewResult_DataBindingComplete);
 
             labelCount.Name = "labelCount";

@@ -130,7 +130,7 @@ namespace Tests.OpenTrans
                 Assert.Same(tabs.SelectedTab, tab.Tab.Parent);
                 Assert.Equal("Bank 1930", tabs.SelectedTab.Text);
 
-                // Closing the tab from the main window's tab menu leaves no page behind.
+                // Closing the tab from the menu of its header (a right-click there) leaves no page behind.
                 List<Exception> thrown = new List<Exception>();
                 System.Threading.ThreadExceptionEventHandler onException = (s, e) => thrown.Add(e.Exception);
                 Application.ThreadException += onException;
@@ -138,6 +138,10 @@ namespace Tests.OpenTrans
                 {
                     tab.Tab.Controls.Find("dataGrid", true).Single().Focus();
                     ContextMenuStrip tabMenu = (ContextMenuStrip)typeof(FMain).GetField("contextMenuTab", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(tab.Main);
+                    System.Drawing.Rectangle header = tabs.GetTabRect(0);
+                    typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(tabs, new object[] { new MouseEventArgs(MouseButtons.Right, 1, header.X + 5, header.Y + 5, 0) });
+                    Assert.True(tabMenu.Visible);
                     tabMenu.Items["closeTabToolStripMenuItem"].PerformClick();
                     Application.DoEvents();
                 }

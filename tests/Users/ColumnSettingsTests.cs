@@ -30,6 +30,9 @@ namespace Tests.Users
             {
                 reconGroups.Show();
                 DataGridView grid = Screen.Get<DataGridView>(reconGroups, "dataGridView1");
+                // Opened the first time, the grid hides the IDs and shows the captions.
+                Assert.False(grid.Columns["ReconGroupID"].Visible);
+                Assert.Equal(AppSetting.resourceManager.GetString("FReconGroups_DGV1_EntityName"), grid.Columns["EntityName"].HeaderText);
                 DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToInt32(((DataRowView)r.DataBoundItem)["ReconGroupID"]) == reconGroupID);
                 grid.CurrentCell = row.Cells["EntityName"];
                 Screen.Press(reconGroups, "buttonColumnsSettings");

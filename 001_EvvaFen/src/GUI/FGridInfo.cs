@@ -38,6 +38,7 @@ namespace EvvaFen
             gridSums.RowHeadersVisible = false;
             gridSums.BackgroundColor = AppSetting.colorBackground;
             gridSums.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            CAppFunctions.DataGridViewStandard(gridSums, true);
             gridSums.DataBindingComplete += (s, e) =>
             {
                 if (gridSums.Columns.Contains("Count"))
