@@ -43,7 +43,13 @@ namespace Tests.Users
                 FAnonymization form = new FAnonymization();
                 form.Show();
                 Application.DoEvents();
-                Screen.Get<ToolStripTextBox>(form, "searchCriteriaTextBox").Text = searchText;
+                // Enter in the empty box searches nothing: the Search button is disabled then.
+                ToolStripTextBox box = Screen.Get<ToolStripTextBox>(form, "searchCriteriaTextBox");
+                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(box.TextBox, new object[] { new KeyEventArgs(Keys.Return) });
+                Application.DoEvents();
+                Assert.Empty(dialogs.Texts);
+                box.Text = searchText;
                 Screen.Get<ToolStripButton>(form, "includeOpenTransactionsButton").Checked = includeOpenTransactions;
                 Screen.Press(form, "searchButton");
                 Assert.DoesNotContain("search did not end", dialogs.Texts);

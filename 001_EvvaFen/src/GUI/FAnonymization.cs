@@ -284,7 +284,7 @@ namespace EvvaFen.GUI
 		}
 		private void SearchCriteriaTextBox_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (e.KeyData == Keys.Return)
+			if (e.KeyData == Keys.Return && searchButton.Enabled)
 			{
 				searchButton.PerformClick();
 			}
