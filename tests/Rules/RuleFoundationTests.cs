@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.XtraGrid.Views.Grid;
 using Elravik;
 using EvvaFen;
 using EvvaFen.BusinessLogic.EditReconRule;
@@ -229,7 +230,36 @@ namespace Tests.Rules
             Func<DataRow[]> batchRows = () => CBPReconcile.LoadReconRules().Rows.Cast<DataRow>().Where(r => Convert.ToInt32(r["ReconGroupID"]) == group.ReconGroupID).ToArray();
             Assert.Empty(batchRows());
 
-            CManageReconRulesHandler.UpdateBackGroundSettings(new Dictionary<int, bool> { { group.ReconGroupID, true } });
+            // Chosen in the rules screen: Show background settings brings the tick boxes and Select all / Deselect all at once,
+            // and a tick on the group's box stores it; Hide takes them away.
+            using (Form host = new Form { ClientSize = new System.Drawing.Size(1100, 700) })
+            {
+                EvvaFen.GUI.ManageReconRules.ReconRules screen = new EvvaFen.GUI.ManageReconRules.ReconRules { Dock = DockStyle.Fill };
+                host.Controls.Add(screen);
+                host.Show();
+                Application.DoEvents();
+                Tests.Users.Screen.Press(screen, "toolStripButtonSetBackgroundSettings");
+                GridView view = Tests.Users.Screen.Get<GridView>(screen, "gridViewReconGroups");
+                DataGridView table = Tests.Users.Screen.Get<Control>(screen, "gridControlReconGroups").Controls.OfType<DataGridView>().Single();
+                ToolStripItem selectAll = Tests.Users.Screen.Get<ToolStripItem>(screen, "toolStripButtonSelectAll");
+                Assert.True(selectAll.Available);
+                Assert.IsType<DataGridViewCheckBoxColumn>(table.Columns[0]);
+
+                int handle = Enumerable.Range(0, view.DataRowCount).Single(h => Convert.ToInt32(view.GetRowCellValue(h, "ReconGroupID")) == group.ReconGroupID);
+                view.MakeRowVisible(handle);
+                System.Drawing.Rectangle box = table.GetCellDisplayRectangle(0, view.GetVisibleIndex(handle), true);
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, box.X + box.Width / 2, box.Y + box.Height / 2, 0);
+                foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
+                {
+                    typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(table, new object[] { click });
+                }
+
+                Application.DoEvents();
+                Tests.Users.Screen.Press(screen, "toolStripButtonSetBackgroundSettings");
+                Assert.False(selectAll.Available);
+                Assert.IsNotType<DataGridViewCheckBoxColumn>(table.Columns[0]);
+            }
+
             Assert.True(CManageReconRulesHandler.GetReconGroupsList().Single(g => g.ReconGroupID == group.ReconGroupID).ReconcileInBackground);
             DataRow[] rows = batchRows();
             Assert.Equal(new[] { second, first }, rows.Select(r => Convert.ToInt32(r["ReconRuleID"])).ToArray());

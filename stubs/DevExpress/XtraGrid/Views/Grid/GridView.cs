@@ -74,6 +74,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             Columns = new GridColumnCollection(this);
             SortInfo = new GridColumnSortInfoCollection(this);
+            OptionsSelection.Changed += SyncDisplay;
         }
 
         // ================================================================ columns

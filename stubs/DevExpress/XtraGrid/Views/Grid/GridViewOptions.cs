@@ -71,10 +71,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool EnableAppearanceFocusedRow { get; set; } = true;
         public bool EnableAppearanceHideSelection { get; set; } = true;
         public bool InvertSelection { get; set; }
-        public bool MultiSelect { get; set; }
+        bool multiSelect;
+        GridMultiSelectMode multiSelectMode;
+        /// <summary>Raised when MultiSelect or MultiSelectMode changes: the view shows or hides its check boxes at once.</summary>
+        internal event System.Action Changed;
+        public bool MultiSelect { get => multiSelect; set { if (multiSelect == value) return; multiSelect = value; Changed?.Invoke(); } }
         public bool SelectNewRow { get; set; }
         public RowSelectNewRowMode SelectNewRowMode { get; set; }
-        public GridMultiSelectMode MultiSelectMode { get; set; }
+        public GridMultiSelectMode MultiSelectMode { get => multiSelectMode; set { if (multiSelectMode == value) return; multiSelectMode = value; Changed?.Invoke(); } }
         /// <summary>Bound bool field that holds the check-box selection (CheckBoxRowSelect).</summary>
         public string CheckBoxSelectorField { get; set; } = "";
         public DefaultBoolean ShowCheckBoxSelectorInColumnHeader { get; set; } = DefaultBoolean.Default;
