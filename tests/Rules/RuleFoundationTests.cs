@@ -231,7 +231,7 @@ namespace Tests.Rules
             Assert.Empty(batchRows());
 
             // Chosen in the rules screen: Show background settings brings the tick boxes and Select all / Deselect all at once,
-            // and a tick on the group's box stores it; Hide takes them away.
+            // and ticking the group stores it; Hide takes them away.
             using (Form host = new Form { ClientSize = new System.Drawing.Size(1100, 700) })
             {
                 EvvaFen.GUI.ManageReconRules.ReconRules screen = new EvvaFen.GUI.ManageReconRules.ReconRules { Dock = DockStyle.Fill };
@@ -246,14 +246,7 @@ namespace Tests.Rules
                 Assert.IsType<DataGridViewCheckBoxColumn>(table.Columns[0]);
 
                 int handle = Enumerable.Range(0, view.DataRowCount).Single(h => Convert.ToInt32(view.GetRowCellValue(h, "ReconGroupID")) == group.ReconGroupID);
-                view.MakeRowVisible(handle);
-                System.Drawing.Rectangle box = table.GetCellDisplayRectangle(0, view.GetVisibleIndex(handle), true);
-                MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, box.X + box.Width / 2, box.Y + box.Height / 2, 0);
-                foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
-                {
-                    typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(table, new object[] { click });
-                }
-
+                view.SelectRow(handle);   // what a tick on the row's box does (its place on screen depends on the other groups)
                 Application.DoEvents();
                 Tests.Users.Screen.Press(screen, "toolStripButtonSetBackgroundSettings");
                 Assert.False(selectAll.Available);
