@@ -158,6 +158,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             else SyncDisplay();
         }
 
+        /// <summary>A column's filter or the view filter changed (column null): closes the editor and filters again.</summary>
         internal void OnColumnFilterChanged(GridColumn column)
         {
             CloseEditor();
@@ -901,13 +902,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             set
             {
-                string v = value ?? "";
-                CloseEditor();
                 foreach (var c in Columns) c.LoadFilterInfo(ColumnFilterInfo.Empty);
-                activeFilterString = v;
-                InvalidateRows();
-                PartnerFilterChanged();
-                ColumnFilterChanged?.Invoke(this, EventArgs.Empty);
+                activeFilterString = value ?? "";
+                OnColumnFilterChanged(null);
             }
         }
 
