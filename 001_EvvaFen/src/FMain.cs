@@ -272,13 +272,15 @@ namespace EvvaFen
         // "Close tab" is offered on the tab headers only: a right-click inside a page belongs to the page's own menus.
         private void tabControlTrans_MouseUp(object sender, MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Right && Enumerable.Range(0, tabControlTrans.TabCount).Any(i => tabControlTrans.GetTabRect(i).Contains(e.Location)))
+            // The menu keeps the right-clicked tab, which a right-click does not select.
+            contextMenuTab.Tag = tabControlTrans.TabPages.Cast<TabPage>().Where((page, i) => tabControlTrans.GetTabRect(i).Contains(e.Location)).FirstOrDefault();
+            if (e.Button == MouseButtons.Right && contextMenuTab.Tag != null)
                 contextMenuTab.Show(tabControlTrans, e.Location);
         }
 
         private void closeTabToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            tabControlTrans.SelectedTab?.Controls.OfType<FOpenTrans>().FirstOrDefault()?.Close();
+            (contextMenuTab.Tag as TabPage)?.Controls.OfType<FOpenTrans>().FirstOrDefault()?.Close();
         }
 
         private void FMain_FormClosing(object sender, FormClosingEventArgs e)

@@ -672,10 +672,9 @@ namespace EvvaFen
             {
                 if (dataView.ActiveFilterString.ToLower().StartsWith("not"))
                 {
-                    // Strips the four leading characters "not(" added when the filter was
-                    // inverted, so "not(X)" becomes "X)" and only the inner expression with the
-                    // closing bracket is kept.
-                    dataView.ActiveFilterString = dataView.ActiveFilterString.Substring(4, dataView.ActiveFilterString.Length - 4);
+                    // Strips the leading "not(" and the closing bracket added when the filter was
+                    // inverted, so "not(X)" becomes "X" again.
+                    dataView.ActiveFilterString = dataView.ActiveFilterString.Substring(4, dataView.ActiveFilterString.Length - 5);
                 }
                 else
                 {

@@ -60,6 +60,12 @@ namespace Tests.OpenTrans
                 Application.DoEvents();
                 Assert.Equal(new[] { "Payment" }, tab.ShownTexts());
 
+                ((ToolStripMenuItem)tab.Item("invertFilterToolStripMenuItem")).PerformClick();
+                Application.DoEvents();
+                Assert.Equal(new[] { "Invoice", "Deposit" }, tab.ShownTexts());
+
+                ((ToolStripMenuItem)tab.Item("invertFilterToolStripMenuItem")).PerformClick();
+                Application.DoEvents();
                 tab.Click("clearFilterToolStripMenuItem");
                 Assert.Equal(new[] { "Payment", "Invoice", "Deposit" }, tab.ShownTexts());
             }

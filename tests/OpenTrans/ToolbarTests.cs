@@ -114,6 +114,8 @@ namespace Tests.OpenTrans
         public void TheTabPopsOutIntoItsOwnWindowAndBackIn()
         {
             Seed(out int entity, out int group);
+            int other = TestSession.NewReconGroup(entity, "Bank 1920");
+            TestSession.NewAccount(other, "1920", 2);
             using (OpenTransTab tab = OpenTransTab.Open(entity, group))
             {
                 TabControl tabs = tab.Main.Controls.Find("tabControlTrans", true).OfType<TabControl>().Single();
@@ -130,7 +132,9 @@ namespace Tests.OpenTrans
                 Assert.Same(tabs.SelectedTab, tab.Tab.Parent);
                 Assert.Equal("Bank 1930", tabs.SelectedTab.Text);
 
-                // Closing the tab from the menu of its header (a right-click there) leaves no page behind.
+                // Closing the tab from the menu of its header (a right-click there) closes that tab, not the one in front.
+                tab.Main.OpenReconGroup(entity, other);
+                tab.WaitIdle();
                 List<Exception> thrown = new List<Exception>();
                 System.Threading.ThreadExceptionEventHandler onException = (s, e) => thrown.Add(e.Exception);
                 Application.ThreadException += onException;
@@ -151,7 +155,7 @@ namespace Tests.OpenTrans
                 }
 
                 Assert.Empty(thrown);
-                Assert.Empty(tabs.TabPages);
+                Assert.Equal("Bank 1920", tabs.TabPages.Cast<TabPage>().Single().Text);
                 Assert.True(tab.Tab.IsDisposed || !tab.Tab.Visible);
             }
         }

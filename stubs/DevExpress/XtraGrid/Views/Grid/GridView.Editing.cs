@@ -238,6 +238,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             TextAlign = ContentAlignment.MiddleLeft;
             AutoSize = false;
             TabStop = true;
+            UseMnemonic = false;
         }
 
         public RepositoryItemHyperLinkEdit Properties { get; }
