@@ -23,9 +23,10 @@ namespace EvvaFen
     class CImport
     {
         /// <summary>
-        /// Its Elapsed handler pumps messages. It is replaced on each insert run.
+        /// Its Tick handler pumps messages on the UI thread. It is replaced on each insert run and
+        /// stopped when the run ends.
         /// </summary>
-        private static System.Timers.Timer aTimer = new System.Timers.Timer(2000);
+        private static System.Windows.Forms.Timer aTimer = new System.Windows.Forms.Timer { Interval = 2000 };
 
         /// <summary>
         /// Holds the UpdateID of the latest run record. The exclusion step uses it and deletes only
@@ -740,9 +741,9 @@ namespace EvvaFen
         }
 
         /// <summary>
-        /// Called from a timer thread, not the UI thread.
+        /// Called on the UI thread, while it pumps messages during an insert run.
         /// </summary>
-        private static void OnTimedEvent(Object source, ElapsedEventArgs e)
+        private static void OnTimedEvent(Object source, EventArgs e)
         {
             Application.DoEvents();
         }
@@ -756,10 +757,10 @@ namespace EvvaFen
         /// </summary>
         private static bool InsertToTransaction(bool boolExcludeImported, int intEntityID, bool boolImportMultipleEntities, DataTable dtEntityInfo)
         {
-            // A new timer with a new handler is created on every call, and the old ones are never
-            // stopped.
-            aTimer = new System.Timers.Timer(2000);
-            aTimer.Elapsed += new ElapsedEventHandler(OnTimedEvent);
+            // A new timer with a new handler is created on every call. It is stopped when the call
+            // ends.
+            aTimer = new System.Windows.Forms.Timer { Interval = 2000 };
+            aTimer.Tick += new EventHandler(OnTimedEvent);
             aTimer.Enabled = true;
             int i = 0;
             bool boolTransFound = false;
@@ -1378,6 +1379,10 @@ namespace EvvaFen
 
                     // i is the 0-based loop index, so i + 1 is the row number as a user counts it.
                     throw new Exception("InsertToTransaction: Row " + (i + 1).ToString() + "\r\n" + er.Message);
+                }
+                finally
+                {
+                    aTimer.Stop();
                 }
             }
         }
