@@ -82,5 +82,17 @@ namespace DevExpress.XtraGrid
             base.OnMouseDoubleClick(e);
             View?.TableDoubleClick(e);
         }
+
+        // Mono's DataGridView shows each scroll bar by the other one's current state, so when the rows and the columns
+        // only just fit, the two bars swap on every paint and the window never stops repainting. Both are shown then.
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            bool horizontal = HorizontalScrollBar.Visible, vertical = VerticalScrollBar.Visible;
+            base.OnPaint(e);
+            if (horizontal != vertical && HorizontalScrollBar.Visible == vertical && VerticalScrollBar.Visible == horizontal)
+            {
+                HorizontalScrollBar.Visible = VerticalScrollBar.Visible = true;
+            }
+        }
     }
 }
