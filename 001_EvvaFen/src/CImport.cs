@@ -9,7 +9,6 @@ using System.IO;
 using ExcelDataReader;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
-using System.Timers;
 using EvvaFen.BusinessLogic.UAuth2;
 
 using EvvaFen.BusinessLogic.Import;
