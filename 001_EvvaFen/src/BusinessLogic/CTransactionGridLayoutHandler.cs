@@ -55,7 +55,7 @@ namespace EvvaFen.BusinessLogic
                     {
                         // The link call's return value replaces layout.ID, so the ID returned
                         // below comes from the link, not from the global update.
-                        layout.ID = store.AddGlobalLayoutToRecongroup(reconGroupId, layout.ID);
+                        layout.ID = store.AddGlobalLayoutToRecongroup(reconGroupId, layout.GlobalID);
                     }
 
                     return Convert.ToInt32(layout.ID);
