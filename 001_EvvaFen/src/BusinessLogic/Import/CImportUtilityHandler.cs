@@ -138,7 +138,9 @@ namespace EvvaFen.BusinessLogic.Import
             catch
             {
                 // Any index error puts the whole input in element zero. If nothing was added yet,
-                // that write throws as well, because the array is still empty.
+                // element zero is added first, because the array is still empty.
+                if (strReturnValue.Length == 0)
+                    Array.Resize(ref strReturnValue, 1);
                 strReturnValue[0] = strInput;
             }
 
