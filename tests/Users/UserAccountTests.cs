@@ -185,6 +185,7 @@ namespace Tests.Users
                 DataTable entries = TestSession.Table("SELECT EntryType, JsonData FROM dbo.AuditLog WHERE JsonData LIKE @Name ORDER BY EventId", "@Name", "%" + user.UserName + "%");
                 Assert.Equal(new[] { "User_Created", "User_Updated" }, entries.Rows.Cast<DataRow>().Select(r => r["EntryType"].ToString()).ToArray());
                 Assert.Contains("Activated: False", entries.Rows[1]["JsonData"].ToString());
+                Assert.Contains("\"onlyOtherUserSettingsAfterJSON\":[\"Activated: False\"]", entries.Rows[1]["JsonData"].ToString());
                 Assert.DoesNotContain("Pa55word!", entries.Rows[0]["JsonData"].ToString());
                 Assert.Empty(dialogs.Texts);
             }

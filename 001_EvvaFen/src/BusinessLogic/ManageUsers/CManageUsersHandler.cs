@@ -418,8 +418,8 @@ namespace EvvaFen.BusinessLogic.ManageUsers
             UserSettingsAfter.Add("Email Adress: " + after.EmailAdress);
 
             //Get only settings for after. And only settings before. They can be so many differences. UserAfter might have been added new setting. 
-            List<string> onlyOtherUserSettingsAfter = UserSettingsBefore.Except(UserSettingsAfter).ToList();
-            List<string> onlyOtherUserSettingsBefore = UserSettingsAfter.Except(UserSettingsBefore).ToList();
+            List<string> onlyOtherUserSettingsAfter = UserSettingsAfter.Except(UserSettingsBefore).ToList();
+            List<string> onlyOtherUserSettingsBefore = UserSettingsBefore.Except(UserSettingsAfter).ToList();
 
             #endregion Write out Other user settings in readable text for AuditLog
 
