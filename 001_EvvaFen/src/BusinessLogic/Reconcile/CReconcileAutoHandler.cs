@@ -35,6 +35,8 @@ namespace EvvaFen.BusinessLogic.Reconcile
                 Application.DoEvents();
             }
 
+            taskReconcile.GetAwaiter().GetResult();
+
             // Starts only after matching completes, because it writes dtOpenTrans produced above;
             // updateReconciledInDBInfo carries progress and cancel flags.
             Task taskUpdateReconcileInDB = Task.Run(() => new Storage.Reconcile.CReconcileAutoStore().UpdateReconcileInDB(reconGroupID, reconRuleID, dtOpenTrans, rule, updateReconciledInDBInfo));
@@ -43,6 +45,7 @@ namespace EvvaFen.BusinessLogic.Reconcile
                 Thread.Sleep(100);
                 Application.DoEvents();
             }
+            taskUpdateReconcileInDB.GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -62,6 +65,7 @@ namespace EvvaFen.BusinessLogic.Reconcile
                 Thread.Sleep(100);
                 Application.DoEvents();
             }
+            taskReconcile.GetAwaiter().GetResult();
 
             return dtOpenTrans;
         }
