@@ -104,8 +104,8 @@ namespace EvvaFen.BusinessLogic.UserCredentials
             {
                 userCredentials.ProfileType = CUserCredentials.Profile.Custom;
                 // For custom profiles ProfilePermission is set only when UserProfilePermission is
-                // non-blank, so with a blank one this line meets null.
-                if (userCredentials.ProfilePermission.HasRightsToAllEntites == true)
+                // non-blank, so with a blank one it is null here.
+                if (userCredentials.ProfilePermission != null && userCredentials.ProfilePermission.HasRightsToAllEntites == true)
                 {
                     userCredentials.PermissionToAllEntities = true;
                 }
