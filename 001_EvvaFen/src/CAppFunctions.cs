@@ -698,6 +698,7 @@ namespace EvvaFen
                         {
                             boolCheckAll = true;
                         }
+                    }
 
                         if (boolCheckAll == true)
                         {
@@ -711,7 +712,6 @@ namespace EvvaFen
                             cmdG.Parameters.AddWithValue("@ReconID", Convert.ToInt64(dtCheckAndRepairReconciledAppUserIDNegativeMinusOneDay.Rows[i]["ReconID"]));
                             cmdG.ExecuteNonQuery();
                         }
-                    }
                 }
 
                 myConn.Close();
@@ -1277,6 +1277,8 @@ namespace EvvaFen
         public static void CheckMaxReconciledOnReconGroup(int reconGroupID)
         {
             int maxReconciledOnReconGroup = GetHistoryRGTransLimit();
+            if (maxReconciledOnReconGroup == -1)
+                return;
             DataTable dt = new DataTable();
             try
             {
