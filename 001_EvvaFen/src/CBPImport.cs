@@ -34,8 +34,7 @@ namespace EvvaFen
         private static DataTable dtUpdateInfo;
         /// <summary>
         /// Entry point for one background run. Leftover update IDs are removed first. If loading or
-        /// the path check fails, the failure is only logged and RunImports still runs on whatever
-        /// dtImportInterfaces holds at that point.
+        /// the path check fails, the failure is logged and reported, and RunImports does not run.
         /// </summary>
         public static void ExecuteImports()
         {
@@ -52,6 +51,12 @@ namespace EvvaFen
                 catch (Exception ex)
                 {
                     CAppFunctions.InsertDBLog(true, 1, ex.Message, 0, -1);
+                    AppSetting.boolBatchError = true;
+                    if (!boolSilent)
+                    {
+                        MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                    return;
                 }
                 RunImports();
             }
