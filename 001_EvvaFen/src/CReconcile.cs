@@ -1207,8 +1207,8 @@ namespace EvvaFen
 
     /// <summary>
     /// Inserts an UpdateTrans row with UpdateType = -UserID as a pending marker. AcceptUpdateID
-    /// later sets the final type. On failure a message box is shown and -1 is returned instead of
-    /// throwing, so the caller goes on with UpdateID -1.
+    /// later sets the final type. On failure an exception is thrown, so the caller's transaction
+    /// is rolled back.
     /// </summary>
     private int CreateUpdateID(SqlConnection conn, SqlTransaction transaction)
     {
@@ -1243,8 +1243,7 @@ namespace EvvaFen
       }
       catch (Exception e)
       {
-        MessageBox.Show(e.Message, "Error CreateUpdateID", MessageBoxButtons.OK, MessageBoxIcon.Stop);
-        updateID = -1;
+        throw new Exception("CreateUpdateID: " + e.Message);
       }
 
       return updateID;
