@@ -50,6 +50,15 @@ namespace EvvaFen
             {
               //Get ReconID
               long longReconID = Convert.ToInt64(dt.Rows[i]["ReconID"]);
+              // Rows of the same reconciliation at higher indexes were already passed, so remove them too.
+              for (int j = dt.Rows.Count - 1; j > i; j--)
+              {
+                if (dt.Rows[j].RowState != DataRowState.Deleted &&
+                  Convert.ToInt64(dt.Rows[j]["ReconID"]) == longReconID)
+                {
+                  dt.Rows[j].Delete();
+                }
+              }
               //Delete Transactions
                 strSql = @"UPDATE Transactions SET ReconDate = NULL, ReconRuleID = NULL, ReconUserID = NULL, ReconID = NULL WHERE ReconID = @ReconID
 DELETE FROM ReconTrans WHERE ReconTrans.ReconID = @ReconID";
@@ -584,6 +593,7 @@ ORDER BY Transactions.SAmount ASC";
           {
           }
           MessageBox.Show(ex.Message, "Error WriteCellContent", MessageBoxButtons.OK, MessageBoxIcon.Error);
+          return;
         }
       }
       //Audit
