@@ -890,6 +890,7 @@ namespace EvvaFen
                     if (intLevel > 0)
                     {
                         dtImport.Rows.Add();
+                        dtImport.Rows[dtImport.Rows.Count - 1]["FirstLevelIndex"] = intRecordNumber;
                         for (int intI = 0; intI < dtSecondLevelElementSearch.Rows.Count; intI++)
                         {
                             dtImport.Rows[dtImport.Rows.Count - 1][dtSecondLevelElementSearch.Rows[intI]["ColumnName"].ToString()] = dtSecondLevelElementSearch.Rows[intI]["Value"].ToString();
@@ -943,6 +944,7 @@ namespace EvvaFen
                     if (intLevel == 2)
                     {
                         dtImport.Rows.Add();
+                        dtImport.Rows[dtImport.Rows.Count - 1]["FirstLevelIndex"] = intRecordNumber;
                         for (int intI = 0; intI < dtSecondLevelElementSearch.Rows.Count; intI++)
                         {
                             dtImport.Rows[dtImport.Rows.Count - 1][dtSecondLevelElementSearch.Rows[intI]["ColumnName"].ToString()] = dtSecondLevelElementSearch.Rows[intI]["Value"].ToString();
@@ -1155,6 +1157,7 @@ namespace EvvaFen
                 if (((strLastElementRead == xr.Name) && xr.Name == strXMLSecondLevelElement.TrimStart(new char[] { '<' }).TrimEnd(new char[] { '>' }) && firstLevel && secondLevel))
                 {
                     dtImport.Rows.Add();
+                    dtImport.Rows[dtImport.Rows.Count - 1]["FirstLevelIndex"] = intRecordNumber;
                     for (int intI = 0; intI < dtSecondLevelElementSearch.Rows.Count; intI++)
                     {
                         dtImport.Rows[dtImport.Rows.Count - 1][dtSecondLevelElementSearch.Rows[intI]["ColumnName"].ToString()] = dtSecondLevelElementSearch.Rows[intI]["Value"].ToString();
@@ -1215,6 +1218,7 @@ namespace EvvaFen
                 if (xr.NodeType == XmlNodeType.EndElement && xr.Name == strXMLSecondLevelElement.TrimStart(new char[] { '<' }).TrimEnd(new char[] { '>' }))
                 {
                     dtImport.Rows.Add();
+                    dtImport.Rows[dtImport.Rows.Count - 1]["FirstLevelIndex"] = intRecordNumber;
                     for (int intI = 0; intI < dtSecondLevelElementSearch.Rows.Count; intI++)
                     {
                         dtImport.Rows[dtImport.Rows.Count - 1][dtSecondLevelElementSearch.Rows[intI]["ColumnName"].ToString()] = dtSecondLevelElementSearch.Rows[intI]["Value"].ToString();
@@ -1499,10 +1503,10 @@ namespace EvvaFen
                             string strFunctionName = dtColumnsSettings.Rows[intI][intX].ToString().Trim();
                             if (strFunctionName.Contains("("))
                             {
-                                // Reduces a call to its name up to the last "(". For example
+                                // Reduces a call to its name up to the first "(". For example
                                 // "Collect(Text,0,5,...)" gives "Collect(". FunctionsList is used
                                 // only to decide whether a phase runs at all.
-                                strFunctionName = Regex.Replace(strFunctionName, @"(.+[(]).+", "$1");
+                                strFunctionName = Regex.Replace(strFunctionName, @"(.+?[(]).+", "$1");
                             }
                             FunctionsList.Add(strFunctionName);
                         }
@@ -3154,7 +3158,7 @@ namespace EvvaFen
             }
             // Without the four-argument form the slice is (0,0), which is "", so this test is true
             // for an empty match text. boolMatch then decides whether text is appended.
-            if (strContent.Substring(intEqualStartPos, intEqualNumberOfPos) == strEqualCharacters)
+            if (strContent.PadRight(intEqualStartPos + intEqualNumberOfPos, ' ').Substring(intEqualStartPos, intEqualNumberOfPos) == strEqualCharacters)
             {
                 if (boolMatch)
                 {
@@ -3220,7 +3224,7 @@ namespace EvvaFen
                 }
             }
 
-            if (strContent.Substring(intEqualStartPos, intEqualNumberOfPos) == strEqualCharacters)
+            if (strContent.PadRight(intEqualStartPos + intEqualNumberOfPos, ' ').Substring(intEqualStartPos, intEqualNumberOfPos) == strEqualCharacters)
             {
                 if (boolMatch)
                 {
@@ -3945,6 +3949,10 @@ namespace EvvaFen
                         }
                     }
                 }
+                if (intI >= dtImport.Rows.Count)
+                {
+                    break;
+                }
                 dtImport.Rows[intI][strColumn] = strCollectBalPri;
             }
 
@@ -4032,6 +4040,10 @@ namespace EvvaFen
                         }
                     }
                 }
+                if (intI >= dtImport.Rows.Count)
+                {
+                    break;
+                }
                 dtImport.Rows[intI][strColumn] = strCollectBalPri;
                 if (dtImport.Rows[intI][strBreakColumn].ToString().PadRight(intBreakStartPos + intBreakNumberOfPos, ' ').Substring(intBreakStartPos, intBreakNumberOfPos) == strBreakText)
                 {
@@ -4091,9 +4103,9 @@ namespace EvvaFen
                 if (strTypeOfCollect == "M")
                 {
                     bool boolFirstMatch = true;
-                    // The loop condition checks against Count while intI goes down, so it is the
-                    // break on a non-match that ends this run.
-                    for (; intI < dtImport.Rows.Count; intI--)
+                    // The loop stops at the first row, or at the break on a non-match, which ends
+                    // this run.
+                    for (; intI >= 0; intI--)
                     {
                         if (dtImport.Rows[intI][strConditionColumn].ToString().PadRight(intConditionStartPos + intConditionNumberOfPos, ' ').Substring(intConditionStartPos, intConditionNumberOfPos) == strConditionText)
                         {
@@ -4116,6 +4128,10 @@ namespace EvvaFen
                             break;
                         }
                     }
+                }
+                if (intI < 0)
+                {
+                    break;
                 }
                 dtImport.Rows[intI][strColumn] = strCollectBalPri;
             }
@@ -4178,7 +4194,7 @@ namespace EvvaFen
                 if (strTypeOfCollect == "M")
                 {
                     bool boolFirstMatch = true;
-                    for (; intI < dtImport.Rows.Count; intI--)
+                    for (; intI >= 0; intI--)
                     {
                         if (dtImport.Rows[intI][strConditionColumn].ToString().PadRight(intConditionStartPos + intConditionNumberOfPos, ' ').Substring(intConditionStartPos, intConditionNumberOfPos) == strConditionText)
                         {
@@ -4201,6 +4217,10 @@ namespace EvvaFen
                             break;
                         }
                     }
+                }
+                if (intI < 0)
+                {
+                    break;
                 }
                 dtImport.Rows[intI][strColumn] = strCollectBalPri;
                 if (dtImport.Rows[intI][strBreakColumn].ToString().PadRight(intBreakStartPos + intBreakNumberOfPos, ' ').Substring(intBreakStartPos, intBreakNumberOfPos) == strBreakText)
@@ -4226,7 +4246,7 @@ namespace EvvaFen
 
             bool boolMatch = false;
 
-            string pattern = @"^Compare[(]\s*(EQUAL|NOT EQUAL)\s*,\s*(.+)\s*&\s*(.+)\s*,\s*'(.*)'\s*[)]$";
+            string pattern = @"^Compare[(]\s*(EQUAL|NOT EQUAL)\s*,\s*(.+?)\s*&\s*(.+?)\s*,\s*'(.*)'\s*[)]$";
             MatchCollection oListMatches = Regex.Matches(method, pattern, RegexOptions.Singleline);
             foreach (Match oneMatch in oListMatches)
             {
@@ -4257,7 +4277,7 @@ namespace EvvaFen
 
             if (!boolMatch)
             {
-                pattern = @"^Compare[(]\s*(EQUAL|NOT EQUAL)\s*,\s*(.+)\s*&\s*(.+)\s*,\s*(.*)\s*[)]$";
+                pattern = @"^Compare[(]\s*(EQUAL|NOT EQUAL)\s*,\s*(.+?)\s*&\s*(.+?)\s*,\s*(.*)\s*[)]$";
                 oListMatches = Regex.Matches(method, pattern, RegexOptions.Singleline);
                 foreach (Match oneMatch in oListMatches)
                 {
@@ -4429,7 +4449,7 @@ namespace EvvaFen
 
             DataSet ds = new DataSet();
             Stream stream = File.Open(strInputFilePath, FileMode.Open, FileAccess.Read);
-            string strExtentionFormat = Path.GetExtension(strInputFilePath);
+            string strExtentionFormat = Path.GetExtension(strInputFilePath).ToLowerInvariant();
             
 
             if (strExtentionFormat == ".xlsx")
@@ -4652,11 +4672,11 @@ namespace EvvaFen
             {
 
                 string strRow;
-                // Blank lines are skipped but still counted. No header lines are skipped here.
+                // Blank lines are skipped but still counted. Lines before HeaderInLine are skipped.
                 while (file.Peek() >= 0)
                 {
                     strRow = file.ReadLine();
-                    if (strRow.Trim() != "")
+                    if (strRow.Trim() != "" && intCount >= intHeaderInLine)
                     {
                         DataRow drImport = dtImport.NewRow();
                         for (int intY = 0; intY < dtColumnsSettings.Rows.Count; intY++)
@@ -4938,7 +4958,9 @@ namespace EvvaFen
             catch
             {
                 // The catch returns the partly filled array with its first element replaced by the
-                // whole line. This throws if no field had been added yet.
+                // whole line. If no field had been added yet, element zero is added first.
+                if (arrString.Length == 0)
+                    System.Array.Resize(ref arrString, 1);
                 arrString[0] = strInput;
                 return arrString;
             }

@@ -103,6 +103,19 @@ namespace Tests.Import
         }
 
         [Fact]
+        public void CompareWrittenWithSpacesAroundItsAmpersandFillsItsColumn()
+        {
+            TestSession.SignIn();
+            var group = NewGroup("1930");
+            string script = File.ReadAllText(Sample("bank-statement.script")) + "\r\n[6][Extra1][Compare(NOT EQUAL, Ref & Account, 'own ref')]\r\n";
+            int importInterfaceID = NewImportInterface("Delimited", script, group.entityID);
+
+            CImportHandler.AcceptImport(RunImport(importInterfaceID, group.entityID, Sample("bank-statement.csv")));
+
+            Assert.All(Transactions(group.accounts["1930"]).Rows.Cast<DataRow>(), r => Assert.Equal("own ref", r["Extra1"].ToString()));
+        }
+
+        [Fact]
         public void XmlFileLandsPerAccountOfItsStatementsAndAnAccountLeftOutGetsNothing()
         {
             TestSession.SignIn();
