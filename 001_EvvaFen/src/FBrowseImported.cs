@@ -110,10 +110,12 @@ WHERE
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error FBrowseImported_Load", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                SetupLang();
+                return;
             }
 
-            // Runs after the query even if it failed. In that case dtDetails has no columns, and
-            // the name-based writes in LoadSelectedExluded would throw.
+            // Runs only after the query succeeded, so dtDetails has the columns that the
+            // name-based writes in LoadSelectedExluded need.
             if (FImportedTrans.boolFBrowseExcluded)
             {
                 LoadSelectedExluded(dtDetails);
