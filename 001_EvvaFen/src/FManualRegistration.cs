@@ -1155,12 +1155,12 @@ namespace EvvaFen
                 result = Convert.ToDecimal(strArray2[index3].Replace(" ", ""));
                 this.dtTransactions.Rows[index1][dataPropertyName] = (object) result;
               }
-              if (dataPropertyName == "Amount2")
+              else if (dataPropertyName == "Amount2")
               {
                 result = Convert.ToDecimal(strArray2[index3].Replace(" ", ""));
                 this.dtTransactions.Rows[index1][dataPropertyName] = (object) result;
               }
-              if (dataPropertyName == "Date1" || dataPropertyName == "Date2")
+              else if (dataPropertyName == "Date1" || dataPropertyName == "Date2")
               {
                 IFormatProvider currentCulture = (IFormatProvider) CultureInfo.CurrentCulture;
                 // Dates are parsed leniently in the current culture, unlike the exact short-date
