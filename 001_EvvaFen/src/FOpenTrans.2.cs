@@ -28,15 +28,14 @@ namespace EvvaFen
         public void ExportToExcel(string fileName, bool exportChild, bool checkedOnly, bool reverseSign, EFlagFilter flagFilter, bool printHeader)
         {
             GridView gridViewToExport = dataView;
-            // Both original filters are read from the main view before the target may switch to
-            // the split child; they are written back to whichever view was exported, so with
-            // exportChild the child ends up carrying the main view's filters.
-            ColumnFilterInfo origFlagFilter = gridViewToExport.Columns["Flag"].FilterInfo;
-            ColumnFilterInfo origSelectFilter = gridViewToExport.Columns["RSelect"].FilterInfo;
+            // Both original filters are read from the view that is exported; they are written
+            // back to that same view afterwards.
             if (exportChild)
             {
                 gridViewToExport = gridSplitContainer1.SplitChildView as GridView;
             }
+            ColumnFilterInfo origFlagFilter = gridViewToExport.Columns["Flag"].FilterInfo;
+            ColumnFilterInfo origSelectFilter = gridViewToExport.Columns["RSelect"].FilterInfo;
 
             // The checked-only filter replaces any filter the user had on RSelect; the original is
             // put back after the export.
