@@ -329,7 +329,7 @@ namespace EvvaFen
                     }
                     else
                     {
-                        filter = string.Format("[{0}] = '{1}'", column.FieldName, cellValue);
+                        filter = string.Format("[{0}] = '{1}'", column.FieldName, cellValue.ToString().Replace("'", "''"));
                     }
                 }
                 else if (Convert.ToBoolean(dtColFilter.Rows[0]["UseStartPos"])) // Start positions used
@@ -341,7 +341,7 @@ namespace EvvaFen
                         // The prefix is capped at the value length; with StartPos 4, "ABC12345"
                         // filters on "ABC1" and "AB" stays "AB".
                         filter = string.Format("StartsWith([{0}], '{1}')",
-                            column.FieldName, cellValue.ToString().Substring(0, Math.Min(iStartPos, cellValue.ToString().Length)));
+                            column.FieldName, cellValue.ToString().Substring(0, Math.Min(iStartPos, cellValue.ToString().Length)).Replace("'", "''"));
                     }
                 }
                 else if (Convert.ToBoolean(dtColFilter.Rows[0]["UseEndPos"])) // End positions used
@@ -352,7 +352,7 @@ namespace EvvaFen
                     {
                         string cellAsString = cellValue.ToString();
                         filter = string.Format("EndsWith([{0}], '{1}')",
-                            column.FieldName, cellAsString.Substring(Math.Max(cellAsString.Length - iEndPos, 0)));
+                            column.FieldName, cellAsString.Substring(Math.Max(cellAsString.Length - iEndPos, 0)).Replace("'", "''"));
                     }
                 }
             }

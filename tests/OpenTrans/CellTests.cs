@@ -73,6 +73,13 @@ namespace Tests.OpenTrans
             using (OpenTransTab tab = OpenTransTab.Open(entity, group))
             {
                 Assert.Equal("Paid by card", tab.View.GetRowCellValue(tab.RowOf("Payment"), "Notes"));
+
+                // Filtering on a cell whose text holds an apostrophe shows that row.
+                tab.Edit("Invoice", "Notes", "Sent to O'Brien");
+                tab.ClickCell("Invoice", "Notes", MouseButtons.Right);
+                tab.MenuItem("filterToolStripMenuItem").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(new[] { "Invoice" }, tab.ShownTexts());
             }
         }
     }
