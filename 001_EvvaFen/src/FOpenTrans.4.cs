@@ -422,11 +422,11 @@ namespace EvvaFen
             {
                 e.Handled = true;
                 // Amount columns sort by magnitude, so -500 and 500 end up next to each other and
-                // a debit can sit beside its matching credit. Convert.ToDecimal turns DBNull into
+                // a debit can sit beside its matching credit. DBNull is treated as
                 // 0, so empty amounts sort with zeros.
                 e.Result = System.Collections.Comparer.Default.Compare(
-                    Math.Abs(Convert.ToDecimal(e.Value1)),
-                    Math.Abs(Convert.ToDecimal(e.Value2)));
+                    Math.Abs(e.Value1 == DBNull.Value ? 0m : Convert.ToDecimal(e.Value1)),
+                    Math.Abs(e.Value2 == DBNull.Value ? 0m : Convert.ToDecimal(e.Value2)));
             }
 
             //sorting that we use for internal fields
@@ -576,9 +576,15 @@ namespace EvvaFen
                 this.Cursor = Cursors.WaitCursor;
                 cellValueChangedInProgress = true;
                 GridView view = sender as GridView;
-                UpdateCellValues(view, e);
-                cellValueChangedInProgress = false;
-                this.Cursor = Cursors.Default;
+                try
+                {
+                    UpdateCellValues(view, e);
+                }
+                finally
+                {
+                    cellValueChangedInProgress = false;
+                    this.Cursor = Cursors.Default;
+                }
             }
         }
 

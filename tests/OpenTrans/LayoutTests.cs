@@ -94,6 +94,10 @@ namespace Tests.OpenTrans
             using (OpenTransTab tab = OpenTransTab.Open(entity, group))
             {
                 Assert.NotNull(LayoutItem(tab, name));
+                // Amount2 is empty on these rows: sorting on it sorts them as zero.
+                tab.View.ClearSorting();
+                tab.View.Columns.ColumnByFieldName("Amount2").SortOrder = DevExpress.Data.ColumnSortOrder.Ascending;
+                Assert.Equal(2, tab.ShownTexts().Count());
             }
         }
 
