@@ -102,7 +102,6 @@ namespace EvvaFen
 
                 RestoreSelectedTransaction();
                 setWordWrap(autosizeRowsToolStripMenuItem.Checked);
-                dataGrid.EndUpdate();
                 // Each load shows open transactions only, so the reconciled flag starts out false.
                 ShowRecociled = false;
                 SetupUserRights();
@@ -110,12 +109,14 @@ namespace EvvaFen
                 toolStrip5.PerformLayout();
                 updateDialog.Close();
             }
-            catch (NullReferenceException)
+            catch (NullReferenceException ex)
             {
+                MessageBox.Show(ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
             finally
             {
+                dataGrid.EndUpdate();
                 // The dialog is closed and disposed here on every path, including the early return
                 // from the catch block.
                 if (updateDialog != null)
