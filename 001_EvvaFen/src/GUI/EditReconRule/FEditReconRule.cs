@@ -147,6 +147,7 @@ namespace EvvaFen.GUI.EditReconRule
                 verifyTextsRight.RefreshRuleSettings(_rule, CEditReconRule.VerifyTextsType.RightSumWithoutDateDiv);
                 dateDeviation.SetVisible(false);
                 equal.Visible = false;
+                _rule.ReconGeneral.EqualRef = false;
             }
             else if (_rule.ReconGeneral.TransRelationship == "Sum" && !_rule.ReconGeneral.NoDateCheck && !_rule.ReconGeneral.RightCheckRef)
             {
