@@ -106,14 +106,14 @@ namespace EvvaFen.GUI
 		/// </summary>
 		private void SearchBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			DataTable transactions = e.Result as DataTable;
+			DataTable transactions = e.Error == null ? e.Result as DataTable : null;
 			updateDialog.Close();
 			updateDialog = null;
 
 			// Check the data
 			if (transactions == null || transactions.Rows.Count == 0)
 			{
-				MessageBox.Show(AppSetting.resourceManager.GetString("FAnonymize_nothingFound"),this.Text, MessageBoxButtons.OK);
+				MessageBox.Show(e.Error != null ? e.Error.Message : AppSetting.resourceManager.GetString("FAnonymize_nothingFound"),this.Text, MessageBoxButtons.OK);
 				dataGrid.DataSource = null;
 				dataGrid.Enabled = false;
 				return;
@@ -258,8 +258,15 @@ namespace EvvaFen.GUI
 				}
 				);
 
-			MessageBox.Show(AppSetting.resourceManager.GetString("FAnonymization_anonymizationDone"), this.Text,
-				MessageBoxButtons.OK, MessageBoxIcon.Information);
+			if (e.Error != null)
+			{
+				MessageBox.Show(e.Error.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			else
+			{
+				MessageBox.Show(AppSetting.resourceManager.GetString("FAnonymization_anonymizationDone"), this.Text,
+					MessageBoxButtons.OK, MessageBoxIcon.Information);
+			}
 			
 			// Enable the form
 			mainToolStrip.Enabled = true;
