@@ -62,7 +62,7 @@ namespace EvvaFen.GUI
 
             if (GridLayout != null) 
             {
-                cbGlobal.Checked = GridLayout.IsGlobal; 
+                cbGlobal.Checked = GridLayout.IsGlobal && !(disableGlobal && Type == TYPE.SAVE); 
             }
 
             List<CTransactionGridLayoutInfo> layoutsInfo;
