@@ -123,5 +123,26 @@ namespace Tests.DevExpressStubs
             }
             finally { FLoginInfo.SetInfoType = savedType; }
         }
+
+        [Fact]
+        public void LoginInfoNamesTheDatabaseOfAServerAndDatabaseConnectionStringAndNotItsPassword()
+        {
+            AppSetting.strConnectionString = TestSession.ConnectionString.Replace("Data Source", "Server").Replace("Initial Catalog", "Database");
+            FLoginInfo.InfoType savedType = FLoginInfo.SetInfoType;
+            FLoginInfo.SetInfoType = FLoginInfo.InfoType.WrongVersion;
+            try
+            {
+            using (FLoginInfo info = new FLoginInfo())
+            {
+                info.Show();
+                Field<ImageComboBoxEdit>(info, "imageComboBoxEditLang").SelectedIndex = 0;
+                Application.DoEvents();
+                string text = Field<DevExpress.XtraRichEdit.RichEditControl>(info, "richEditControlInfo").Text;
+                Assert.Contains(CLoginLangHandler.GetLangTags(CLoginLang.Lang.English).DatabaseName + ": EvvaFen2", text);
+                Assert.DoesNotContain("Password", text);
+            }
+            }
+            finally { FLoginInfo.SetInfoType = savedType; AppSetting.strConnectionString = TestSession.ConnectionString; }
+        }
     }
 }

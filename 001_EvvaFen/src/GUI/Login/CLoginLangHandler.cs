@@ -116,16 +116,17 @@ namespace EvvaFen.GUI.Login
             // working connection.
             short currentDBVersion = EvvaFen.BusinessLogic.Login.CLoginHandler.GetDBVersion();
             // Pulls the Data Source value out of the connection string. If the pattern finds no
-            // match, Replace returns the whole connection string unchanged, so the page would show
-            // the full string.
-            string world = System.Text.RegularExpressions.Regex.Replace(AppSetting.strConnectionString, ".*Data Source\\s*[=]\\s*(.*?)\\s*[;].*", "$1", RegexOptions.IgnoreCase);
+            // match, the value is left empty.
+            Match serverMatch = Regex.Match(AppSetting.strConnectionString, "(?:^|;)\\s*(?:Data Source|Server|Address|Addr|Network Address)\\s*[=]\\s*([^;]*?)\\s*(?:;|$)", RegexOptions.IgnoreCase);
+            string world = serverMatch.Success ? serverMatch.Groups[1].Value : "";
             // An empty value, as in "Data Source=;", is shown with a fixed placeholder instead of
             // a blank.
             if (world.Trim() == "")
                 world = "Loacal Host";
-            // Uses .+? rather than .*?, so an empty catalog value does not match and the whole
-            // string is returned. The value must also be followed by ';' to be extracted.
-            string dbInstanceName = System.Text.RegularExpressions.Regex.Replace(AppSetting.strConnectionString, ".*Initial Catalog\\s*[=]\\s*(.+?)\\s*[;].*", "$1", RegexOptions.IgnoreCase);
+            // Requires at least one character, so an empty catalog value does not match and the
+            // name is left empty. The value may be followed by ';' or end the string.
+            Match catalogMatch = Regex.Match(AppSetting.strConnectionString, "(?:^|;)\\s*(?:Initial Catalog|Database)\\s*[=]\\s*([^;]+?)\\s*(?:;|$)", RegexOptions.IgnoreCase);
+            string dbInstanceName = catalogMatch.Success ? catalogMatch.Groups[1].Value : "";
 
 
             // Major.Minor, with Build appended only when it is nonzero: 4.2 with Build 0 gives
@@ -183,10 +184,12 @@ namespace EvvaFen.GUI.Login
         {
 
             short currentDBVersion = EvvaFen.BusinessLogic.Login.CLoginHandler.GetDBVersion();
-            string world = System.Text.RegularExpressions.Regex.Replace(AppSetting.strConnectionString, ".*Data Source\\s*[=]\\s*(.*?)\\s*[;].*",  "$1", RegexOptions.IgnoreCase);
+            Match serverMatch = Regex.Match(AppSetting.strConnectionString, "(?:^|;)\\s*(?:Data Source|Server|Address|Addr|Network Address)\\s*[=]\\s*([^;]*?)\\s*(?:;|$)", RegexOptions.IgnoreCase);
+            string world = serverMatch.Success ? serverMatch.Groups[1].Value : "";
             if (world.Trim() == "")
                 world = "Loacal Host";
-            string dbInstanceName = System.Text.RegularExpressions.Regex.Replace(AppSetting.strConnectionString, ".*Initial Catalog\\s*[=]\\s*(.+?)\\s*[;].*", "$1", RegexOptions.IgnoreCase);
+            Match catalogMatch = Regex.Match(AppSetting.strConnectionString, "(?:^|;)\\s*(?:Initial Catalog|Database)\\s*[=]\\s*([^;]+?)\\s*(?:;|$)", RegexOptions.IgnoreCase);
+            string dbInstanceName = catalogMatch.Success ? catalogMatch.Groups[1].Value : "";
 
 
             string version = string.Format("{0}.{1}", CLicense.Version.Major, CLicense.Version.Minor);
@@ -249,9 +252,10 @@ namespace EvvaFen.GUI.Login
                 sb.Append(tags.WrongVerions_OlderDBInstallationInfo1);
                 sb.Append(" " + currentDBVersion.ToString() + ". ");
                 sb.Append(tags.WrongVerions_OlderDBInstallationInfo2);
-                // Here the database number itself is split into digits, with no mapping: 17 is
-                // shown as "1.7.x". Numbers under 10 would throw here too.
-                sb.Append(" " + currentDBVersion.ToString().Substring(0, 1) + "." + currentDBVersion.ToString().Substring(1, 1) + ".x. ");
+                // Maps the database version to a software version as above; a one-character
+                // result is shown as it is.
+                string newerSoftwareVersion = TranslateDBVersionToSoftwareVersion(currentDBVersion);
+                sb.Append(" " + (newerSoftwareVersion.Length > 1 ? newerSoftwareVersion.Substring(0, 1) + "." + newerSoftwareVersion.Substring(1, 1) : newerSoftwareVersion) + ".x. ");
             }
 
             sb.Append(n);
