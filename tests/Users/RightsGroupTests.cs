@@ -110,8 +110,7 @@ namespace Tests.Users
 
         /// <summary>
         /// Rights groups are for user profiles: an entity admin's rights are the entities checked
-        /// for them, even when a membership is left from an earlier profile (FManageUsers keeps the
-        /// memberships when the profile changes to entityadmin).
+        /// for them, even when a membership is left from an earlier profile.
         /// </summary>
         [Fact]
         public void An_entity_admin_keeps_the_entities_checked_for_them_whatever_rights_groups_they_were_in()

@@ -96,6 +96,26 @@ namespace Tests.Users
                 Assert.Contains(other, credentials.ReconGroupsNoPermission);
                 Assert.Contains(entityID, credentials.EntitiesPermission);
                 Assert.Empty(dialogs.Texts);
+
+                // A user added on the screen right after this one was shown gets no rights of theirs.
+                string newUserName = TestSession.Unique("user");
+                AppSetting.intLicenseNumberOfUsers = CManageUsersHandler.GetUsers().Count + 1;
+                using (FManageUsers screen = new FManageUsers())
+                {
+                    screen.Show();
+                    Application.DoEvents();
+                    DevExpress.XtraGrid.Views.Grid.GridView view = Screen.Get<DevExpress.XtraGrid.Views.Grid.GridView>(Screen.Get<UsersGrid>(screen, "_usersGrid"), "view");
+                    view.FocusedRowHandle = Enumerable.Range(0, view.RowCount).Single(i => ((CManageUsers.User)view.GetRow(i)).UserID == userID);
+                    Application.DoEvents();
+                    Screen.Press(Screen.Get<UsersGrid>(screen, "_usersGrid"), "toolStripButtonAddUser");
+                    Screen.Get<Control>(Screen.Get<SettingsUser>(screen, "settingsUser"), "textEditUserName").Text = newUserName;
+                    Screen.Press(screen, "buttonSave");
+                }
+                AppSetting.intLicenseNumberOfUsers = 0;
+
+                int newUserID = CManageUsersHandler.GetUsers().Single(u => u.UserName == newUserName).UserID;
+                Assert.DoesNotContain(allowed, CUserCredentialsHandler.GetUserCredentials(newUserID).ReconGroupsPermission ?? new System.Collections.Generic.List<int>());
+                Assert.Empty(dialogs.Texts);
             }
         }
 

@@ -352,6 +352,7 @@ namespace EvvaFen.GUI.ManageUsers
             }
             else if (selectedUser.UserProfileName == USER_PROFILE_NAME_ENTITYADMIN)
             {
+                this.checkButtonRightsGroupsEnable.Checked = false;
                 this.SelectRigtsGrid(RightsGrid.ReconTree);
                 this.checkButtonRightsGroupsEnable.Visible = false;
                 this.split4.Panel2Collapsed = true;
@@ -477,7 +478,9 @@ namespace EvvaFen.GUI.ManageUsers
 
             this._addUser = true;
             this._usersGrid.AddNewUser();
-            this.settingsUser.RefreshGrid(CManageUsersHandler.SetupNewUserDefaultSettings());
+            var newUserSettings = CManageUsersHandler.SetupNewUserDefaultSettings();
+            this.settingsUser.RefreshGrid(newUserSettings);
+            this._reconGroupTreeList.AddUserCheckedUserRights(newUserSettings.Rights);
 
             var rightsGroups = EvvaFen.BusinessLogic.ManageRightsGroups.CManageRightsGroupsHandler.GetRightsGroups();
             this._checkedListBoxSelector.RefreshData(rightsGroups);
