@@ -365,6 +365,8 @@ namespace EvvaFen.GUI.ManageUsers
             DevExpress.XtraEditors.ComboBoxEdit comboBoxEdit = sender as DevExpress.XtraEditors.ComboBoxEdit;
             // The combo index is used directly as a position in _userProfiles. This depends on
             // AddUsersProfiles filling both lists in the same order.
+            if (comboBoxEdit.SelectedIndex < 0)
+                return;
             _userSettings.UserProfileID = _userProfiles[comboBoxEdit.SelectedIndex].UserProfileID;
             // The name too: Mono's Text binding writes it only after this event, and listeners read both.
             _userSettings.UserProfileName = _userProfiles[comboBoxEdit.SelectedIndex].UserProfileName;
@@ -398,6 +400,8 @@ namespace EvvaFen.GUI.ManageUsers
         {
             // The combo index maps to _language, which depends on AddLanguage filling both in the
             // same order.
+            if (comboBoxEditLanguageName.SelectedIndex < 0)
+                return;
             _userSettings.LanguageID = _language[comboBoxEditLanguageName.SelectedIndex].LanguageID;
         }
     }
