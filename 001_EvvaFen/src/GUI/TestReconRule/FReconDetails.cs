@@ -114,12 +114,16 @@ namespace EvvaFen.GUI.TestReconRule
         }
 
         /// <summary>
-        /// Closing is cancelled and the form only hidden, so one instance can be shown again with
+        /// Closing by the user is cancelled and the form only hidden, so one instance can be shown again with
         /// its grid and captions intact. Without the cancel, the form would be disposed and a later
         /// Show would fail.
         /// </summary>
         private void FReconDetails_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (e.CloseReason != CloseReason.UserClosing)
+            {
+                return;
+            }
             Hide();
             e.Cancel = true;           
         }
