@@ -227,6 +227,8 @@ namespace EvvaFen.GUI.TestReconRule
 
                     Application.DoEvents();
                 }
+
+                task.GetAwaiter().GetResult();
             }
             catch (Exception ex) {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -459,8 +461,8 @@ namespace EvvaFen.GUI.TestReconRule
             // restores the buttons and grid.
             _reconcileInfo.CancelReconciliation = true;
 
-            buttonStartTest.Enabled = true;
-            buttonClose.Enabled = true;
+            buttonStartTest.Enabled = false;
+            buttonClose.Enabled = false;
         }
 
         private void FTestRule_SizeChanged(object sender, EventArgs e) {
@@ -502,7 +504,7 @@ namespace EvvaFen.GUI.TestReconRule
                     e.Handled = true;
                     // Compares magnitudes, so -500 sorts after 200. Values that cannot be
                     // converted are left to the grid's own sort.
-                    e.Result = Comparer.Default.Compare(Math.Abs(Convert.ToDecimal(e.Value1)), Math.Abs(Convert.ToDecimal(e.Value2)));
+                    e.Result = Comparer.Default.Compare(Math.Abs(e.Value1 == DBNull.Value ? 0m : Convert.ToDecimal(e.Value1)), Math.Abs(e.Value2 == DBNull.Value ? 0m : Convert.ToDecimal(e.Value2)));
                 }
             }
             catch {
