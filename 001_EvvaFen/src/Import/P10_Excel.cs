@@ -50,7 +50,8 @@ namespace EvvaFen.Import
 
             
 
-            // The extension comparison is case-sensitive, so ".XLSX" matches neither branch.
+            // The extension is compared in lower case, so ".XLSX" and ".xlsx" are read alike.
+            strFileNameExtension = strFileNameExtension.ToLowerInvariant();
             if (strFileNameExtension == ".xlsx")
             {
                 IExcelDataReader excelReader = ExcelReaderFactory.CreateOpenXmlReader(stream);
