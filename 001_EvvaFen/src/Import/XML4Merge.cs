@@ -215,7 +215,7 @@ namespace EvvaFen.Import
                                 {
                                     wholeString = wholeString + "|" + countetRow;
                                 }
-                                else
+                                else if (wholeString == "")
                                 {
                                     wholeString = countetRow;
                                 }
@@ -368,7 +368,7 @@ namespace EvvaFen.Import
                                 {
                                     wholeString = wholeString + "|" + countetRow;
                                 }
-                                else
+                                else if (wholeString == "")
                                 {
                                     wholeString = countetRow;
                                 }
