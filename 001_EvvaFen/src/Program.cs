@@ -291,8 +291,8 @@ namespace EvvaFen
         }
 
         /// <summary>
-        /// Reads the single GeneralSettings row. A version mismatch shows an error and calls
-        /// Application.Exit, which does not stop the batch path. Reseller is always stored.
+        /// Reads the single GeneralSettings row. A version mismatch shows an error and ends the
+        /// process with exit code 1. Reseller is always stored.
         /// </summary>
         private static void CheckDBVersion()
         {
@@ -315,7 +315,7 @@ FROM dbo.GeneralSettings";
                     if (Convert.ToInt16(dtrReader["DBVersion"]) != AppSetting.DBVersion)
                     {
                         MessageBox.Show("Wrong database version!\r\nDatabase version should be v" + AppSetting.DBVersion.ToString() + ".\r\nPlease upgrade the database.", "Current Database Version " + dtrReader["DBVersion"].ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        Application.Exit();
+                        Environment.Exit(1);
                     }
 
                     AppSetting.shortReseller = Convert.ToInt16(dtrReader["Reseller"]);
