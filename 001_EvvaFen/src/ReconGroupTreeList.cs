@@ -578,7 +578,7 @@ namespace EvvaFen
                         DataRowView dataRowView = (DataRowView)treeList.GetRow(node.Id);
 
                         // Expand nodes
-                        if (Convert.ToBoolean(dataRowView["IsExpanded"])) node.ParentNode.Expand();
+                        if (Convert.ToBoolean(dataRowView["IsExpanded"]) && node.ParentNode != null) node.ParentNode.Expand();
 
                         // Set focused row
                         if (dataRowView["KeyField"].ToString() == focusedKey)
@@ -784,6 +784,7 @@ namespace EvvaFen
                     if (_gridLayout == null)
                     {
                         CGridSettingsHandler.AddGridLayout(AppSetting.intUserID, _gridType, xmlString, "Layout");
+                        _gridLayout = CGridSettingsHandler.GetGridLayout(AppSetting.intUserID, _gridType);
                     }
                     else
                     {
