@@ -164,7 +164,7 @@ namespace EvvaFen.Storage
                 return null;
             }
 
-            // Grouping on x.IsReconciled can give more than one row for an ID. Only the first row,
+            // Live and archived rows are merged into one row for an ID. Only the first row,
             // in UpdateDate order, is mapped.
             DataRow dataRow = dataTable.Rows[0];
             //Create Contracts
@@ -527,8 +527,8 @@ ORDER BY UpdateTrans.UpdateDate DESC
 ";
 
         /// <summary>
-        /// Same shape as SQL_SELECT_UPDATES but for one ID. IsInHistory is 1 for live rows and 2
-        /// for archived rows. IsReconciled is returned as the text 'True' or 'False', which
+        /// Same shape as SQL_SELECT_UPDATES but for one ID. IsInHistory is 1 for live rows, 2
+        /// for archived rows and 3 for both. IsReconciled is returned as the text 'True' or 'False', which
         /// Convert.ToBoolean accepts.
         /// </summary>
         private static readonly string SQL_SELECT_UPDATES_SINGLE_UPDATE_ID = @"SELECT
@@ -567,7 +567,7 @@ SELECT
 FROM dbo.ReconTransHistory
 GROUP BY ReconTransHistory.UpdateID
 ) u
-GROUP BY u.UpdateID, u.IsReconciled
+GROUP BY u.UpdateID
 )x ON x.UpdateID = UpdateTrans.UpdateID
 
 WHERE
