@@ -22,7 +22,8 @@ namespace EvvaFen.Storage.ColumnSetting
 
             try
             {
-                SqlConnection sqlConnect = new SqlConnection(AppSetting.strConnectionString);
+                using (SqlConnection sqlConnect = new SqlConnection(AppSetting.strConnectionString))
+                {
 
                 SqlCommand sqlCmd = sqlConnect.CreateCommand();
                 sqlCmd.CommandType = System.Data.CommandType.Text;
@@ -45,7 +46,8 @@ ORDER BY ColumnsSettings.[Order] ASC";
                 sqlCmd.Parameters.AddWithValue("@ReconGroupID", reconGroupID);
 
                 sqlConnect.Open();
-                SqlDataReader reader = sqlCmd.ExecuteReader();
+                using (SqlDataReader reader = sqlCmd.ExecuteReader())
+                {
                 while (reader.Read())
                 {
                     columnsSettings.Add(new CColumnSetting.ColumnSetting()
@@ -64,7 +66,9 @@ ORDER BY ColumnsSettings.[Order] ASC";
                 }
 
                 reader.Close();
+                }
                 sqlConnect.Close();
+                }
             }
 
             catch (Exception exc)
