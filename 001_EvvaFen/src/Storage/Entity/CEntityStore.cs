@@ -43,7 +43,9 @@ WHERE
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
 				while (sqlDataReader.Read())
 				{
-					// Returning here leaves the reader and connection open.
+					// Close the reader and connection before returning.
+					sqlDataReader.Close();
+					myConnection.Close();
 					return true;
 				}
 				sqlDataReader.Close();
@@ -91,6 +93,8 @@ WHERE
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
 				while (sqlDataReader.Read())
 				{
+					sqlDataReader.Close();
+					myConnection.Close();
 					return true;
 				}
 				sqlDataReader.Close();
