@@ -42,6 +42,8 @@ WHERE
                     if (dr["ExportToAccountID"] == DBNull.Value || dr["Account"] == DBNull.Value)
                     {
                         exportToAccountetting = null;
+                        dr.Close();
+                        sqlConnection.Close();
                         return exportToAccountetting;
                     }
                     exportToAccountetting.ReconGroupID = Convert.ToInt32(dr["ReconGroupID"]);
