@@ -108,6 +108,8 @@ WHERE UserID = @UserID AND GridType = @GridType";
                     gridSettings.GridType = Convert.ToInt32(dr["GridType"]);
                     gridSettings.Name = dr["Name"].ToString();
                     gridSettings.XML = dr["XML"].ToString();
+                    dr.Close();
+                    sqlConnection.Close();
                     return gridSettings;
                 }
 
