@@ -13,8 +13,8 @@ using EvvaFen.BusinessLogic.ManageReconRules;
 namespace EvvaFen.Storage.ManageReconRules
 {
   /// <summary>
-  /// Data access for recon groups and their rules. Every method opens its own connection and closes
-  /// it only on the success path. Any failure is rethrown as a plain Exception that carries just
+  /// Data access for recon groups and their rules. Every method opens its own connection and releases
+  /// it when it finishes, whether or not it succeeds. Any failure is rethrown as a plain Exception that carries just
   /// the message, prefixed with the method name.
   /// </summary>
   internal class CManageReconRulesStore
@@ -31,7 +31,8 @@ namespace EvvaFen.Storage.ManageReconRules
 
       try
       {
-        SqlConnection conn = new SqlConnection(AppSetting.strConnectionString);
+        using (SqlConnection conn = new SqlConnection(AppSetting.strConnectionString))
+        {
         SqlCommand comm = conn.CreateCommand();
 
         comm.CommandType = CommandType.Text;
@@ -78,6 +79,7 @@ namespace EvvaFen.Storage.ManageReconRules
 
         dr.Close();
         conn.Close();
+        }
       }
       catch (Exception ex)
       {
@@ -99,7 +101,8 @@ namespace EvvaFen.Storage.ManageReconRules
 
       try
       {
-        SqlConnection conn = new SqlConnection(AppSetting.strConnectionString);
+        using (SqlConnection conn = new SqlConnection(AppSetting.strConnectionString))
+        {
         SqlCommand comm = conn.CreateCommand();
 
         comm.CommandType = CommandType.Text;
@@ -193,6 +196,7 @@ namespace EvvaFen.Storage.ManageReconRules
 
         dr.Close();
         conn.Close();
+        }
       }
       catch (Exception ex)
       {
@@ -217,7 +221,8 @@ namespace EvvaFen.Storage.ManageReconRules
         // The login check runs before any write, so a failing check aborts the whole batch.
         CLoginHandler.CheckUserLogInDate();
 
-        SqlConnection conn = new SqlConnection(AppSetting.strConnectionString);
+        using (SqlConnection conn = new SqlConnection(AppSetting.strConnectionString))
+        {
 
         string txtsql = "UPDATE dbo.ReconRules set ReconOrder = @ReconOrder where ReconRuleID = @ReconRuleID AND ReconGroupID = @ReconGroupID";
 
@@ -237,6 +242,7 @@ namespace EvvaFen.Storage.ManageReconRules
           comm.ExecuteNonQuery();
         }
         conn.Close();
+        }
       }
       catch (Exception e)
       {
@@ -259,7 +265,8 @@ namespace EvvaFen.Storage.ManageReconRules
       {
         CLoginHandler.CheckUserLogInDate();
 
-        SqlConnection conn = new SqlConnection(AppSetting.strConnectionString);
+        using (SqlConnection conn = new SqlConnection(AppSetting.strConnectionString))
+        {
 
         string txtsql = "UPDATE dbo.ReconGroups set ReconcileInBackground = @ReconcileInBackground where ReconGroupID = @ReconGroupID";
 
@@ -277,6 +284,7 @@ namespace EvvaFen.Storage.ManageReconRules
           comm.ExecuteNonQuery();
         }
         conn.Close();
+        }
       }
       catch (Exception e)
       {
