@@ -17,7 +17,8 @@ namespace EvvaFen.Storage.ReconGroup
         {
             try
             {
-                SqlConnection myConnection = new SqlConnection(AppSetting.strConnectionString);
+                using (SqlConnection myConnection = new SqlConnection(AppSetting.strConnectionString))
+                {
                 string sqlCommandText = @"SELECT 
   ReconGroups.ReconGroupID AS 'ReconGroupID'
 FROM dbo.ReconGroups
@@ -49,11 +50,12 @@ WHERE
                 SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
                 while (sqlDataReader.Read())
                 {
-                    // Returning from inside the loop leaves the reader and connection open.
+                    // Returning from inside the loop disposes the connection through the using block.
                     return true;
                 }
                 sqlDataReader.Close();
                 myConnection.Close(); 
+                }
             }
             catch (Exception ex)
             {
