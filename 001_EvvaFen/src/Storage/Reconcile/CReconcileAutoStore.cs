@@ -1436,7 +1436,9 @@ namespace EvvaFen.Storage.Reconcile
                     {
                         dsrecon.ReadXml(xmlReader);
                     }
-                    // Returns after the first row, with the reader and connection still open.
+                    // Returns after the first row, closing the reader and connection first.
+                    dataReader.Close();
+                    conn.Close();
                     return dsrecon;
                 }
                 dataReader.Close();
