@@ -130,11 +130,11 @@ WHERE
                 {
                     if ((dtReconGroup.Rows[0]["FirstName"].ToString().Trim()+ dtReconGroup.Rows[0]["LastName"].ToString().Trim())!="")
                     {
-                        return (dtReconGroup.Rows[0]["FirstName"].ToString().Trim() + " " + dtReconGroup.Rows[0]["LastName"].ToString().Trim());
+                        returnValue = (dtReconGroup.Rows[0]["FirstName"].ToString().Trim() + " " + dtReconGroup.Rows[0]["LastName"].ToString().Trim());
                     }
                     else
                     {
-                        return dtReconGroup.Rows[0]["UserName"].ToString();
+                        returnValue = dtReconGroup.Rows[0]["UserName"].ToString();
                     }
                 }
                 sqlConn.Close();
@@ -246,6 +246,7 @@ WHERE
                 // active auto reconciliation. The user who holds it is not reported here.
                 if (dtReconGroup.Rows.Count>0)
                 {
+                    sqlConn.Close();
                     return true;
                 }
                 sqlConn.Close();
@@ -460,6 +461,7 @@ WHERE
                         sqlAdp.Fill(dtReconGroup);
                         if (dtReconGroup.Rows.Count != 0)
                         {
+                            sqlConn.Close();
                             return dtReconGroup.Rows[0]["UserName"].ToString();
                         }
                     }
