@@ -42,17 +42,26 @@ namespace AuditLogViewer.Persistence
         }
 
         /// <summary>
-        /// Every $ placeholder is replaced by plain text substitution. With Windows authentication
-        /// on, user name and password are replaced by empty strings.
+        /// Every $ placeholder is replaced by plain text substitution, except that user name and
+        /// password are quoted when they contain characters that would break connection string parsing.
+        /// With Windows authentication on, user name and password are replaced by empty strings.
         /// </summary>
         public string FormatConnectionString(string formatString)
         {
             return formatString.Replace("$Server", Server)
                 .Replace("$Database", Database)
                 .Replace("$Timeout", Timeout.ToString())
-                .Replace("$Username", UseWindowsAuthentication ? "" : UserName)
-                .Replace("$Password", UseWindowsAuthentication ? "" : Password)
+                .Replace("$Username", UseWindowsAuthentication ? "" : QuoteValue(UserName))
+                .Replace("$Password", UseWindowsAuthentication ? "" : QuoteValue(Password))
                 .Replace("$WinAuth", UseWindowsAuthentication ? "SSPI" : "false");
+        }
+
+        private static string QuoteValue(string value)
+        {
+            if (string.IsNullOrEmpty(value) ||
+                (value.IndexOfAny(new[] { ';', '=', '\'', '"' }) < 0 && value.Trim() == value))
+                return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }
