@@ -219,8 +219,15 @@ namespace AuditLogViewer.UI
 
         private void ReadEntriesWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Runs on the UI thread. Loading(false) is called on both paths, so the buttons are
+            // Runs on the UI thread. Loading(false) is called on every path, so the buttons are
             // always re-enabled.
+            if (e.Error != null)
+            {
+                Loading(false);
+                MessageBox.Show($"Database error: {e.Error.Message}", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+
             if (!(e.Result is List<Entry> newEntries))
             {
                 Loading(false);
