@@ -28,9 +28,10 @@ namespace Elravik
                 int bottumLevel = index;
                 bool topCondition = true;
                 bool bottumCondition = true;
-                // The list is reset for each word, but SumMatched is not, so after a failed word
-                // it still holds the previous word's total.
+                // The list and SumMatched are reset for each word, so they always describe the
+                // same rows.
                 bi.MatchedRows = new List<int>();
+                bi.SumMatched = 0;
 
                 do
                 {
@@ -154,6 +155,7 @@ namespace Elravik
                 bool topCondition = true;
                 bool bottumCondition = true;
                 bi.MatchedRows = new List<int>();
+                bi.SumMatched = 0;
 
                 do
                 {
@@ -476,6 +478,7 @@ namespace Elravik
                 bool topCondition = true;
                 bool bottumCondition = true;
                 bi.MatchedRows = new List<int>();
+                bi.SumMatched = 0;
 
                 do
                 {
@@ -570,6 +573,7 @@ namespace Elravik
                 bool topCondition = true;
                 bool bottumCondition = true;
                 bi.MatchedRows = new List<int>();
+                bi.SumMatched = 0;
 
                 do
                 {
@@ -839,8 +843,8 @@ namespace Elravik
         }
 
         /// <summary>
-        /// Outcome of a bundle walk. SumMatched accumulates across all words tried, not only the
-        /// winning one.
+        /// Outcome of a bundle walk. SumMatched is the sum of the MatchedRows of the last word
+        /// tried.
         /// </summary>
         public class BundleInfo
         {
