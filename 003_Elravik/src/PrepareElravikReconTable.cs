@@ -188,24 +188,24 @@ namespace Elravik
                     }
                 }
             }
-            // Similar-word matching has already filled EqualWordResult with its word list, so the
+            // Similar-word matching has already filled the side's word list, so the
             // concatenated regex text is added only when that list is still empty.
-            if (!row.DontReconcile && row.EqualWordResult.Count == 0)
+            if (!row.DontReconcile)
             {
                 // The sum-to-sum path records which side matched, and only that side's text is
                 // added. The other paths never set these flags, so they use RegExResult.
                 if (row.LeftSideIsMatched || row.RightSideIsMatched)
                 {
-                    if (isSumRule && row.RightSideIsMatched)
+                    if (isSumRule && row.RightSideIsMatched && row.EqualWordResultRightSum.Count == 0)
                     {
                         row.EqualWordResultRightSum.Add(row.RegExResultRightSum);
                     }
-                    if (row.LeftSideIsMatched)
+                    if (row.LeftSideIsMatched && row.EqualWordResult.Count == 0)
                     {
                         row.EqualWordResult.Add(row.RegExResult);
                     }
                 }
-                else
+                else if (row.EqualWordResult.Count == 0)
                 {
                     row.EqualWordResult.Add(row.RegExResult);
                 }
