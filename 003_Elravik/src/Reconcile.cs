@@ -16,8 +16,7 @@ namespace Elravik
             // also means calling this twice on one table throws, because the columns already
             // exist.
             openTrans.Columns.Add("ReconciliationInfo", typeof(string));
-            openTrans.Columns.Add("IsDivationTrans", typeof(bool));
-            openTrans.Columns["IsDivationTrans"].DefaultValue = false;
+            openTrans.Columns.Add(new DataColumn("IsDivationTrans", typeof(bool)) { DefaultValue = false });
             ReconcileInfo = reconcileInfo;
             ReconcileInfo.OpenTransactions = openTrans.Rows.Count;
 
