@@ -127,10 +127,8 @@ namespace EvvaFen.BusinessLogic.ManageRightsGroups
                 List<string> rightsGroupSettingsBefore = AuditLog_RightsGroupSettingsToText(before);
                 List<string> rightsGroupSettingsAfter = AuditLog_RightsGroupSettingsToText(after);
 
-                // The names are reversed, just as in UpdateUser. "...After" holds the old lines
-                // that changed, and "...Before" holds the new ones.
-                List<string> onlyRightsGroupSettingsAfter = rightsGroupSettingsBefore.Except(rightsGroupSettingsAfter).ToList();
-                List<string> onlyRightsGroupSettingsBefore = rightsGroupSettingsAfter.Except(rightsGroupSettingsBefore).ToList();
+                List<string> onlyRightsGroupSettingsAfter = rightsGroupSettingsAfter.Except(rightsGroupSettingsBefore).ToList();
+                List<string> onlyRightsGroupSettingsBefore = rightsGroupSettingsBefore.Except(rightsGroupSettingsAfter).ToList();
 
                 CManageRightsGroupsStore manageRightsGroupsStore = new CManageRightsGroupsStore();
                 manageRightsGroupsStore.UpdateRightsGroup(after);
