@@ -1,7 +1,7 @@
 // Replacement for DevExpress.Spreadsheet (not served by any registry here): a workbook written as a real .xlsx through
 // NPOI, with the members CMail.SendLogInfo calls (cell values, number formats, fill colour, auto filter, column fit).
 // Rows and cells are SheetRow/SheetCell (never named by the callers): "Row" and "Cell" would be ambiguous with
-// NPOI.SS.Formula.Functions, which FOpenTrans.4.cs imports together with this namespace.
+// NPOI.SS.Formula.Functions, which FOpenTrans.LayoutsAndCellEditing.cs imports together with this namespace.
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,7 +1,7 @@
 // Replacement for DevExpress.Utils (not served by any registry here): only the enums 001_EvvaFen uses.
 namespace DevExpress.Utils
 {
-    /// <summary>Three-state option. The numbering matters: FOpenTrans.6.cs tests "SynchronizeViews != 0" for True.</summary>
+    /// <summary>Three-state option. The numbering matters: FOpenTrans.ToolbarEvents.cs tests "SynchronizeViews != 0" for True.</summary>
     public enum DefaultBoolean { True = 0, False = 1, Default = 2 }
 
     public enum FormatType { None, Numeric, DateTime, Custom }

@@ -6,6 +6,6 @@ namespace DevExpress.XtraEditors.DXErrorProvider { internal static class Namespa
 namespace DevExpress.XtraEditors.ViewInfo { internal static class NamespaceMarker { } }
 namespace DevExpress.XtraEditors.Filtering
 {
-    /// <summary>Target of the alias "using Util = DevExpress.XtraEditors.Filtering.Util" (FOpenTrans.5.cs); never used.</summary>
+    /// <summary>Target of the alias "using Util = DevExpress.XtraEditors.Filtering.Util" (FOpenTrans.ViewAndMenuEvents.cs); never used.</summary>
     public static class Util { }
 }

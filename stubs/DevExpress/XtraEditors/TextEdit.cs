@@ -2,7 +2,7 @@
 // the members 001_EvvaFen calls. ErrorText is shown as an error icon inside the editor's right end whose tooltip is the
 // message (and as the editor's own tooltip). EditValue/EditValueChanged follow Text, so a WinForms Binding on "Text" or "EditValue"
 // works. The right-click menu (Undo, Cut, Copy, Paste, Delete, Select All) is built as a DXPopupMenu and handed to
-// Properties.BeforeShowMenu before it is shown, as FOpenTrans.5.cs expects.
+// Properties.BeforeShowMenu before it is shown, as FOpenTrans.ViewAndMenuEvents.cs expects.
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

@@ -1,5 +1,5 @@
 // Replacement for DevExpress.Utils.Menu (not served by any registry here): the menu items the grid's popup menus and the
-// text editors' context menus hand to 001_EvvaFen (it swaps their icons, FOpenTrans.5.cs), with the members it calls.
+// text editors' context menus hand to 001_EvvaFen (it swaps their icons, FOpenTrans.ViewAndMenuEvents.cs), with the members it calls.
 // A menu is shown as a System.Windows.Forms.ContextMenuStrip whose items call the items' Click handlers.
 using System;
 using System.Collections.Generic;
