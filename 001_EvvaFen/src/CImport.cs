@@ -9,7 +9,7 @@ using System.IO;
 using ExcelDataReader;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
-using EvvaFen.BusinessLogic.UAuth2;
+using EvvaFen.BusinessLogic.OAuth2;
 
 using EvvaFen.BusinessLogic.Import;
 
@@ -192,8 +192,8 @@ namespace EvvaFen
                     {
                         try
                         {
-                            var credentials = UAuth2Handler.GetCredentials(intImportInterfaceID);
-                            var token = i.GetMelteRelUAuth2AccessToken(credentials.AccessTokenURL, credentials.ClientID, credentials.ClientSecret);
+                            var credentials = OAuth2Handler.GetCredentials(intImportInterfaceID);
+                            var token = i.GetMelteRelOAuth2AccessToken(credentials.AccessTokenURL, credentials.ClientID, credentials.ClientSecret);
                             i.SetMelteRelAccess(token);
                         }
                         catch (Exception er)

@@ -22,7 +22,7 @@ namespace Elravik.Import
         /// <summary>
         /// OAuth2 client-credentials request; returns the access token from the JSON answer.
         /// </summary>
-        public string GetMelteRelUAuth2AccessToken(string url, string clientId, string clientSecret)
+        public string GetMelteRelOAuth2AccessToken(string url, string clientId, string clientSecret)
         {
             using (WebClient client = new WebClient())
             {

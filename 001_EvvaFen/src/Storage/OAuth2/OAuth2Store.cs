@@ -2,26 +2,26 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using EvvaFen.BusinessLogic.Login;
-using EvvaFen.BusinessLogic.UAuth2;
+using EvvaFen.BusinessLogic.OAuth2;
 
-namespace EvvaFen.Storage.UAuth2
+namespace EvvaFen.Storage.OAuth2
 {
     /// <summary>
     /// Stores and reads import-interface client credentials, each field encrypted with a key
-    /// derived from UAuth2Model.SecretKey.
+    /// derived from OAuth2Model.SecretKey.
     /// </summary>
-    class UAuth2Store
+    class OAuth2Store
     {
         #region Public methods
         public void UpdateCredentials(
             int importInterfaceID,
-            UAuth2Model.ClientCredentials clientCredentials)
+            OAuth2Model.ClientCredentials clientCredentials)
         {
             try
             {
                 // All three values are encrypted with the same derived key; GetCredentials must
                 // derive it the same way to decrypt them.
-                string aPassKey = CEncrypt.GenerateAPassKey(UAuth2Model.SecretKey);
+                string aPassKey = CEncrypt.GenerateAPassKey(OAuth2Model.SecretKey);
                 string clientID = CEncrypt.Encrypt(clientCredentials.ClientID, aPassKey);
                 string clientSecret = CEncrypt.Encrypt(clientCredentials.ClientSecret, aPassKey);
                 string accessTokenURL = CEncrypt.Encrypt(clientCredentials.AccessTokenURL, aPassKey);
@@ -41,16 +41,16 @@ namespace EvvaFen.Storage.UAuth2
             }
             catch (Exception ex)
             {
-                throw new Exception("UAuth2Store:UpdateCredentials: " + ex.Message);
+                throw new Exception("OAuth2Store:UpdateCredentials: " + ex.Message);
             }
         }
         /// <summary>
         /// Returns empty credentials when no interface row matches, and throws when any stored
         /// field is NULL.
         /// </summary>
-        public UAuth2Model.ClientCredentials GetCredentials(int importInterfaceID)
+        public OAuth2Model.ClientCredentials GetCredentials(int importInterfaceID)
         {
-            UAuth2Model.ClientCredentials clientCredentials = new UAuth2Model.ClientCredentials();
+            OAuth2Model.ClientCredentials clientCredentials = new OAuth2Model.ClientCredentials();
             try
             {
                 SqlConnection myConnection = new SqlConnection(AppSetting.strConnectionString);
@@ -72,9 +72,9 @@ FROM dbo.ImportInterfaces WHERE ImportInterfaceID = @ImportInterfaceID";
                     {
                         // This throw lands in the catch below and is rethrown with the same
                         // message.
-                        throw new Exception(AppSetting.resourceManager.GetString("UAuth2Store_CredentialsMissing"));
+                        throw new Exception(AppSetting.resourceManager.GetString("OAuth2Store_CredentialsMissing"));
                     }
-                    string aPassKey = CEncrypt.GenerateAPassKey(UAuth2Model.SecretKey);
+                    string aPassKey = CEncrypt.GenerateAPassKey(OAuth2Model.SecretKey);
                     clientCredentials.AccessTokenURL = CEncrypt.Decrypt(sqlDataReader["AccessTokenURL"].ToString(), aPassKey);
                     clientCredentials.ClientID = CEncrypt.Decrypt(sqlDataReader["ClientID"].ToString(), aPassKey);
                     clientCredentials.ClientSecret = CEncrypt.Decrypt(sqlDataReader["ClientSecret"].ToString(), aPassKey);

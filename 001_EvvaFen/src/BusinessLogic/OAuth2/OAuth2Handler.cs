@@ -1,15 +1,15 @@
 using System;
-using EvvaFen.Storage.UAuth2;
+using EvvaFen.Storage.OAuth2;
 using Newtonsoft.Json;
 using System.Windows.Forms;
 
-namespace EvvaFen.BusinessLogic.UAuth2
+namespace EvvaFen.BusinessLogic.OAuth2
 {
     /// <summary>
     /// Holds the client credential shape used to call an OAuth token endpoint for an import
     /// interface.
     /// </summary>
-    internal class UAuth2Model
+    internal class OAuth2Model
     {
         public static string SecretKey = "<SECRET_KEY>";
 
@@ -22,18 +22,18 @@ namespace EvvaFen.BusinessLogic.UAuth2
 
     }
 
-    internal class UAuth2Handler
+    internal class OAuth2Handler
     {
 
         /// <summary>
         /// Errors are shown in a message box and not rethrown, so callers cannot tell whether the
         /// save failed.
         /// </summary>
-        public static void UpdateCredentials(int importInterfaceID, UAuth2Model.ClientCredentials clientCredentials)
+        public static void UpdateCredentials(int importInterfaceID, OAuth2Model.ClientCredentials clientCredentials)
         {
             try
             {
-                UAuth2Store store = new UAuth2Store();
+                OAuth2Store store = new OAuth2Store();
                 store.UpdateCredentials(importInterfaceID, clientCredentials);
             }
             catch (Exception ex)
@@ -42,12 +42,12 @@ namespace EvvaFen.BusinessLogic.UAuth2
             }
         }
 
-        public static UAuth2Model.ClientCredentials GetCredentials(int importInterfaceID)
+        public static OAuth2Model.ClientCredentials GetCredentials(int importInterfaceID)
         {
-            UAuth2Model.ClientCredentials clientCredentials = new UAuth2Model.ClientCredentials();
+            OAuth2Model.ClientCredentials clientCredentials = new OAuth2Model.ClientCredentials();
             try
             {
-                clientCredentials = new UAuth2Store().GetCredentials(importInterfaceID);
+                clientCredentials = new OAuth2Store().GetCredentials(importInterfaceID);
             }
             catch (Exception ex)
             {
