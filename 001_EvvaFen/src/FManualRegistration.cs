@@ -86,7 +86,7 @@ namespace EvvaFen
       this.dtAccountBalance.Columns.Add("SumRegistered", typeof (Decimal));
       this.dtAccountBalance.Columns.Add("Rows", typeof (int));
       // Rows starts at 0 so CalculateNewBalance can increment it without a null check.
-      this.dtAccountBalance.Columns["Rows"].DefaultValue = (object) 0;
+      this.dtAccountBalance.Columns["Rows"].DefaultValue = 0;
       // Columns are mapped by hand. The table also holds IDs and the account type, which must not
       // appear as grid columns.
       this.dataGridView1.AutoGenerateColumns = false;
@@ -98,7 +98,7 @@ namespace EvvaFen
       // Bound after the columns are mapped: Mono's DataGridView does not bind a column whose
       // DataPropertyName is set once the grid is bound, and the sums written to its cells never
       // reached the table (the audit entry then failed on them).
-      this.dataGridView1.DataSource = (object) this.dtAccountBalance;
+      this.dataGridView1.DataSource = this.dtAccountBalance;
       this.dtColumnsSettings = new DataTable();
       // This load fills strAccountList. The combo column below binds to that list, so the load
       // must run before the column is created.
@@ -148,7 +148,7 @@ namespace EvvaFen
       this.dtTransactions.Columns.Add("Extra29", typeof (string));
       this.dtTransactions.Columns.Add("Extra30", typeof (string));
       this.dataGridView2.AutoGenerateColumns = false;
-      this.dataGridView2.DataSource = (object) this.dtTransactions;
+      this.dataGridView2.DataSource = this.dtTransactions;
       // The account column is a combo box limited to the accounts of this group. Its value is the
       // account text, not the AccountID, which is looked up again when the rows are saved.
       DataGridViewComboBoxColumn viewComboBoxColumn = new DataGridViewComboBoxColumn();
@@ -156,7 +156,7 @@ namespace EvvaFen
       viewComboBoxColumn.Name = "AccountNo";
       viewComboBoxColumn.HeaderText = this.GetGridColumnName("Account");
       viewComboBoxColumn.FlatStyle = FlatStyle.Flat;
-      viewComboBoxColumn.DataSource = (object) this.strAccountList;
+      viewComboBoxColumn.DataSource = this.strAccountList;
       viewComboBoxColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
       viewComboBoxColumn.Width = 100;
       this.dataGridView2.Columns.Add((DataGridViewColumn) viewComboBoxColumn);
@@ -665,19 +665,19 @@ namespace EvvaFen
       this.LoadAccountBalance();
       // Amount columns default to zero so Convert.ToDecimal never meets DBNull on a fresh row in
       // painting or in the balance sums.
-      this.dtTransactions.Columns["Amount"].DefaultValue = (object) Decimal.Zero;
-      this.dtTransactions.Columns["Amount2"].DefaultValue = (object) Decimal.Zero;
+      this.dtTransactions.Columns["Amount"].DefaultValue = Decimal.Zero;
+      this.dtTransactions.Columns["Amount2"].DefaultValue = Decimal.Zero;
       this.dataGridView2.ShowCellErrors = true;
       this.dataGridView2.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.None;
       // Seeds one row with the first account. This relies on the group having at least one
       // account.
       this.dtTransactions.Rows.Add(new object[1]
       {
-        (object) this.strAccountList[0]
+        this.strAccountList[0]
       });
-      this.dtTransactions.Rows[0]["Date1"] = (object) DateTime.Today;
+      this.dtTransactions.Rows[0]["Date1"] = DateTime.Today;
       if (this.CheckShowColumn("Date2"))
-        this.dtTransactions.Rows[0]["Date2"] = (object) DateTime.Today;
+        this.dtTransactions.Rows[0]["Date2"] = DateTime.Today;
       // Setup is finished, so balance recalculation is now allowed.
       this.boolStartUp = false;
       // A calculation error here is ignored so the dialog still opens; the next recalculation will
@@ -695,13 +695,13 @@ namespace EvvaFen
       if (this.decDeviationAmount == 0M)
         return;
       this.dtTransactions.Rows.Add();
-      this.dtTransactions.Rows[0]["Amount"] = (object) this.decDeviationAmount;
+      this.dtTransactions.Rows[0]["Amount"] = this.decDeviationAmount;
       if (this.decDeviationAmount2 != 0M)
-        this.dtTransactions.Rows[0]["Amount2"] = (object) this.decDeviationAmount2;
-      this.dtTransactions.Rows[0]["Date1"] = (object) DateTime.Today;
-      this.dtTransactions.Rows[0]["Date2"] = (object) DateTime.Today;
+        this.dtTransactions.Rows[0]["Amount2"] = this.decDeviationAmount2;
+      this.dtTransactions.Rows[0]["Date1"] = DateTime.Today;
+      this.dtTransactions.Rows[0]["Date2"] = DateTime.Today;
       // This reference text marks the row as coming from a deviation rather than typed entry.
-      this.dtTransactions.Rows[0]["Ref"] = (object) "Manually registered deviation";
+      this.dtTransactions.Rows[0]["Ref"] = "Manually registered deviation";
       this.CalculateNewBalance();
     }
 
@@ -747,8 +747,8 @@ namespace EvvaFen
         connection.Open();
         SqlCommand sqlCommand = connection.CreateCommand();
         sqlCommand.CommandText = "SELECT \r\n  Entities.EntityID AS 'EntityID',\r\n  Entities.EntityName AS 'EntityName',\r\n  ReconGroups.ReconGroupID AS 'ReconGroupID',\r\n  ReconGroups.ReconGroupName AS 'ReconGroupName',\r\n  Accounts.AccountID AS 'AccountID',\r\n  Accounts.Account AS 'Account',\r\n  Accounts.Balance AS 'Balance',\r\n  Accounts.AccountType AS 'AccountType'\r\nFROM dbo.Accounts INNER JOIN \r\n  dbo.ReconGroups ON Accounts.ReconGroupID = ReconGroups.ReconGroupID INNER JOIN \r\n  Entities ON ReconGroups.EntityID = Entities.EntityID\r\nWHERE\r\n  ReconGroups.ReconGroupID = @ReconGroupID AND \r\n  Entities.EntityID = @EntityID";
-        sqlCommand.Parameters.AddWithValue("@ReconGroupID", (object) this.intReconGroupID);
-        sqlCommand.Parameters.AddWithValue("@EntityID", (object) AppSetting.intSelectedEntity);
+        sqlCommand.Parameters.AddWithValue("@ReconGroupID", this.intReconGroupID);
+        sqlCommand.Parameters.AddWithValue("@EntityID", AppSetting.intSelectedEntity);
         sqlCommand.CommandType = CommandType.Text;
         SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
         int index = 0;
@@ -814,7 +814,7 @@ namespace EvvaFen
         connection.Open();
         SqlCommand selectCommand = connection.CreateCommand();
         selectCommand.CommandText = "SELECT \r\n  ColumnsSettings.GridColumnName AS 'GridColumnName',\r\n  ColumnsSettings.ShowColumn AS 'ShowColumn',\r\n ColumnsSettings.ColumnName AS 'ColumnName'\r\nFROM dbo.ReconGroups INNER JOIN\r\n  dbo.ColumnsSettings ON ReconGroups.ColumnsSettingsID = ColumnsSettings.ColumnsSettingsID\r\nWHERE\r\n  ReconGroups.ReconGroupID = @ReconGroupID";
-        selectCommand.Parameters.AddWithValue("@ReconGroupID", (object) this.intReconGroupID);
+        selectCommand.Parameters.AddWithValue("@ReconGroupID", this.intReconGroupID);
         selectCommand.CommandType = CommandType.Text;
         SqlDataAdapter sqlDataAdapter = new SqlDataAdapter(selectCommand);
         sqlDataAdapter.Fill(this.dtColumnsSettings);
@@ -1089,7 +1089,7 @@ namespace EvvaFen
       if (this.dtTransactions.Rows.Count == 0)
         this.dtTransactions.Rows.Add(new object[1]
         {
-          (object) this.strAccountList[0]
+          this.strAccountList[0]
         });
       this.CalculateNewBalance();
     }
@@ -1153,12 +1153,12 @@ namespace EvvaFen
                 // Spaces are removed so amounts written with space thousands separators, such as
                 // "1 234,50", still convert in the current culture.
                 result = Convert.ToDecimal(strArray2[index3].Replace(" ", ""));
-                this.dtTransactions.Rows[index1][dataPropertyName] = (object) result;
+                this.dtTransactions.Rows[index1][dataPropertyName] = result;
               }
               else if (dataPropertyName == "Amount2")
               {
                 result = Convert.ToDecimal(strArray2[index3].Replace(" ", ""));
-                this.dtTransactions.Rows[index1][dataPropertyName] = (object) result;
+                this.dtTransactions.Rows[index1][dataPropertyName] = result;
               }
               else if (dataPropertyName == "Date1" || dataPropertyName == "Date2")
               {
@@ -1166,10 +1166,10 @@ namespace EvvaFen
                 // Dates are parsed leniently in the current culture, unlike the exact short-date
                 // check used when typing.
                 DateTime dateTime = DateTime.Parse(str2, currentCulture, DateTimeStyles.AssumeLocal);
-                this.dtTransactions.Rows[index1][dataPropertyName] = (object) dateTime;
+                this.dtTransactions.Rows[index1][dataPropertyName] = dateTime;
               }
               else
-                this.dtTransactions.Rows[index1][dataPropertyName] = (object) str2.TrimEnd('\r', '\n');
+                this.dtTransactions.Rows[index1][dataPropertyName] = str2.TrimEnd('\r', '\n');
             }
             ++index1;
             ++num2;
@@ -1205,7 +1205,7 @@ namespace EvvaFen
       DataObject clipboardContent = this.dataGridView2.GetClipboardContent();
       if (clipboardContent == null)
         return;
-      Clipboard.SetDataObject((object) clipboardContent);
+      Clipboard.SetDataObject(clipboardContent);
     }
 
     private void pasteToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1234,7 +1234,7 @@ namespace EvvaFen
       if (this.dtTransactions.Rows.Count == 0)
         this.dtTransactions.Rows.Add(new object[1]
         {
-          (object) this.strAccountList[0]
+          this.strAccountList[0]
         });
       this.CalculateNewBalance();
     }
@@ -1264,8 +1264,8 @@ namespace EvvaFen
         // Writing through the bound grid cells also stores SumRegistered and NewBalance in
         // dtAccountBalance, where the audit entry later reads them. Example: Balance 1 000.00 with
         // rows of 250.00 and -100.00 gives SumRegistered 150.00 and NewBalance 1 150.00.
-        this.dataGridView1.Rows[index1].Cells["SumRegistered"].Value = (object) num3;
-        this.dataGridView1.Rows[index1].Cells["NewBalance"].Value = (object) (num3 + Convert.ToDecimal(this.dtAccountBalance.Rows[index1]["Balance"]));
+        this.dataGridView1.Rows[index1].Cells["SumRegistered"].Value = num3;
+        this.dataGridView1.Rows[index1].Cells["NewBalance"].Value = num3 + Convert.ToDecimal(this.dtAccountBalance.Rows[index1]["Balance"]);
         if (Convert.ToDecimal(this.dataGridView1.Rows[index1].Cells["Balance"].Value) >= 0M)
           this.dataGridView1.Rows[index1].Cells["Balance"].Style.ForeColor = AppSetting.colorPositiveNumerics;
         else
@@ -1280,7 +1280,7 @@ namespace EvvaFen
           this.dataGridView1.Rows[index1].Cells["NewBalance"].Style.ForeColor = AppSetting.colorNegativeNumerics;
       }
       foreach (DataRow row in (InternalDataCollectionBase) this.dtAccountBalance.Rows)
-        row["Rows"] = (object) 0;
+        row["Rows"] = 0;
       // OK starts enabled and is disabled below if any row with a non-zero amount lacks an account
       // or a Date1.
       this.button1.Enabled = true;
@@ -1296,7 +1296,7 @@ namespace EvvaFen
           foreach (DataRow row in (InternalDataCollectionBase) this.dtAccountBalance.Rows)
           {
             if (this.dtTransactions.Rows[index]["Amount"] != DBNull.Value && row["Account"].ToString() == this.dtTransactions.Rows[index]["AccountNo"].ToString() && Convert.ToDecimal(this.dtTransactions.Rows[index]["Amount"]) != 0M)
-              row["Rows"] = (object) (Convert.ToInt32(row["Rows"]) + 1);
+              row["Rows"] = Convert.ToInt32(row["Rows"]) + 1;
           }
         }
         // The count shown in brackets includes every row with a non-zero amount, even those still
@@ -1451,166 +1451,166 @@ namespace EvvaFen
               if (this.dtTransactions.Rows[index1]["AccountNo"].ToString() == this.dtAccountBalance.Rows[index2]["Account"].ToString())
                 num1 = Convert.ToInt32(this.dtAccountBalance.Rows[index2]["AccountID"]);
             }
-            sqlCommand.Parameters.AddWithValue("@UpdateID", (object) iUpdateID);
-            sqlCommand.Parameters.AddWithValue("@AccountID", (object) num1);
+            sqlCommand.Parameters.AddWithValue("@UpdateID", iUpdateID);
+            sqlCommand.Parameters.AddWithValue("@AccountID", num1);
             DateTime date = Convert.ToDateTime(this.dtTransactions.Rows[index1]["Date1"]);
             // Period is either the typed value, which must be an integer, or yyyyMM taken from
             // Date1. For example, 15 March 2024 gives 202403.
             if (this.CheckShowColumn("Period") && this.dtTransactions.Rows[index1]["Period"].ToString().Trim() != "")
-              sqlCommand.Parameters.AddWithValue("@Period", (object) Convert.ToInt32(this.dtTransactions.Rows[index1]["Period"].ToString()));
+              sqlCommand.Parameters.AddWithValue("@Period", Convert.ToInt32(this.dtTransactions.Rows[index1]["Period"].ToString()));
             else
-              sqlCommand.Parameters.AddWithValue("@Period", (object) Convert.ToInt32(date.Year.ToString() + date.Month.ToString().PadLeft(2, '0')));
-            sqlCommand.Parameters.AddWithValue("@Date1", (object) Convert.ToDateTime(this.dtTransactions.Rows[index1]["Date1"]));
+              sqlCommand.Parameters.AddWithValue("@Period", Convert.ToInt32(date.Year.ToString() + date.Month.ToString().PadLeft(2, '0')));
+            sqlCommand.Parameters.AddWithValue("@Date1", Convert.ToDateTime(this.dtTransactions.Rows[index1]["Date1"]));
             // An empty Date2 takes the value of Date1.
             if (this.dtTransactions.Rows[index1]["Date2"] == DBNull.Value)
-              sqlCommand.Parameters.AddWithValue("@Date2", (object) Convert.ToDateTime(this.dtTransactions.Rows[index1]["Date1"]));
+              sqlCommand.Parameters.AddWithValue("@Date2", Convert.ToDateTime(this.dtTransactions.Rows[index1]["Date1"]));
             else
-              sqlCommand.Parameters.AddWithValue("@Date2", (object) Convert.ToDateTime(this.dtTransactions.Rows[index1]["Date2"]));
+              sqlCommand.Parameters.AddWithValue("@Date2", Convert.ToDateTime(this.dtTransactions.Rows[index1]["Date2"]));
             if (this.CheckShowColumn("RefType"))
-              sqlCommand.Parameters.AddWithValue("@RefType", (object) this.dtTransactions.Rows[index1]["RefType"].ToString());
+              sqlCommand.Parameters.AddWithValue("@RefType", this.dtTransactions.Rows[index1]["RefType"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@RefType", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@RefType", DBNull.Value);
             if (this.CheckShowColumn("Ref"))
-              sqlCommand.Parameters.AddWithValue("@Ref", (object) this.dtTransactions.Rows[index1]["Ref"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Ref", this.dtTransactions.Rows[index1]["Ref"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Ref", (object) DBNull.Value);
-            sqlCommand.Parameters.AddWithValue("@Amount", (object) Convert.ToDecimal(this.dtTransactions.Rows[index1]["Amount"].ToString().Replace(" ", "")));
+              sqlCommand.Parameters.AddWithValue("@Ref", DBNull.Value);
+            sqlCommand.Parameters.AddWithValue("@Amount", Convert.ToDecimal(this.dtTransactions.Rows[index1]["Amount"].ToString().Replace(" ", "")));
             // SAmount is the amount without its sign, made by removing "-" from the text. For
             // example, -125.50 gives 125.50.
-            sqlCommand.Parameters.AddWithValue("@SAmount", (object) Convert.ToDecimal(this.dtTransactions.Rows[index1]["Amount"].ToString().Replace(" ", "").Replace("-", "")));
-            sqlCommand.Parameters.AddWithValue("@Amount2", (object) Convert.ToDecimal(this.dtTransactions.Rows[index1]["Amount2"].ToString().Replace(" ", "")));
-            sqlCommand.Parameters.AddWithValue("@SAmount2", (object) Convert.ToDecimal(this.dtTransactions.Rows[index1]["Amount2"].ToString().Replace(" ", "").Replace("-", "")));
+            sqlCommand.Parameters.AddWithValue("@SAmount", Convert.ToDecimal(this.dtTransactions.Rows[index1]["Amount"].ToString().Replace(" ", "").Replace("-", "")));
+            sqlCommand.Parameters.AddWithValue("@Amount2", Convert.ToDecimal(this.dtTransactions.Rows[index1]["Amount2"].ToString().Replace(" ", "")));
+            sqlCommand.Parameters.AddWithValue("@SAmount2", Convert.ToDecimal(this.dtTransactions.Rows[index1]["Amount2"].ToString().Replace(" ", "").Replace("-", "")));
             // Optional columns switched off in the settings are stored as NULL rather than empty
             // text.
             if (this.CheckShowColumn("Text"))
-              sqlCommand.Parameters.AddWithValue("@Text", (object) this.dtTransactions.Rows[index1]["Text"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Text", this.dtTransactions.Rows[index1]["Text"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Text", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Text", DBNull.Value);
             if (this.CheckShowColumn("Extra1"))
-              sqlCommand.Parameters.AddWithValue("@Extra1", (object) this.dtTransactions.Rows[index1]["Extra1"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra1", this.dtTransactions.Rows[index1]["Extra1"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra1", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra1", DBNull.Value);
             if (this.CheckShowColumn("Extra2"))
-              sqlCommand.Parameters.AddWithValue("@Extra2", (object) this.dtTransactions.Rows[index1]["Extra2"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra2", this.dtTransactions.Rows[index1]["Extra2"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra2", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra2", DBNull.Value);
             if (this.CheckShowColumn("Extra3"))
-              sqlCommand.Parameters.AddWithValue("@Extra3", (object) this.dtTransactions.Rows[index1]["Extra3"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra3", this.dtTransactions.Rows[index1]["Extra3"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra3", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra3", DBNull.Value);
             if (this.CheckShowColumn("Extra4"))
-              sqlCommand.Parameters.AddWithValue("@Extra4", (object) this.dtTransactions.Rows[index1]["Extra4"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra4", this.dtTransactions.Rows[index1]["Extra4"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra4", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra4", DBNull.Value);
             if (this.CheckShowColumn("Extra5"))
-              sqlCommand.Parameters.AddWithValue("@Extra5", (object) this.dtTransactions.Rows[index1]["Extra5"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra5", this.dtTransactions.Rows[index1]["Extra5"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra5", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra5", DBNull.Value);
             if (this.CheckShowColumn("Extra6"))
-              sqlCommand.Parameters.AddWithValue("@Extra6", (object) this.dtTransactions.Rows[index1]["Extra6"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra6", this.dtTransactions.Rows[index1]["Extra6"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra6", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra6", DBNull.Value);
             if (this.CheckShowColumn("Extra7"))
-              sqlCommand.Parameters.AddWithValue("@Extra7", (object) this.dtTransactions.Rows[index1]["Extra7"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra7", this.dtTransactions.Rows[index1]["Extra7"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra7", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra7", DBNull.Value);
             if (this.CheckShowColumn("Extra8"))
-              sqlCommand.Parameters.AddWithValue("@Extra8", (object) this.dtTransactions.Rows[index1]["Extra8"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra8", this.dtTransactions.Rows[index1]["Extra8"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra8", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra8", DBNull.Value);
             if (this.CheckShowColumn("Extra9"))
-              sqlCommand.Parameters.AddWithValue("@Extra9", (object) this.dtTransactions.Rows[index1]["Extra9"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra9", this.dtTransactions.Rows[index1]["Extra9"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra9", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra9", DBNull.Value);
             if (this.CheckShowColumn("Extra10"))
-              sqlCommand.Parameters.AddWithValue("@Extra10", (object) this.dtTransactions.Rows[index1]["Extra10"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra10", this.dtTransactions.Rows[index1]["Extra10"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra10", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra10", DBNull.Value);
             if (this.CheckShowColumn("Extra11"))
-              sqlCommand.Parameters.AddWithValue("@Extra11", (object) this.dtTransactions.Rows[index1]["Extra11"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra11", this.dtTransactions.Rows[index1]["Extra11"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra11", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra11", DBNull.Value);
             if (this.CheckShowColumn("Extra12"))
-              sqlCommand.Parameters.AddWithValue("@Extra12", (object) this.dtTransactions.Rows[index1]["Extra12"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra12", this.dtTransactions.Rows[index1]["Extra12"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra12", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra12", DBNull.Value);
             if (this.CheckShowColumn("Extra13"))
-              sqlCommand.Parameters.AddWithValue("@Extra13", (object) this.dtTransactions.Rows[index1]["Extra13"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra13", this.dtTransactions.Rows[index1]["Extra13"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra13", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra13", DBNull.Value);
             if (this.CheckShowColumn("Extra14"))
-              sqlCommand.Parameters.AddWithValue("@Extra14", (object) this.dtTransactions.Rows[index1]["Extra14"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra14", this.dtTransactions.Rows[index1]["Extra14"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra14", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra14", DBNull.Value);
             if (this.CheckShowColumn("Extra15"))
-              sqlCommand.Parameters.AddWithValue("@Extra15", (object) this.dtTransactions.Rows[index1]["Extra15"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra15", this.dtTransactions.Rows[index1]["Extra15"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra15", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra15", DBNull.Value);
             if (this.CheckShowColumn("Extra16"))
-              sqlCommand.Parameters.AddWithValue("@Extra16", (object) this.dtTransactions.Rows[index1]["Extra16"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra16", this.dtTransactions.Rows[index1]["Extra16"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra16", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra16", DBNull.Value);
             if (this.CheckShowColumn("Extra17"))
-              sqlCommand.Parameters.AddWithValue("@Extra17", (object) this.dtTransactions.Rows[index1]["Extra17"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra17", this.dtTransactions.Rows[index1]["Extra17"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra17", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra17", DBNull.Value);
             if (this.CheckShowColumn("Extra18"))
-              sqlCommand.Parameters.AddWithValue("@Extra18", (object) this.dtTransactions.Rows[index1]["Extra18"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra18", this.dtTransactions.Rows[index1]["Extra18"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra18", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra18", DBNull.Value);
             if (this.CheckShowColumn("Extra19"))
-              sqlCommand.Parameters.AddWithValue("@Extra19", (object) this.dtTransactions.Rows[index1]["Extra19"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra19", this.dtTransactions.Rows[index1]["Extra19"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra19", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra19", DBNull.Value);
             if (this.CheckShowColumn("Extra20"))
-              sqlCommand.Parameters.AddWithValue("@Extra20", (object) this.dtTransactions.Rows[index1]["Extra20"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra20", this.dtTransactions.Rows[index1]["Extra20"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra20", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra20", DBNull.Value);
             if (this.CheckShowColumn("Extra21"))
-              sqlCommand.Parameters.AddWithValue("@Extra21", (object) this.dtTransactions.Rows[index1]["Extra21"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra21", this.dtTransactions.Rows[index1]["Extra21"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra21", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra21", DBNull.Value);
             if (this.CheckShowColumn("Extra22"))
-              sqlCommand.Parameters.AddWithValue("@Extra22", (object) this.dtTransactions.Rows[index1]["Extra22"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra22", this.dtTransactions.Rows[index1]["Extra22"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra22", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra22", DBNull.Value);
             if (this.CheckShowColumn("Extra23"))
-              sqlCommand.Parameters.AddWithValue("@Extra23", (object) this.dtTransactions.Rows[index1]["Extra23"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra23", this.dtTransactions.Rows[index1]["Extra23"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra23", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra23", DBNull.Value);
             if (this.CheckShowColumn("Extra24"))
-              sqlCommand.Parameters.AddWithValue("@Extra24", (object) this.dtTransactions.Rows[index1]["Extra24"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra24", this.dtTransactions.Rows[index1]["Extra24"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra24", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra24", DBNull.Value);
             if (this.CheckShowColumn("Extra25"))
-              sqlCommand.Parameters.AddWithValue("@Extra25", (object) this.dtTransactions.Rows[index1]["Extra25"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra25", this.dtTransactions.Rows[index1]["Extra25"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra25", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra25", DBNull.Value);
             if (this.CheckShowColumn("Extra26"))
-              sqlCommand.Parameters.AddWithValue("@Extra26", (object) this.dtTransactions.Rows[index1]["Extra26"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra26", this.dtTransactions.Rows[index1]["Extra26"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra26", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra26", DBNull.Value);
             if (this.CheckShowColumn("Extra27"))
-              sqlCommand.Parameters.AddWithValue("@Extra27", (object) this.dtTransactions.Rows[index1]["Extra27"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra27", this.dtTransactions.Rows[index1]["Extra27"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra27", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra27", DBNull.Value);
             if (this.CheckShowColumn("Extra28"))
-              sqlCommand.Parameters.AddWithValue("@Extra28", (object) this.dtTransactions.Rows[index1]["Extra28"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra28", this.dtTransactions.Rows[index1]["Extra28"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra28", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra28", DBNull.Value);
             if (this.CheckShowColumn("Extra29"))
-              sqlCommand.Parameters.AddWithValue("@Extra29", (object) this.dtTransactions.Rows[index1]["Extra29"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra29", this.dtTransactions.Rows[index1]["Extra29"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra29", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra29", DBNull.Value);
             if (this.CheckShowColumn("Extra30"))
-              sqlCommand.Parameters.AddWithValue("@Extra30", (object) this.dtTransactions.Rows[index1]["Extra30"].ToString());
+              sqlCommand.Parameters.AddWithValue("@Extra30", this.dtTransactions.Rows[index1]["Extra30"].ToString());
             else
-              sqlCommand.Parameters.AddWithValue("@Extra30", (object) DBNull.Value);
+              sqlCommand.Parameters.AddWithValue("@Extra30", DBNull.Value);
             // These columns are always NULL for manual rows.
-            sqlCommand.Parameters.AddWithValue("@ReconID", (object) DBNull.Value);
-            sqlCommand.Parameters.AddWithValue("@DevID", (object) DBNull.Value);
-            sqlCommand.Parameters.AddWithValue("@Notes", (object) DBNull.Value);
-            sqlCommand.Parameters.AddWithValue("@OpUserID", (object) DBNull.Value);
+            sqlCommand.Parameters.AddWithValue("@ReconID", DBNull.Value);
+            sqlCommand.Parameters.AddWithValue("@DevID", DBNull.Value);
+            sqlCommand.Parameters.AddWithValue("@Notes", DBNull.Value);
+            sqlCommand.Parameters.AddWithValue("@OpUserID", DBNull.Value);
             sqlCommand.ExecuteNonQuery();
           }
         }
@@ -1647,7 +1647,7 @@ namespace EvvaFen
             Rows = Convert.ToInt32(row["Rows"])
           });
         }
-        AuditLog.CreateLogEntry(AuditLog.EntryTypesPk.ManualRegistration, (object) new
+        AuditLog.CreateLogEntry(AuditLog.EntryTypesPk.ManualRegistration, new
         {
           operationType = CAuditLogHelper.OperationTypes.ManualRegistration,
           objectivesInfo = updateInfoList
@@ -1673,10 +1673,10 @@ namespace EvvaFen
         SqlConnection connection = new SqlConnection(AppSetting.strConnectionString);
         SqlCommand sqlCommand = new SqlCommand(cmdText, connection);
         sqlCommand.CommandTimeout = 3600;
-        sqlCommand.Parameters.AddWithValue("@PathInfo", (object) "Manual Registration");
-        sqlCommand.Parameters.AddWithValue("@UserID", (object) AppSetting.intUserID);
+        sqlCommand.Parameters.AddWithValue("@PathInfo", "Manual Registration");
+        sqlCommand.Parameters.AddWithValue("@UserID", AppSetting.intUserID);
         // UpdateType is stored as the negative user ID; for example, user 17 gives -17.
-        sqlCommand.Parameters.AddWithValue("@UpdateType", (object) (AppSetting.intUserID * -1));
+        sqlCommand.Parameters.AddWithValue("@UpdateType", AppSetting.intUserID * -1);
         connection.Open();
         SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
         // Only the first returned row is read; the INSERT outputs one row.
@@ -1812,8 +1812,8 @@ namespace EvvaFen
         SqlConnection connection = new SqlConnection(AppSetting.strConnectionString);
         SqlCommand sqlCommand = new SqlCommand(cmdText, connection);
         sqlCommand.CommandTimeout = 3600;
-        sqlCommand.Parameters.AddWithValue("@AccountID", (object) iAccountID);
-        sqlCommand.Parameters.AddWithValue("@Balance", (object) decNewBalance);
+        sqlCommand.Parameters.AddWithValue("@AccountID", iAccountID);
+        sqlCommand.Parameters.AddWithValue("@Balance", decNewBalance);
         connection.Open();
         sqlCommand.ExecuteNonQuery();
         connection.Close();
@@ -1907,7 +1907,7 @@ namespace EvvaFen
       this.Balance.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
       gridViewCellStyle1.Alignment = DataGridViewContentAlignment.MiddleRight;
       gridViewCellStyle1.Format = "N2";
-      gridViewCellStyle1.NullValue = (object) null;
+      gridViewCellStyle1.NullValue = null;
       this.Balance.DefaultCellStyle = gridViewCellStyle1;
       this.Balance.FillWeight = 28.36842f;
       this.Balance.Frozen = true;
@@ -1918,7 +1918,7 @@ namespace EvvaFen
       this.SumRegistered.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
       gridViewCellStyle2.Alignment = DataGridViewContentAlignment.MiddleRight;
       gridViewCellStyle2.Format = "N2";
-      gridViewCellStyle2.NullValue = (object) null;
+      gridViewCellStyle2.NullValue = null;
       this.SumRegistered.DefaultCellStyle = gridViewCellStyle2;
       this.SumRegistered.FillWeight = 28f;
       this.SumRegistered.Frozen = true;
@@ -1928,7 +1928,7 @@ namespace EvvaFen
       this.SumRegistered.Width = 140;
       gridViewCellStyle3.Alignment = DataGridViewContentAlignment.MiddleRight;
       gridViewCellStyle3.Format = "N2";
-      gridViewCellStyle3.NullValue = (object) null;
+      gridViewCellStyle3.NullValue = null;
       this.NewBalance.DefaultCellStyle = gridViewCellStyle3;
       this.NewBalance.FillWeight = 28.36842f;
       this.NewBalance.HeaderText = "New Balance";

@@ -102,7 +102,7 @@ namespace EvvaFen
           this.updateDialog = new GUI.FUpdateDialog(AppSetting.resourceManager.GetString("FOpenTrans_undoReconcile"), GUI.FUpdateDialog.UpdateDialogTypes.Pacman);
           // ShowDialog is called after RunWorkerAsync so the modal progress dialog blocks the form
           // until completion closes it.
-          this.reconcileBackgroundWorker.RunWorkerAsync((object) false);
+          this.reconcileBackgroundWorker.RunWorkerAsync(false);
           this.updateDialog.ShowDialog((IWin32Window) this);
         }
       }
@@ -116,12 +116,12 @@ namespace EvvaFen
         return;
       if (this.autosizeRowsToolStripMenuItem.Checked)
       {
-        CUser.dsUserHistory.Tables["GeneralHistory"].Rows[0]["AutoSizeRows"] = (object) true;
+        CUser.dsUserHistory.Tables["GeneralHistory"].Rows[0]["AutoSizeRows"] = true;
         this.setWordWrap(true);
       }
       else
       {
-        CUser.dsUserHistory.Tables["GeneralHistory"].Rows[0]["AutoSizeRows"] = (object) false;
+        CUser.dsUserHistory.Tables["GeneralHistory"].Rows[0]["AutoSizeRows"] = false;
         this.setWordWrap(false);
       }
     }
@@ -146,7 +146,7 @@ namespace EvvaFen
       else
       {
         this.updateDialog = new GUI.FUpdateDialog(AppSetting.resourceManager.GetString("FOpenTrans_reconciling"), GUI.FUpdateDialog.UpdateDialogTypes.Pacman);
-        this.reconcileBackgroundWorker.RunWorkerAsync((object) true);
+        this.reconcileBackgroundWorker.RunWorkerAsync(true);
         this.updateDialog.ShowDialog((IWin32Window) this);
       }
     }
@@ -224,9 +224,9 @@ namespace EvvaFen
       if (matchIndex != -1)
       {
         if (matchInSplitView)
-          (this.gridSplitContainer1.SplitChildView as GridView).SetRowCellValue(matchIndex, "RSelect", (object) true);
+          (this.gridSplitContainer1.SplitChildView as GridView).SetRowCellValue(matchIndex, "RSelect", true);
         else
-          this.dataView.SetRowCellValue(matchIndex, "RSelect", (object) true);
+          this.dataView.SetRowCellValue(matchIndex, "RSelect", true);
       }
       else
       {
@@ -446,7 +446,7 @@ namespace EvvaFen
       // Tries "Copy of X", then "Copy 2 of X", "Copy 3 of X" and so on until the name is unused in
       // the group; later names use the menu text, not the stored name.
       while (this.layoutHandler.DoesNameExist(this.ReconGroupId, layoutXml.Name))
-        layoutXml.Name = string.Format("Copy {0} of {1}", (object) copyNumber++, (object) toolStripMenuItem.Text);
+        layoutXml.Name = string.Format("Copy {0} of {1}", copyNumber++, toolStripMenuItem.Text);
       this.layoutHandler.SaveGridLayout(this.reconGroupId, layoutXml, true);
       this.PopulateLayoutList((CTransactionGridLayoutInfo) null);
     }
@@ -497,7 +497,7 @@ namespace EvvaFen
       this.iSelectCount = 0;
       this.dSelectAmount = Decimal.Zero;
       this.dataView.ActiveFilterString = "";
-      this.dataGrid.DataSource = (object) reconGroupTransReconciled;
+      this.dataGrid.DataSource = reconGroupTransReconciled;
       this.UpdateGridInfo();
       Cursor.Current = Cursors.Default;
     }
@@ -611,7 +611,7 @@ namespace EvvaFen
       }
       // On an exception the unchanged copy is still returned, so completion rebinds the grid to
       // the pre-operation data.
-      e.Result = (object) dataTable;
+      e.Result = dataTable;
     }
 
     private void reconcileBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -659,7 +659,7 @@ namespace EvvaFen
         return;
       // Replacing the DataSource resets the views, so top row and focus were captured above and
       // are put back below.
-      this.dataGrid.DataSource = (object) result;
+      this.dataGrid.DataSource = result;
       if (this.IsGridSplitted)
       {
         GridView gridView = this.gridSplitContainer1.SplitChildView as GridView;
@@ -692,7 +692,7 @@ namespace EvvaFen
       if (e.NewValue == null || !((string) e.NewValue).Contains(Environment.NewLine))
         return;
       ((CancelEventArgs) e).Cancel = false;
-      e.NewValue = (object) Regex.Split((string) e.NewValue, "\r\n|\r|\n")[0];
+      e.NewValue = Regex.Split((string) e.NewValue, "\r\n|\r|\n")[0];
     }
 
     private void loadTransactionsWorker_DoWork(object sender, DoWorkEventArgs e)
@@ -706,8 +706,8 @@ namespace EvvaFen
       results.Add(arguments[2]);
       CReconcileGrid creconcileGrid = new CReconcileGrid();
       DataTable reconGroupTrans = creconcileGrid.LoadReconGroupTrans((int) arguments[0]);
-      results.Add((object) reconGroupTrans);
-      e.Result = (object) results;
+      results.Add(reconGroupTrans);
+      e.Result = results;
     }
   }
 }
