@@ -776,7 +776,7 @@ namespace EvvaFen
       }
       catch (Exception ex)
       {
-        int num = (int) MessageBox.Show(ex.Message, "Error LoadAccountBalance", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show(ex.Message, "Error LoadAccountBalance", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         // On failure, strAccountList keeps its previous contents, or stays null on the first load.
         return;
       }
@@ -823,7 +823,7 @@ namespace EvvaFen
       }
       catch (Exception ex)
       {
-        int num = (int) MessageBox.Show(ex.Message, "Error LoadColumnsSettings", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show(ex.Message, "Error LoadColumnsSettings", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
     }
 
@@ -834,7 +834,7 @@ namespace EvvaFen
     private bool CheckShowColumn(string strColumnName)
     {
       bool flag = false;
-      foreach (DataRow row in (InternalDataCollectionBase) this.dtColumnsSettings.Rows)
+      foreach (DataRow row in this.dtColumnsSettings.Rows)
       {
         if (row["ColumnName"].ToString() == strColumnName && Convert.ToBoolean(row["ShowColumn"]))
           flag = true;
@@ -849,7 +849,7 @@ namespace EvvaFen
     private string GetGridColumnName(string strColumnName)
     {
       string str = "";
-      foreach (DataRow row in (InternalDataCollectionBase) this.dtColumnsSettings.Rows)
+      foreach (DataRow row in this.dtColumnsSettings.Rows)
       {
         if (row["ColumnName"].ToString() == strColumnName)
           str = row["GridColumnName"].ToString();
@@ -888,7 +888,7 @@ namespace EvvaFen
       }
       catch (Exception ex)
       {
-        int num = (int) MessageBox.Show(ex.Message, "Error");
+        MessageBox.Show(ex.Message, "Error");
       }
       this.dataGridView2.Refresh();
       this.dataGridView2.Select();
@@ -971,7 +971,7 @@ namespace EvvaFen
           {
             // ParseExact with "d" accepts only the short date pattern. A longer form, such as one
             // with a time part, is refused here even though paste accepts it.
-            DateTime.ParseExact(e.FormattedValue.ToString(), "d", (IFormatProvider) CultureInfo.CurrentCulture);
+            DateTime.ParseExact(e.FormattedValue.ToString(), "d", CultureInfo.CurrentCulture);
           }
           catch
           {
@@ -987,7 +987,7 @@ namespace EvvaFen
         return;
       try
       {
-        DateTime.ParseExact(e.FormattedValue.ToString(), "d", (IFormatProvider) CultureInfo.CurrentCulture);
+        DateTime.ParseExact(e.FormattedValue.ToString(), "d", CultureInfo.CurrentCulture);
       }
       catch
       {
@@ -1068,7 +1068,7 @@ namespace EvvaFen
       {
         try
         {
-          foreach (DataGridViewRow selectedRow in (IEnumerable) this.dataGridView2.SelectedRows)
+          foreach (DataGridViewRow selectedRow in this.dataGridView2.SelectedRows)
           {
             // Set before each removal so CellEndEdit and CurrentCellChanged, raised as the grid
             // rows change, return early.
@@ -1121,59 +1121,58 @@ namespace EvvaFen
       {
         // Splitting on '\n' alone leaves a trailing '\r' on Windows line endings; the last field
         // is trimmed further down.
-        string[] strArray1 = Clipboard.GetText().Split('\n');
-        int index1 = this.dataGridView2.CurrentCell.RowIndex;
-        int num1 = this.dataGridView2.CurrentCell.ColumnIndex;
-        int num2 = 0;
+        string[] strLines = Clipboard.GetText().Split('\n');
+        int intRow = this.dataGridView2.CurrentCell.RowIndex;
+        int intFirstColumn = this.dataGridView2.CurrentCell.ColumnIndex;
+        int intPastedRows = 0;
         this.toolStripLabel2.Text = "";
         this.toolStripLabel3.Text = "";
         this.toolStripLabel4.Text = "";
-        foreach (string str1 in strArray1)
+        foreach (string strLine in strLines)
         {
           // Empty lines, such as the one after the final line break, are skipped and do not use up
           // a row.
-          if (str1 != "")
+          if (strLine != "")
           {
-            if (index1 > this.dtTransactions.Rows.Count - 1)
+            if (intRow > this.dtTransactions.Rows.Count - 1)
             {
               this.dtTransactions.Rows.Add();
               this.dataGridView2.Refresh();
             }
-            string[] strArray2 = str1.Split('\t');
-            int index2 = num1;
+            string[] strFields = strLine.Split('\t');
+            int intColumn = intFirstColumn;
             // Fields beyond the last grid column are dropped. Columns are matched by grid
             // position, so hidden columns, which are not in the grid, are never pasted into.
-            for (int index3 = 0; index3 < strArray2.Length && index2 <= this.dataGridView2.Columns.Count - 1; ++index2, ++index3)
+            for (int intField = 0; intField < strFields.Length && intColumn <= this.dataGridView2.Columns.Count - 1; ++intColumn, ++intField)
             {
-              string str2 = strArray2[index3];
+              string strField = strFields[intField];
               decimal result = 0M;
-              string dataPropertyName = this.dataGridView2.Columns[index2].DataPropertyName;
+              string dataPropertyName = this.dataGridView2.Columns[intColumn].DataPropertyName;
               if (dataPropertyName == "Amount")
               {
                 // Spaces are removed so amounts written with space thousands separators, such as
                 // "1 234,50", still convert in the current culture.
-                result = Convert.ToDecimal(strArray2[index3].Replace(" ", ""));
-                this.dtTransactions.Rows[index1][dataPropertyName] = result;
+                result = Convert.ToDecimal(strFields[intField].Replace(" ", ""));
+                this.dtTransactions.Rows[intRow][dataPropertyName] = result;
               }
               else if (dataPropertyName == "Amount2")
               {
-                result = Convert.ToDecimal(strArray2[index3].Replace(" ", ""));
-                this.dtTransactions.Rows[index1][dataPropertyName] = result;
+                result = Convert.ToDecimal(strFields[intField].Replace(" ", ""));
+                this.dtTransactions.Rows[intRow][dataPropertyName] = result;
               }
               else if (dataPropertyName == "Date1" || dataPropertyName == "Date2")
               {
-                IFormatProvider currentCulture = (IFormatProvider) CultureInfo.CurrentCulture;
                 // Dates are parsed leniently in the current culture, unlike the exact short-date
                 // check used when typing.
-                DateTime dateTime = DateTime.Parse(str2, currentCulture, DateTimeStyles.AssumeLocal);
-                this.dtTransactions.Rows[index1][dataPropertyName] = dateTime;
+                DateTime dateTime = DateTime.Parse(strField, CultureInfo.CurrentCulture, DateTimeStyles.AssumeLocal);
+                this.dtTransactions.Rows[intRow][dataPropertyName] = dateTime;
               }
               else
-                this.dtTransactions.Rows[index1][dataPropertyName] = str2.TrimEnd('\r', '\n');
+                this.dtTransactions.Rows[intRow][dataPropertyName] = strField.TrimEnd('\r', '\n');
             }
-            ++index1;
-            ++num2;
-            this.toolStripLabel1.Text = AppSetting.resourceManager.GetString("FManualRegistration_Paste") + ": " + num2.ToString();
+            ++intRow;
+            ++intPastedRows;
+            this.toolStripLabel1.Text = AppSetting.resourceManager.GetString("FManualRegistration_Paste") + ": " + intPastedRows.ToString();
             // Repaints the running count during long pastes. It also lets other queued UI events
             // run in the middle of the paste.
             Application.DoEvents();
@@ -1183,7 +1182,7 @@ namespace EvvaFen
       catch (Exception ex)
       {
         // An error stops the paste at the failing field. Rows already filled stay in the table.
-        int num = (int) MessageBox.Show(ex.Message, "Error Paste", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show(ex.Message, "Error Paste", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
       try
       {
@@ -1220,7 +1219,7 @@ namespace EvvaFen
     {
       try
       {
-        foreach (DataGridViewRow selectedRow in (IEnumerable) this.dataGridView2.SelectedRows)
+        foreach (DataGridViewRow selectedRow in this.dataGridView2.SelectedRows)
         {
           this.boolDeleteRow = true;
           this.dtTransactions.Rows.RemoveAt(selectedRow.Index);
@@ -1248,24 +1247,24 @@ namespace EvvaFen
       // Skipped during Load, before both tables and grids are complete.
       if (this.boolStartUp)
         return;
-      Decimal num1 = 0M;
-      Decimal num2 = 0M;
+      Decimal decSumAmount = 0M;
+      Decimal decSumAmount2 = 0M;
       string str = "";
       for (int index1 = 0; index1 < this.dtAccountBalance.Rows.Count; ++index1)
       {
         str = this.dtAccountBalance.Rows[index1]["Account"].ToString();
-        Decimal num3 = 0M;
+        Decimal decSumRegistered = 0M;
         // Sums Amount only; Amount2 affects the footer total but never the account balances.
         for (int index2 = 0; index2 < this.dtTransactions.Rows.Count; ++index2)
         {
           if (this.dtTransactions.Rows[index2]["AccountNo"] != DBNull.Value && str == this.dtTransactions.Rows[index2]["AccountNo"].ToString())
-            num3 += Convert.ToDecimal(this.dtTransactions.Rows[index2]["Amount"]);
+            decSumRegistered += Convert.ToDecimal(this.dtTransactions.Rows[index2]["Amount"]);
         }
         // Writing through the bound grid cells also stores SumRegistered and NewBalance in
         // dtAccountBalance, where the audit entry later reads them. Example: Balance 1 000.00 with
         // rows of 250.00 and -100.00 gives SumRegistered 150.00 and NewBalance 1 150.00.
-        this.dataGridView1.Rows[index1].Cells["SumRegistered"].Value = num3;
-        this.dataGridView1.Rows[index1].Cells["NewBalance"].Value = num3 + Convert.ToDecimal(this.dtAccountBalance.Rows[index1]["Balance"]);
+        this.dataGridView1.Rows[index1].Cells["SumRegistered"].Value = decSumRegistered;
+        this.dataGridView1.Rows[index1].Cells["NewBalance"].Value = decSumRegistered + Convert.ToDecimal(this.dtAccountBalance.Rows[index1]["Balance"]);
         if (Convert.ToDecimal(this.dataGridView1.Rows[index1].Cells["Balance"].Value) >= 0M)
           this.dataGridView1.Rows[index1].Cells["Balance"].Style.ForeColor = AppSetting.colorPositiveNumerics;
         else
@@ -1279,21 +1278,21 @@ namespace EvvaFen
         else
           this.dataGridView1.Rows[index1].Cells["NewBalance"].Style.ForeColor = AppSetting.colorNegativeNumerics;
       }
-      foreach (DataRow row in (InternalDataCollectionBase) this.dtAccountBalance.Rows)
+      foreach (DataRow row in this.dtAccountBalance.Rows)
         row["Rows"] = 0;
       // OK starts enabled and is disabled below if any row with a non-zero amount lacks an account
       // or a Date1.
       this.button1.Enabled = true;
-      int num6 = 0;
+      int intRowsWithAmount = 0;
       for (int index = 0; index < this.dtTransactions.Rows.Count; ++index)
       {
         // The footer totals include only rows with both account and Date1. The per-account Rows
         // count also requires a non-zero amount, which matches the rows that will be saved.
         if (this.dtTransactions.Rows[index]["AccountNo"] != DBNull.Value && this.dtTransactions.Rows[index]["Date1"] != DBNull.Value)
         {
-          num1 += Convert.ToDecimal(this.dtTransactions.Rows[index]["Amount"]);
-          num2 += Convert.ToDecimal(this.dtTransactions.Rows[index]["Amount2"]);
-          foreach (DataRow row in (InternalDataCollectionBase) this.dtAccountBalance.Rows)
+          decSumAmount += Convert.ToDecimal(this.dtTransactions.Rows[index]["Amount"]);
+          decSumAmount2 += Convert.ToDecimal(this.dtTransactions.Rows[index]["Amount2"]);
+          foreach (DataRow row in this.dtAccountBalance.Rows)
           {
             if (this.dtTransactions.Rows[index]["Amount"] != DBNull.Value && row["Account"].ToString() == this.dtTransactions.Rows[index]["AccountNo"].ToString() && Convert.ToDecimal(this.dtTransactions.Rows[index]["Amount"]) != 0M)
               row["Rows"] = Convert.ToInt32(row["Rows"]) + 1;
@@ -1303,7 +1302,7 @@ namespace EvvaFen
         // missing an account or date.
         if (Convert.ToDecimal(this.dtTransactions.Rows[index]["Amount"]) != 0M)
         {
-          ++num6;
+          ++intRowsWithAmount;
           if (this.dtTransactions.Rows[index]["AccountNo"] == DBNull.Value)
           {
             this.dataGridView2.Rows[index].Cells["AccountNo"].ErrorText = "Value required";
@@ -1320,21 +1319,21 @@ namespace EvvaFen
             this.dataGridView2.Rows[index].Cells["Date1"].ErrorText = "";
         }
       }
-      if (num1 >= 0M)
+      if (decSumAmount >= 0M)
         this.toolStripLabel2.ForeColor = AppSetting.colorPositiveNumerics;
       else
         this.toolStripLabel2.ForeColor = AppSetting.colorNegativeNumerics;
-      if (num2 >= 0M)
+      if (decSumAmount2 >= 0M)
         this.toolStripLabel3.ForeColor = AppSetting.colorPositiveNumerics;
       else
         this.toolStripLabel3.ForeColor = AppSetting.colorNegativeNumerics;
       this.toolStripLabel1.Text = AppSetting.resourceManager.GetString("FManualRegistration_toolStripLabel1");
-      this.toolStripLabel2.Text = num1.ToString("N2", (IFormatProvider) CultureInfo.CurrentCulture);
-      this.toolStripLabel4.Text = "(" + num6.ToString() + ")";
+      this.toolStripLabel2.Text = decSumAmount.ToString("N2", CultureInfo.CurrentCulture);
+      this.toolStripLabel4.Text = "(" + intRowsWithAmount.ToString() + ")";
       if (this.CheckShowColumn("Amount2"))
       {
         this.toolStripLabel2.Text = this.toolStripLabel2.Text + " (" + this.GetGridColumnName("Amount") + ")";
-        this.toolStripLabel3.Text = num2.ToString("N2", (IFormatProvider) CultureInfo.CurrentCulture) + " (" + this.GetGridColumnName("Amount2") + ")";
+        this.toolStripLabel3.Text = decSumAmount2.ToString("N2", CultureInfo.CurrentCulture) + " (" + this.GetGridColumnName("Amount2") + ")";
       }
       else
         this.toolStripLabel3.Text = "";
@@ -1362,7 +1361,7 @@ namespace EvvaFen
         // save.
         if (str != "")
         {
-          int num = (int) MessageBox.Show(AppSetting.resourceManager.GetString("FManualRegistration_MB_Text1_CheckAndInsert1") + str + AppSetting.resourceManager.GetString("FManualRegistration_MB_Text2_CheckAndInsert1"), AppSetting.resourceManager.GetString("FManualRegistration_MB_Header_CheckAndInsert1"));
+          MessageBox.Show(AppSetting.resourceManager.GetString("FManualRegistration_MB_Text1_CheckAndInsert1") + str + AppSetting.resourceManager.GetString("FManualRegistration_MB_Text2_CheckAndInsert1"), AppSetting.resourceManager.GetString("FManualRegistration_MB_Header_CheckAndInsert1"));
           return;
         }
       }
@@ -1376,7 +1375,7 @@ namespace EvvaFen
         // the check to hold.
         if (Convert.ToDecimal(this.dtAccountBalance.Rows[index]["Balance"]) != Convert.ToDecimal(table.Rows[index]["Balance"]))
         {
-          int num = (int) MessageBox.Show(AppSetting.resourceManager.GetString("FManualRegistration_MB_Text2_CheckAndInsert2"), AppSetting.resourceManager.GetString("FManualRegistration_MB_Header_CheckAndInsert2"));
+          MessageBox.Show(AppSetting.resourceManager.GetString("FManualRegistration_MB_Text2_CheckAndInsert2"), AppSetting.resourceManager.GetString("FManualRegistration_MB_Header_CheckAndInsert2"));
           return;
         }
       }
@@ -1388,7 +1387,7 @@ namespace EvvaFen
       }
       catch
       {
-        int num = (int) MessageBox.Show("Errors in the calculation of the balance!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show("Errors in the calculation of the balance!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         return;
       }
       // The dialog closes after this call even when the insert fails; the failure is reported only
@@ -1443,16 +1442,16 @@ namespace EvvaFen
             SqlCommand sqlCommand = new SqlCommand(scriptTransactions, connection1);
             sqlCommand.CommandTimeout = 3600;
             sqlCommand.CommandText = scriptTransactions;
-            int num1 = -1;
+            int intAccountID = -1;
             // Maps the account text back to its AccountID. If no account matches, AccountID stays
             // -1.
             for (int index2 = 0; index2 < this.dtAccountBalance.Rows.Count; ++index2)
             {
               if (this.dtTransactions.Rows[index1]["AccountNo"].ToString() == this.dtAccountBalance.Rows[index2]["Account"].ToString())
-                num1 = Convert.ToInt32(this.dtAccountBalance.Rows[index2]["AccountID"]);
+                intAccountID = Convert.ToInt32(this.dtAccountBalance.Rows[index2]["AccountID"]);
             }
             sqlCommand.Parameters.AddWithValue("@UpdateID", iUpdateID);
-            sqlCommand.Parameters.AddWithValue("@AccountID", num1);
+            sqlCommand.Parameters.AddWithValue("@AccountID", intAccountID);
             DateTime date = Convert.ToDateTime(this.dtTransactions.Rows[index1]["Date1"]);
             // Period is either the typed value, which must be an integer, or yyyyMM taken from
             // Date1. For example, 15 March 2024 gives 202403.
@@ -1635,7 +1634,7 @@ namespace EvvaFen
           UpdateID = iUpdateID.ToString(),
           ManuelRegistered = new List<CAuditLogHelper.ManuelRegisteredUpdateAccountInfo>()
         });
-        foreach (DataRow row in (InternalDataCollectionBase) this.dtAccountBalance.Rows)
+        foreach (DataRow row in this.dtAccountBalance.Rows)
         {
           updateInfoList[updateInfoList.Count - 1].ManuelRegistered.Add(new CAuditLogHelper.ManuelRegisteredUpdateAccountInfo()
           {
@@ -1655,7 +1654,7 @@ namespace EvvaFen
       }
       catch (Exception ex)
       {
-        int num = (int) MessageBox.Show(ex.Message, "Error InsertRegisteredTransactions", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show(ex.Message, "Error InsertRegisteredTransactions", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
     }
 
@@ -1690,7 +1689,7 @@ namespace EvvaFen
       }
       catch (Exception ex)
       {
-        int num1 = (int) MessageBox.Show(ex.Message, "Error CreateUpdateID", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show(ex.Message, "Error CreateUpdateID", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         num = -1;
       }
       return num;
@@ -1820,7 +1819,7 @@ namespace EvvaFen
       }
       catch (Exception ex)
       {
-        int num = (int) MessageBox.Show(ex.Message, "Error UpdateAccountbalance", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        MessageBox.Show(ex.Message, "Error UpdateAccountbalance", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
     }
 
