@@ -106,38 +106,38 @@ namespace EvvaFen
 		/// </summary>
 		private void GetTransactions(bool boolChecked)
 		{
-			decimal num = 0m;
-			int num2 = 0;
+			decimal decSum = 0m;
+			int intRows = 0;
 			for (int i = 0; i < this.dtExportTransaction.Rows.Count; i++)
 			{
 				if (!boolChecked)
 				{
 					if (this.checkBox1.Checked)
 					{
-						num += Convert.ToDecimal(this.dtExportTransaction.Rows[i]["Amount"]) * -1;
+						decSum += Convert.ToDecimal(this.dtExportTransaction.Rows[i]["Amount"]) * -1;
 					}
 					else
 					{
-						num += Convert.ToDecimal(this.dtExportTransaction.Rows[i]["Amount"]);
+						decSum += Convert.ToDecimal(this.dtExportTransaction.Rows[i]["Amount"]);
 					}
-					num2++;
+					intRows++;
 				}
 				else if (this.dtExportTransaction.Rows[i]["RSelect"] != DBNull.Value && Convert.ToBoolean(this.dtExportTransaction.Rows[i]["RSelect"]))
 				{
 					if (this.checkBox1.Checked)
 					{
-						num += Convert.ToDecimal(this.dtExportTransaction.Rows[i]["Amount"]) * -1;
+						decSum += Convert.ToDecimal(this.dtExportTransaction.Rows[i]["Amount"]) * -1;
 					}
 					else
 					{
-						num += Convert.ToDecimal(this.dtExportTransaction.Rows[i]["Amount"]);
+						decSum += Convert.ToDecimal(this.dtExportTransaction.Rows[i]["Amount"]);
 					}
-					num2++;
+					intRows++;
 				}
 			}
-			this.toolStripLabel2.Text = num.ToString("N2", CultureInfo.CurrentCulture);
+			this.toolStripLabel2.Text = decSum.ToString("N2", CultureInfo.CurrentCulture);
 			// A zero sum uses the positive colour.
-			if (num >= 0m)
+			if (decSum >= 0m)
 			{
 				this.toolStripLabel2.ForeColor = AppSetting.colorPositiveNumerics;
 			}
@@ -145,19 +145,19 @@ namespace EvvaFen
 			{
 				this.toolStripLabel2.ForeColor = AppSetting.colorNegativeNumerics;
 			}
-			this.toolStripLabel8.Text = num2.ToString();
+			this.toolStripLabel8.Text = intRows.ToString();
 			if (this.checkBox2.Checked)
 			{
 				// With checkBox2 ticked the target group is cleared before the insert, so the
 				// preview takes the sum alone as the new balance. For example, a balance of 10
 				// 000,00 with a sum of 1 000,00 previews as 1 000,00 rather than 11 000,00.
-				this.decNewBalance = num;
+				this.decNewBalance = decSum;
 			}
 			else
 			{
 				// Otherwise the exported sum is added on top of the balance read in GetBalance.
 				// For example, 10 000,00 + 1 000,00 = 11 000,00.
-				this.decNewBalance = num + this.decCurrentBalance;
+				this.decNewBalance = decSum + this.decCurrentBalance;
 			}
 			if (this.decNewBalance >= 0m)
 			{
