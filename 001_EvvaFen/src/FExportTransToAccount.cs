@@ -324,26 +324,30 @@ namespace EvvaFen
 			{
 				return;
 			}
-			if (this.checkBox2.Checked)
-			{
-				// The reset runs before any insert, so the balance the insert step applies starts
-				// from zero. It is keyed to the ReconGroupID of the export target account from
-				// dtExportInfo, not to AppSetting.intSelectedReconGroup, so it clears the
-				// receiving group and every account in it.
-				this.ResetBalanceTransactions(Convert.ToInt32(this.dtExportInfo.Rows[0]["ReconGroupID"]));
-			}
+			SqlTransaction transaction = null;
 			try
 			{
 				CLoginHandler.CheckUserLogInDate();
 				SqlConnection cnn = new SqlConnection(AppSetting.strConnectionString);
 				cnn.Open();
+				// The reset and the inserts run in one transaction, so a failed insert also undoes
+				// the reset.
+				transaction = cnn.BeginTransaction();
+				if (this.checkBox2.Checked)
+				{
+					// The reset runs before any insert, so the balance the insert step applies starts
+					// from zero. It is keyed to the ReconGroupID of the export target account from
+					// dtExportInfo, not to AppSetting.intSelectedReconGroup, so it clears the
+					// receiving group and every account in it.
+					this.ResetBalanceTransactions(Convert.ToInt32(this.dtExportInfo.Rows[0]["ReconGroupID"]), transaction);
+				}
 				string insertValues = "";
 				for (int i = 0; i < this.dtExportTransaction.Rows.Count; i++)
 				{
 					if (!boolChecked)
 					{
 						insertValues = this.CreateInsertScriptTransactions();
-						SqlCommand sqlCommand = new SqlCommand(insertValues, cnn);
+						SqlCommand sqlCommand = new SqlCommand(insertValues, cnn, transaction);
 						sqlCommand.CommandTimeout = 3600;
 						sqlCommand.CommandText = insertValues;
 						sqlCommand.Parameters.AddWithValue("@UpdateID", updateId);
@@ -453,7 +457,7 @@ namespace EvvaFen
 							continue;
 						}
 						insertValues = this.CreateInsertScriptTransactions();
-						SqlCommand sqlCommand3 = new SqlCommand(insertValues, cnn);
+						SqlCommand sqlCommand3 = new SqlCommand(insertValues, cnn, transaction);
 						sqlCommand3.CommandTimeout = 3600;
 						sqlCommand3.CommandText = insertValues;
 						sqlCommand3.Parameters.AddWithValue("@UpdateID", updateId);
@@ -544,10 +548,11 @@ namespace EvvaFen
 						sqlCommand3.ExecuteNonQuery();
 					}
 				}
+				transaction.Commit();
 				cnn.Close();
-				// This runs only after every row has been inserted without an exception. Each
-				// insert is its own command with no transaction around them, so a failure partway
-				// leaves the earlier rows in place under an UpdateID that is never accepted.
+				// This runs only after every row has been inserted without an exception. A failure
+				// partway rolls back the reset and the rows inserted so far, and leaves the UpdateID
+				// empty and never accepted.
 				CUpdateHandler.AcceptAllUpdateIDAndUpdateAccountBalance(new List<string>
 				{
 					updateId.ToString()
@@ -555,6 +560,10 @@ namespace EvvaFen
 			}
 			catch (Exception ex)
 			{
+				if (transaction?.Connection != null)
+				{
+					transaction.Rollback();
+				}
 				MessageBox.Show(ex.Message, "Error InsertTransactions", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
@@ -763,12 +772,12 @@ namespace EvvaFen
 			}
 		}
 
-		private void ResetBalanceTransactions(int intReconGroupID)
+		private void ResetBalanceTransactions(int intReconGroupID, SqlTransaction transaction)
 		{
 			// The history delete and the account read come first and catch their own errors. If
 			// ReadAccountsFromReconGroup fails, dtAccounts is left as an empty table and the loop
 			// below deletes nothing.
-			this.DeleteFromReconTransHistory(intReconGroupID);
+			this.DeleteFromReconTransHistory(intReconGroupID, transaction);
 			this.ReadAccountsFromReconGroup(intReconGroupID);
 			try
 			{
@@ -779,14 +788,11 @@ namespace EvvaFen
 					// more, and that last step is not limited to this group.
 					string insertValues = "DELETE FROM dbo.Transactions WHERE Transactions.AccountID = @AccountID \r\nUPDATE dbo.Accounts set Balance = @Balance where AccountID = @AccountID\r\nDELETE b FROM ReconTrans b \r\n  LEFT JOIN Transactions f ON f.ReconID = b.ReconID \r\n      WHERE f.ReconID IS NULL\r\n";
 					CLoginHandler.CheckUserLogInDate();
-					SqlConnection sqlConnection = new SqlConnection(AppSetting.strConnectionString);
-					SqlCommand sqlCommand = new SqlCommand(insertValues, sqlConnection);
+					SqlCommand sqlCommand = new SqlCommand(insertValues, transaction.Connection, transaction);
 					sqlCommand.CommandTimeout = 3600;
 					sqlCommand.Parameters.AddWithValue("@AccountID", Convert.ToInt32(this.dtAccounts.Rows[i]["AccountID"]));
 					sqlCommand.Parameters.AddWithValue("@Balance", 0);
-					sqlConnection.Open();
 					sqlCommand.ExecuteNonQuery();
-					sqlConnection.Close();
 				}
 			}
 			catch (Exception ex)
@@ -821,19 +827,16 @@ namespace EvvaFen
 			}
 		}
 
-		private void DeleteFromReconTransHistory(int intReconGroupID)
+		private void DeleteFromReconTransHistory(int intReconGroupID, SqlTransaction transaction)
 		{
 			try
 			{
 				string insertValues = "DELETE FROM ReconTransHistoryOp WHERE ReconGroupID = @ReconGroupID";
 				CLoginHandler.CheckUserLogInDate();
-				SqlConnection sqlConnection = new SqlConnection(AppSetting.strConnectionString);
-				SqlCommand sqlCommand = new SqlCommand(insertValues, sqlConnection);
+				SqlCommand sqlCommand = new SqlCommand(insertValues, transaction.Connection, transaction);
 				sqlCommand.CommandTimeout = 3600;
 				sqlCommand.Parameters.AddWithValue("@ReconGroupID", intReconGroupID);
-				sqlConnection.Open();
 				sqlCommand.ExecuteNonQuery();
-				sqlConnection.Close();
 			}
 			catch (Exception ex)
 			{

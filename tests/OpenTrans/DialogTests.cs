@@ -94,6 +94,22 @@ namespace Tests.OpenTrans
                 Assert.Equal(-60m, Convert.ToDecimal(TestSession.Scalar("SELECT Balance FROM dbo.Accounts WHERE AccountID = @A", "@A", target)));
                 // The group's own transactions stay open.
                 Assert.Equal(3, tab.View.DataRowCount);
+
+                // A note too long to store stays in the grid; exporting it with the reset ticked
+                // fails on that row and leaves the receiving account as it was.
+                tab.Edit("Deposit", "Notes", new string('n', 4001));
+                using (new DialogWatcher<FExportTransToAccount>(dialog =>
+                {
+                    ((CheckBox)dialog.Controls.Find("checkBox2", true).Single()).Checked = true;
+                    ((Button)dialog.Controls.Find("button1", true).Single()).PerformClick();
+                }))
+                {
+                    tab.Click("tsbtnExportToAccount");
+                }
+
+                tab.WaitIdle();
+                Assert.Equal(2, TestSession.Table("SELECT TransID FROM dbo.Transactions WHERE AccountID = @A", "@A", target).Rows.Count);
+                Assert.Equal(-60m, Convert.ToDecimal(TestSession.Scalar("SELECT Balance FROM dbo.Accounts WHERE AccountID = @A", "@A", target)));
             }
         }
     }
