@@ -1390,9 +1390,10 @@ namespace EvvaFen
         MessageBox.Show("Errors in the calculation of the balance!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         return;
       }
-      // The dialog closes after this call even when the insert fails; the failure is reported only
-      // through its message box.
-      this.InsertRegisteredTransactions();
+      // A failed save is reported through its message box, and the dialog stays open with the
+      // rows entered.
+      if (!this.InsertRegisteredTransactions())
+        return;
       Cursor.Current = Cursors.Default;
       this.Close();
     }
@@ -1413,18 +1414,22 @@ namespace EvvaFen
 
     /// <summary>
     /// Creates one update header, inserts every complete row under it, accepts the update, and
-    /// writes the audit entry. A failed header stops everything before any row is written.
+    /// writes the audit entry. A failed header stops everything before any row is written. Returns
+    /// whether the rows were saved.
     /// </summary>
-    private void InsertRegisteredTransactions()
+    private bool InsertRegisteredTransactions()
     {
       int iUpdateID = this.CreateUpdateID();
       if (iUpdateID == -1)
-        return;
+        return false;
+      bool saved = false;
+      SqlTransaction transaction = null;
       try
       {
         CLoginHandler.CheckUserLogInDate();
         SqlConnection connection1 = new SqlConnection(AppSetting.strConnectionString);
         connection1.Open();
+        transaction = connection1.BeginTransaction();
         for (int index1 = 0; index1 < this.dtTransactions.Rows.Count; ++index1)
         {
           bool flag = true;
@@ -1439,7 +1444,7 @@ namespace EvvaFen
           if (flag)
           {
             string scriptTransactions = this.CreateInsertScriptTransactions();
-            SqlCommand sqlCommand = new SqlCommand(scriptTransactions, connection1);
+            SqlCommand sqlCommand = new SqlCommand(scriptTransactions, connection1, transaction);
             sqlCommand.CommandTimeout = 3600;
             sqlCommand.CommandText = scriptTransactions;
             int intAccountID = -1;
@@ -1613,8 +1618,10 @@ namespace EvvaFen
             sqlCommand.ExecuteNonQuery();
           }
         }
-        // Rows are inserted one command at a time with no transaction. Rows written before a
-        // failure stay in the database.
+        // Rows are inserted one command at a time in one transaction. A failure rolls back the
+        // rows written before it.
+        transaction.Commit();
+        saved = true;
         connection1.Close();
         List<CAuditLogHelper.ManuelRegisteredUpdateInfo> updateInfoList = new List<CAuditLogHelper.ManuelRegisteredUpdateInfo>();
         // Accepts the new update and applies it to the account balances. The meaning of 4 is
@@ -1654,8 +1661,11 @@ namespace EvvaFen
       }
       catch (Exception ex)
       {
+        if (transaction?.Connection != null)
+          transaction.Rollback();
         MessageBox.Show(ex.Message, "Error InsertRegisteredTransactions", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
+      return saved;
     }
 
     /// <summary>

@@ -51,6 +51,29 @@ namespace Tests.OpenTrans
                 Assert.Equal(3, tab.View.DataRowCount);
                 Assert.True(Convert.ToBoolean(tab.View.GetRowCellValue(tab.RowOf("Invoice"), "RSelect")));
                 Assert.Equal(-100m, Convert.ToDecimal(tab.Table.Rows.Cast<DataRow>().Single(r => r["Ref"] as string == "Manually registered deviation")["Amount"]));
+
+                // A second row whose period is not a number cannot be saved: neither row is
+                // booked, and the dialog stays open with them.
+                bool stayedOpen = false;
+                using (new DialogWatcher<FManualRegistration>(dialog =>
+                {
+                    DataTable rows = (DataTable)((DataGridView)dialog.Controls.Find("dataGridView2", true).Single()).DataSource;
+                    rows.Rows[1]["AccountNo"] = "1930";
+                    rows.Rows[1]["Date1"] = DateTime.Today;
+                    rows.Rows[1]["Amount"] = 5m;
+                    rows.Rows[1]["Period"] = "March";
+                    ((Button)dialog.Controls.Find("button1", true).Single()).PerformClick();
+                    stayedOpen = dialog.Visible;
+                    ((Button)dialog.Controls.Find("button2", true).Single()).PerformClick();
+                }))
+                {
+                    tab.Click("manualRegistrationToolStripMenuItem");
+                }
+
+                tab.WaitIdle();
+                Assert.True(stayedOpen);
+                Assert.Equal(1, TestSession.Table("SELECT TransID FROM dbo.Transactions WHERE AccountID = @A AND UpdateID <> @U", "@A", bank, "@U", update).Rows.Count);
+                Assert.Equal(-100m, Convert.ToDecimal(TestSession.Scalar("SELECT Balance FROM dbo.Accounts WHERE AccountID = @A", "@A", bank)));
             }
         }
 
