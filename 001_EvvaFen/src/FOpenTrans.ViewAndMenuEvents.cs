@@ -337,9 +337,9 @@ namespace EvvaFen
         private void filterToolStripMenuItem_Click(object sender, EventArgs e)
         {
             GridView gView = cmsCellMenu.Tag as GridView;
-            // The filter combines the focused cell's value with the same row's Date1. That value
-            // is read from dataView even when the menu came from the other split view.
-            SetColumnFilter(gView.FocusedColumn, gView.FocusedValue, gView.Columns["Date1"], dataView.GetRowCellValue(gView.FocusedRowHandle, "Date1"));
+            // The filter combines the focused cell's value with the same row's Date1, read from the
+            // view the menu came from.
+            SetColumnFilter(gView.FocusedColumn, gView.FocusedValue, gView.Columns["Date1"], gView.GetRowCellValue(gView.FocusedRowHandle, "Date1"));
         }
 
         private void dataView_PopupMenuShowing(object sender, PopupMenuShowingEventArgs e)

@@ -132,15 +132,17 @@ namespace Tests.OpenTrans
         public List<string> ShownTexts() =>
             Enumerable.Range(0, View.DataRowCount).Select(handle => Convert.ToString(View.GetRowCellValue(handle, "Text"))).ToList();
 
-        /// <summary>Presses and releases a mouse button on a cell of the row, as a user does.</summary>
-        public void ClickCell(string text, string fieldName, MouseButtons button)
+        /// <summary>Presses and releases a mouse button on a cell of the row, as a user does (in
+        /// the split's other view when it is given).</summary>
+        public void ClickCell(string text, string fieldName, MouseButtons button, GridView view = null)
         {
-            int handle = RowOf(text);
+            view = view ?? View;
+            int handle = Enumerable.Range(0, view.DataRowCount).Where(h => Convert.ToString(view.GetRowCellValue(h, "Text")) == text).DefaultIfEmpty(-1).First();
             Assert.True(handle >= 0, "no row " + text);
-            DataGridView table = Grid.Controls.OfType<DataGridView>().Single();
+            DataGridView table = view.GridControl.Controls.OfType<DataGridView>().Single();
             DataGridViewColumn column = table.Columns.Cast<DataGridViewColumn>()
                 .Single(c => ((DevExpress.XtraGrid.Columns.GridColumn)c.Tag).FieldName == fieldName);
-            System.Drawing.Rectangle cell = table.GetCellDisplayRectangle(column.Index, View.GetVisibleIndex(handle), true);
+            System.Drawing.Rectangle cell = table.GetCellDisplayRectangle(column.Index, view.GetVisibleIndex(handle), true);
             Assert.False(cell.IsEmpty, fieldName + " of " + text + " is not shown");
             MouseEventArgs args = new MouseEventArgs(button, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
             foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })

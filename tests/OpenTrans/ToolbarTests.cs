@@ -87,6 +87,13 @@ namespace Tests.OpenTrans
         public void TheSplitViewShowsTheLedgerAndTheBankApart()
         {
             Seed(out int entity, out int group);
+            // The group's own copy of the column settings, whose Text filter is daily.
+            int profile = Convert.ToInt32(TestSession.Scalar("SELECT MAX(ColumnsSettingsID) + 1 FROM dbo.ColumnsSettings"));
+            TestSession.Scalar(
+                "INSERT INTO dbo.ColumnsSettings (ColumnsSettingsID, ColumnsSettingsName, ColumnName, GridColumnName, ShowColumn, IsEditable, IsFiltered, FilterSettings, [Order]) " +
+                "SELECT @P, @Name, ColumnName, GridColumnName, ShowColumn, IsEditable, IsFiltered, CASE WHEN ColumnName = 'Text' THEN @Daily END, [Order] FROM dbo.ColumnsSettings WHERE ColumnsSettingsID = 1",
+                "@P", profile, "@Name", TestSession.Unique("Daily"), "@Daily", FColumnFilter.BuildFilterSettings(true, false, false, 1, false, 1, false));
+            TestSession.Scalar("UPDATE dbo.ReconGroups SET ColumnsSettingsID = @P WHERE ReconGroupID = @G", "@P", profile, "@G", group);
             using (OpenTransTab tab = OpenTransTab.Open(entity, group))
             {
                 GridSplitContainer split = tab.Control<GridSplitContainer>("gridSplitContainer1");
@@ -103,6 +110,15 @@ namespace Tests.OpenTrans
                 bank.SetRowCellValue(0, "RSelect", true);
                 Application.DoEvents();
                 Assert.True(tab.Item("tsbtnReconcile").Enabled);
+
+                // A daily filter from the bank view pins the date of the bank row clicked.
+                tab.ClickCell("Deposit", "Text", MouseButtons.Right, bank);
+                tab.MenuItem("filterToolStripMenuItem").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(new[] { "Deposit" }, Enumerable.Range(0, bank.DataRowCount).Select(h => Convert.ToString(bank.GetRowCellValue(h, "Text"))));
+                tab.ClickCell("Deposit", "Text", MouseButtons.Right, bank);
+                tab.MenuItem("filterToolStripMenuItem").PerformClick();
+                Application.DoEvents();
 
                 tab.Click("tsbtnSplit");
                 Assert.False(split.IsSplitViewVisible);
