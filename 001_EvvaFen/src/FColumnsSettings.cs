@@ -129,8 +129,7 @@ namespace EvvaFen
                 reader.Close();
                 sqlConnection.Close();
 
-                // With no profiles no index is set, and LoadColumnsSettings will then index
-                // dtColumnsSettingsInfo with -1.
+                // With no profiles no index is set, and LoadColumnsSettings then loads nothing.
                 if (dtColumnsSettingsInfo.Rows.Count != 0)
                 {
                     toolStripComboBox1.SelectedIndex = intSelectedIndex;
@@ -144,6 +143,11 @@ namespace EvvaFen
         private void LoadColumnsSettings()
         {
             dtColumnsSettings.Clear();
+            // No profile is selected when none could be listed, and there is nothing to load.
+            if (toolStripComboBox1.SelectedIndex < 0)
+            {
+                return;
+            }
             string strSQL;
             strSQL =
             @"SELECT
