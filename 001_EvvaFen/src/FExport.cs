@@ -27,9 +27,8 @@ namespace EvvaFen
         public static bool boolCancel = false;
 
         /// <summary>
-        /// The table is used by reference: filtering and reshaping in Export change the caller's
-        /// DataTable. Column settings are loaded once, for the currently selected reconciliation
-        /// group.
+        /// Each export filters and reshapes its own copy of the table. Column settings are loaded
+        /// once, for the currently selected reconciliation group.
         /// </summary>
         public FExport(FOpenTrans openTrans, DataTable dt, bool bReconciled, bool splitted, bool horizontal)
         {
@@ -110,6 +109,9 @@ namespace EvvaFen
             // Reset here so a cancel from an earlier export does not stop this one or keep the
             // dialog open.
             boolCancel = false;
+            // The copy keeps the table as it came for another export after a cancel, which leaves
+            // the dialog open.
+            DataTable dtTrans = this.dtTrans.Copy();
             int i = 0;
             // Select Flagged
             if (rdbSelectFlagged.Checked)
@@ -220,9 +222,8 @@ namespace EvvaFen
                 {
                     dtTrans.Rows[i]["Flag"] = "X";
                 }
-                // Sign reversal works on the table handed in by the caller, so the caller's data
-                // changes too. Example: Amount 150.00 becomes -150.00. An Amount2 that is DBNull
-                // stays null.
+                // Sign reversal works on the export's copy of the table. Example: Amount 150.00
+                // becomes -150.00. An Amount2 that is DBNull stays null.
                 if (cbReverseSign.Checked)
                 {
                     dtTrans.Rows[i]["Amount"] = Convert.ToDecimal(dtTrans.Rows[i]["Amount"]) * -1;
