@@ -114,12 +114,14 @@ namespace Tests.OpenTrans
         public ToolStripItem MenuItem(string name) =>
             (ToolStripItem)typeof(FOpenTrans).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Tab);
 
-        /// <summary>The grid row showing the transaction with this text (-1 when none is shown).</summary>
-        public int RowOf(string text)
+        /// <summary>The grid row showing the transaction with this text (-1 when none is shown), in
+        /// the split's other view when it is given.</summary>
+        public int RowOf(string text, GridView view = null)
         {
-            for (int handle = 0; handle < View.DataRowCount; handle++)
+            view = view ?? View;
+            for (int handle = 0; handle < view.DataRowCount; handle++)
             {
-                if (Convert.ToString(View.GetRowCellValue(handle, "Text")) == text)
+                if (Convert.ToString(view.GetRowCellValue(handle, "Text")) == text)
                 {
                     return handle;
                 }
@@ -128,16 +130,20 @@ namespace Tests.OpenTrans
             return -1;
         }
 
-        /// <summary>The texts of the rows the grid shows, in its order.</summary>
-        public List<string> ShownTexts() =>
-            Enumerable.Range(0, View.DataRowCount).Select(handle => Convert.ToString(View.GetRowCellValue(handle, "Text"))).ToList();
+        /// <summary>The texts of the rows the grid shows, in its order (in the split's other view
+        /// when it is given).</summary>
+        public List<string> ShownTexts(GridView view = null)
+        {
+            view = view ?? View;
+            return Enumerable.Range(0, view.DataRowCount).Select(handle => Convert.ToString(view.GetRowCellValue(handle, "Text"))).ToList();
+        }
 
         /// <summary>Presses and releases a mouse button on a cell of the row, as a user does (in
         /// the split's other view when it is given).</summary>
         public void ClickCell(string text, string fieldName, MouseButtons button, GridView view = null)
         {
             view = view ?? View;
-            int handle = Enumerable.Range(0, view.DataRowCount).Where(h => Convert.ToString(view.GetRowCellValue(h, "Text")) == text).DefaultIfEmpty(-1).First();
+            int handle = RowOf(text, view);
             Assert.True(handle >= 0, "no row " + text);
             DataGridView table = view.GridControl.Controls.OfType<DataGridView>().Single();
             DataGridViewColumn column = table.Columns.Cast<DataGridViewColumn>()

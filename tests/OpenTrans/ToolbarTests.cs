@@ -103,7 +103,7 @@ namespace Tests.OpenTrans
                 Assert.True(tab.Item("tsbtnLinkViews").Available);
                 GridView bank = (GridView)split.SplitChildView;
                 Assert.Equal(new[] { "Payment", "Old payment" }, tab.ShownTexts());
-                Assert.Equal(new[] { "Invoice", "Deposit" }, Enumerable.Range(0, bank.DataRowCount).Select(h => Convert.ToString(bank.GetRowCellValue(h, "Text"))));
+                Assert.Equal(new[] { "Invoice", "Deposit" }, tab.ShownTexts(bank));
 
                 // A check in either view counts for the reconciliation.
                 tab.Check("Payment");
@@ -115,7 +115,7 @@ namespace Tests.OpenTrans
                 tab.ClickCell("Deposit", "Text", MouseButtons.Right, bank);
                 tab.MenuItem("filterToolStripMenuItem").PerformClick();
                 Application.DoEvents();
-                Assert.Equal(new[] { "Deposit" }, Enumerable.Range(0, bank.DataRowCount).Select(h => Convert.ToString(bank.GetRowCellValue(h, "Text"))));
+                Assert.Equal(new[] { "Deposit" }, tab.ShownTexts(bank));
                 tab.ClickCell("Deposit", "Text", MouseButtons.Right, bank);
                 tab.MenuItem("filterToolStripMenuItem").PerformClick();
                 Application.DoEvents();
